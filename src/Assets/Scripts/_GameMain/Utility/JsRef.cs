@@ -1,0 +1,108 @@
+using System;
+using UnityEngine;
+using System.Reflection;
+
+public static class JsRef
+{
+    public class _
+    {
+        public class FP
+        {
+            public object this[object o, string key]
+            {
+                get
+                {
+                    Type type = o.GetType();
+                    FieldInfo info = type.GetField(key, _ipnp);
+                    if (info != null) return info.GetValue(o);
+                    return type.GetProperty(key, _ipnp)?.GetValue(o);
+                }
+                set
+                {
+                    Type type = o.GetType();
+                    FieldInfo info = type.GetField(key, _ipnp);
+                    if (info != null)
+                    {
+                        info.SetValue(o, value);
+                        return;
+                    }
+
+                    type.GetProperty(key, _ipnp)?.SetValue(o, value);
+                }
+            }
+        }
+
+        public class Property
+        {
+            public object this[object o, string key]
+            {
+                get { return o.GetType().GetProperty(key, _ipnp)?.GetValue(o); }
+                set { o.GetType().GetProperty(key, _ipnp)?.SetValue(o, value); }
+            }
+        }
+
+        public class Field
+        {
+            public object this[object o, string key]
+            {
+                get { return o.GetType().GetField(key, _ipnp)?.GetValue(o); }
+                set { o.GetType().GetField(key, _ipnp)?.SetValue(o, value); }
+            }
+        }
+
+        public class Method
+        {
+            /// 方法调用
+            public object this[object o, string key, params object[] args]
+            {
+                get { return o.GetType().GetMethod(key, _ipnp).Invoke(o, args); }
+            }
+
+            // 获取方法
+            public MethodInfo this[object o, string key]
+            {
+                get { return o.GetType().GetMethod(key, _ipnp); }
+            }
+        }
+    }
+
+    public static _.FP fp = new _.FP();
+    public static _.Field field = new _.Field();
+    public static _.Method method = new _.Method();
+    public static _.Property property = new _.Property();
+
+    /// <summary>
+    /// 实例 公开 非公开 : 4+16+32 =52
+    /// </summary>
+    private static BindingFlags _ipnp =
+        BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    public static BindingFlags InstanceFlag
+    {
+        get { return _ipnp; }
+    }
+
+    public static string GetTypeName(object o)
+    {
+        return o == null ? "null" : o.GetType().Name;
+    }
+
+    public static object Get(object o, string key)
+    {
+        return o.GetType().GetField(key, _ipnp)?.GetValue(o);
+    }
+
+    public static void Set(object o, string key, object value)
+    {
+        o.GetType().GetField(key, _ipnp)?.SetValue(o, value);
+    }
+
+    public static void ForIn(object o, Action<FieldInfo> onForin)
+    {
+        FieldInfo[] fieldInfos = o.GetType().GetFields(_ipnp);
+        for (int i = 0; i < fieldInfos.Length; i++)
+        {
+            onForin.Invoke(fieldInfos[i]);
+        }
+    }
+}

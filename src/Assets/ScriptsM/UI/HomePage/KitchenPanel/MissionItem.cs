@@ -1,0 +1,100 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Mission.Models;
+using Mission;
+using CurrencyNs;
+
+public class MissionItem : MonoBehaviour
+{
+    public Text infoTxt;
+    public Text bonueTxt;
+    public Image pcsImg;
+    public Text pcsTxt;
+
+
+    public UIButton rewardBtn;
+    public Text btnTxt;
+
+    Mission.Models.Item model;
+    public void Set(Mission.Models.Item model)
+    {
+        this.rewardBtn.AddClick(OnBtnTap);
+
+        this.model = model;
+        model.cur.OnAndInit(On_item_cur_VC);
+        model.state.OnAndInit(On_item_state_VC);
+
+        SetInfo();
+        bonueTxt.text = model.cfg.reward;
+    }
+    private void On_item_cur_VC(int ov, int nv)
+    {
+        SetPcs(ov, model.cfg.target);
+    }
+    private void On_item_state_VC(int ov, int nv)
+    {
+        switch ((ItemState)ov)
+        {
+            case ItemState.unfull:
+                btnTxt.text = "未完成";
+                rewardBtn.image.color = Color.gray;
+                break;
+            case ItemState.full:
+                btnTxt.text = "领取";
+                rewardBtn.image.color = Color.white;
+                break;
+            case ItemState.recieved:
+                btnTxt.text = "已领取";
+                rewardBtn.image.color = Color.gray;
+                break;
+        }
+    }
+
+    void OnReward()
+    {
+        var type = model.cfg.rewardType;
+        switch (type)
+        {
+            case RewardType.Coin:
+                var coin = Currency.Parse(model.cfg.reward);
+                Game.IN.AddCoin(coin);
+                break;
+            case RewardType.Diam:
+                var diam = Currency.Parse(model.cfg.reward);
+                Game.IN.AddDiam(diam);
+                break;
+        }
+        model.state.Value = (int)ItemState.recieved;
+    }
+
+    private void OnBtnTap()
+    {
+        var state = (ItemState)model.state.Value;
+        switch (state)
+        {
+            case ItemState.unfull:
+                Game.IN.ui.ShowToase("任务还未完成哦", 1);
+                break;
+            case ItemState.full:
+                OnReward();
+                break;
+            case ItemState.recieved:
+                Game.IN.ui.ShowToase("明天再来哦", 1);
+                break;
+        }
+    }
+
+    private void SetInfo()
+    {
+        var info = model.cfg.info.Replace("#0", $"{model.cfg.target}");
+        infoTxt.text = info;
+    }
+    private void SetPcs(int cur, int target)
+    {
+        pcsTxt.text = $"{cur}/{target}";
+        pcsImg.fillAmount = cur / (float)target;
+    }
+
+
+
+}

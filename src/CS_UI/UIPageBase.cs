@@ -1,0 +1,2 @@
+public class UIPageBase : UIBase {
+}

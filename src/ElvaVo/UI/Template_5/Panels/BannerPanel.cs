@@ -1,0 +1,3 @@
+public class BannerPanel : PoolPanelBase {
+    protected override bool isShowBanner => true;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace MegreMode.Views
+{
+    public class Resource
+    {
+        public static Sprite[] sps;
+    }
+}

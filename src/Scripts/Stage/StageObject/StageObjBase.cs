@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StageObjBase : MonoBehaviour 
+{
+
+    protected virtual void OnStageRegister(object arg) { }
+}

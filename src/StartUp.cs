@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class StartUp : MonoBehaviour {
+    [SerializeField] public Config config;
+
+    // Start is called before the first frame update
+    void Start() {
+        config.Set();
+        {var id = Game.Instance;}
+        if (Game.Instance.isLeavingToTycoon) {
+            Game.Instance.BackFrom_Tycoon();
+        }
+    }
+}

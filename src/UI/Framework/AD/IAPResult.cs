@@ -1,0 +1,5 @@
+public class IAPResult
+{
+    public bool isSuccess;
+    public IAPFailReason failReason;
+}
