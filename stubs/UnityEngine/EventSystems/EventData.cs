@@ -1,0 +1,40 @@
+// Stand-in for uGUI's BaseEventData, PointerEventData and RaycastResult (UnityEngine.EventSystems).
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData
+    {
+        internal readonly EventSystem eventSystem;
+        internal bool used;
+
+        public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
+        internal void Use() => used = true;
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Camera pressEventCamera { get; internal set; }
+        public RaycastResult pointerCurrentRaycast { get; set; }
+
+        internal RaycastResult pointerPressRaycast;
+        internal Vector2 pressPosition;
+        internal GameObject pointerPress, rawPointerPress, pointerDrag;
+        internal bool eligibleForClick, dragging;
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+        internal int depth;
+        internal int sortingOrder;
+        internal float distance;
+        internal Vector2 screenPosition;
+        internal Camera eventCamera;
+
+        internal bool isValid => gameObject != null;
+        public override string ToString() => "Name: " + (gameObject != null ? gameObject.name : "null") + " depth: " + depth + " sortingOrder: " + sortingOrder;
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for Unity's Color32 (UnityEngine): RGBA colour in bytes.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Color32
+    {
+        public byte r;
+        public byte g;
+        public byte b;
+        public byte a;
+
+        internal Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+
+        internal Color ToColor() { return new Color(r / 255f, g / 255f, b / 255f, a / 255f); }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
+        }
+    }
+}
