@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using CurrencyNs;
-using Timer;
 using UnityEngine;
 using Debug = Config.Debug;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using DralaBex;
 using UnityEngine;
 
 public class FrameworkFacade<T> : SingletonMono<T> where T : SingletonMono<T>

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using WDPool;
 
 
 public class MapPanel : UIPanelBase

@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using BoatNS;
-using BtnNS;
-using CSJ;
 using DG.Tweening;
-using Mgr;
 using MegreMode;
 using UnityEngine;
 using UnityEngine.Events;
@@ -19,6 +16,7 @@ using Task = System.Threading.Tasks.Task;
 
 public class Game : FrameworkFacade<Game>
 {
+	public static Game IN => Instance;
 	public PoolMgr pool { get; private set; }= new PoolMgr();
 	public ResMgr res { get; private set; } = new ResMgr();
 	public FxMgr fx { get; private set; }= new FxMgr();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sys;
 using System.Collections.Generic;
 
 public class ResMgr {

@@ -52,7 +52,7 @@ public static class Util
         child.localPosition = Vector3.zero;
     }
 
-    public static void SetParent001(GameObject child, GameObject root)
+    public static void SetParent001(this GameObject child, GameObject root)
     {
         Transform childTsf = child.transform;
         Transform rootTsf = root.transform;
@@ -62,7 +62,7 @@ public static class Util
         childTsf.localScale = Vector3.one;
     }
 
-    public static void SetParent001(Component child, GameObject root)
+    public static void SetParent001(this Component child, GameObject root)
     {
         Transform childTsf = child.transform;
         Transform rootTsf = root.transform;
@@ -72,7 +72,7 @@ public static class Util
         childTsf.localScale = Vector3.one;
     }
 
-    public static void SetParent001(GameObject child, Component root)
+    public static void SetParent001(this GameObject child, Component root)
     {
         Transform childTsf = child.transform;
         Transform rootTsf = root.transform;
@@ -82,7 +82,7 @@ public static class Util
         childTsf.localScale = Vector3.one;
     }
 
-    public static void SetParent001(Component child, Component root)
+    public static void SetParent001(this Component child, Component root)
     {
         Transform childTsf = child.transform;
         Transform rootTsf = root.transform;
@@ -92,7 +92,7 @@ public static class Util
         childTsf.localScale = Vector3.one;
     }
 
-    public static void SetParent001(Transform child, Transform root)
+    public static void SetParent001(this Transform child, Transform root)
     {
         child.SetParent(root);
         child.localRotation = Quaternion.identity;

@@ -1,10 +1,8 @@
-using BoatEnum;
 using UnityEngine;
 using UnityEngine.UI;
 
 
 
-using OutPoint;
 using MegreMode;
 
 

@@ -2,6 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using CurrencyNs;
+using WDPool;
 
 
 public class MoneyAnimePanel : UIPanelBase

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using Helper;
 using UnityEngine;
+using WDPool;
 
 public class PoolMgr {
     public ComponentPoolR<Player> player;

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using DG.Tweening;
+using WDPool;
 
 namespace BoatNS
 {
-    using Mod;
     public class PlayState
     {
         public bool isDead;

@@ -3,9 +3,15 @@ namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
     {
-        internal AudioClip clip;
+        public AudioClip clip;
         internal float volume = 1f;
-        internal bool loop, mute, isPlaying;
+        public bool loop, mute;
+        internal bool isPlaying;
+        internal int oneShotCount;
+
+        public void Play() => isPlaying = true;
+
+        public void PlayOneShot(AudioClip clip) => oneShotCount++;
     }
 
     public class SkinnedMeshRenderer : Component

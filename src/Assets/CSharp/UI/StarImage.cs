@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using DG.Tweening;
+using WDPool;
 
 public class StarImage : Image,IRecycable
 {

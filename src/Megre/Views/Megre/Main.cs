@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using MegreMode.Crtlers;
-using UIMgr;
 namespace MegreMode.Views.Megre
 {
     public class Main : MonoBehaviour

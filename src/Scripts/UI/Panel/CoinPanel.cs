@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using CurrencyNs;
 using System;
 using DG.Tweening;
+using WDPool;
 
 public class CoinPanel : UIPanelBase
 {
@@ -10,7 +11,7 @@ public class CoinPanel : UIPanelBase
     public Transform coinAnchor;
     public GameObject coinPfb;
     private Currency curValue;
-    private Rollnum coinRn;
+    private CurrencyNs.Rollnum coinRn;
     private GameObjectPool pool;
     private AudioMgr audio;
 
@@ -25,7 +26,7 @@ public class CoinPanel : UIPanelBase
     {
         this.audio = Game.Instance.audio;
         this.coinTxt.text = "";
-        this.coinRn = new Rollnum(this.coinTxt, null);
+        this.coinRn = new CurrencyNs.Rollnum(this.coinTxt, null);
         this.pool = new GameObjectPool(10, this.coinPfb, true);
     }
 

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
 using Text = UnityEngine.UI.Text;
+using WDPool;
 
 
 internal class RiseText

@@ -1,4 +1,3 @@
-using Torbedex.Util;
 using MegreMode;
 using System;
 using System.Collections.Generic;

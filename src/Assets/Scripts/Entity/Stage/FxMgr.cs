@@ -1,4 +1,5 @@
 using UnityEngine;
+using WDPool;
 
 public class FxMgr
 {

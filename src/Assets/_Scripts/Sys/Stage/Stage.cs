@@ -3,6 +3,7 @@ using UnityEngine;
 using DG.Tweening;
 using System.Collections;
 using EnemyAI.UseCode;
+using WDPool;
 
 public class Stage : MonoBehaviour
 {

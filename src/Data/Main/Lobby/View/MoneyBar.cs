@@ -9,14 +9,14 @@ public class MoneyBar : MonoBehaviour
     public UIButton coinBtn;
     public UIButton diamBtn;
 
-    protected Rollnum coinRn;
-    protected Rollnum diamRn;
+    protected CurrencyNs.Rollnum coinRn;
+    protected CurrencyNs.Rollnum diamRn;
 
     public virtual void Init() {
         coinBtn.AddClick(OpenShop);
         diamBtn.AddClick(OpenShop);
-        coinRn = new Rollnum(coinTxt);
-        diamRn = new Rollnum(diamTxt);
+        coinRn = new CurrencyNs.Rollnum(coinTxt);
+        diamRn = new CurrencyNs.Rollnum(diamTxt);
 
         Listen(true);
     }

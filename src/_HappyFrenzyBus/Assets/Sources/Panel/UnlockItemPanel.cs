@@ -2,6 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using WDPool;
 
 public class UnlockItemPanel : UnlockPanel
 {

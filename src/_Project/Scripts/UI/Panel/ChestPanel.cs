@@ -2,6 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
+using WDPool;
 
 public class ChestPanel : UIPanelBase
 {

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class BigKey : MonoBehaviour
 {
+	Game game => Game.Instance;
 	public Image bigKeyImg;
 	public Image keyLightImg;
 

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class EndPgsBar : MonoBehaviour
 {
+	Game game => Game.Instance;
 	public Image valueImg;
 
 	public Transform fromRoot;

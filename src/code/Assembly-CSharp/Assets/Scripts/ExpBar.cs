@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class ExpBar : MonoBehaviour
 {
+	Game game => Game.Instance;
 	public Image expValueImg;
 	public Image lvFromImg;
 	public Image lvToImg;

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public class WorldProcessPanel : UIPanelBase
 {
+	Game game => Game.Instance;
 	protected override bool isHideByMask { get { return false; } }
 
 	public Image bg;

@@ -7,6 +7,7 @@ using UnityEngine.UI;
 
 public class UnlockPanelBase : ScaleUpPanelBase
 {
+	protected Game game => Game.Instance;
 	protected override bool isHideByMask { get { return false; } }
 	protected override float maskAlpha { get { return .85f; } }
 

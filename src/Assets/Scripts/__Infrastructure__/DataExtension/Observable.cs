@@ -5,7 +5,7 @@ using UnityEngine;
 /// 监听 值变化
 /// </summary>
 /// <typeparam name="T"></typeparam>
-public class ObservableE<T> : IObservable<T>
+public class Observable<T> : IObservable<T>
 {
     /// <summary>
     /// 名字
@@ -15,13 +15,15 @@ public class ObservableE<T> : IObservable<T>
     /// <summary>
     /// 值
     /// </summary>
-    private T _value;
+    protected T _value;
+
+    public Observable() { }
 
     /// <summary>
     /// 构造方法
     /// </summary>
     /// <param name="value"></param>  
-    public ObservableE(T value)
+    public Observable(T value)
     {
         _value = value;
     }
@@ -31,7 +33,7 @@ public class ObservableE<T> : IObservable<T>
     /// </summary>
     /// <param name="value"></param>
     /// <param name="name"></param>
-    public ObservableE(T value, string name)
+    public Observable(T value, string name)
     {
         _value = value;
         this.name = name;
@@ -41,7 +43,7 @@ public class ObservableE<T> : IObservable<T>
     /// <summary>
     /// Value
     /// </summary>
-    public T Value
+    public virtual T Value
     {
         get { return _value; }
         set
@@ -51,6 +53,14 @@ public class ObservableE<T> : IObservable<T>
             _value = value;
             Emit(value, value1);
         }
+    }
+
+    /// <summary>
+    /// 设值但不通知
+    /// </summary>
+    public void QuiteSet(T value)
+    {
+        _value = value;
     }
 
     /// <summary>

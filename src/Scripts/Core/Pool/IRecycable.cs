@@ -1,0 +1,9 @@
+public interface IRecycable
+{
+    void OnRecycle();
+}
+
+public interface IRecycleAll
+{
+    void RecycleAll();
+}
