@@ -24,7 +24,7 @@ public class Game : FrameworkFacade<Game>
 	public AdCtrler ad;
 	public DateCtrler date;
 	public VVipCtrler vvip;
-	public MegreMode.MegreCtrler megre;
+	public MegreCtrler megre;
 	public Mission.Ctrler mission;
 	public Achieve.Ctrler achieve;
 	protected VibrateCtrler vc;

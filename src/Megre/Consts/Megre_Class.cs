@@ -17,7 +17,7 @@ namespace MegreMode
             return Instance;
         }
         internal Crtler ctrler = new Crtler();
-        internal Model model = new Model();
+        internal MegreMode.Models.Model model = new MegreMode.Models.Model();
         Mgr()
         {
 

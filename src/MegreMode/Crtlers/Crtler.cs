@@ -12,9 +12,9 @@ namespace MegreMode.Crtlers
     public Price price;//价格计算
     public Auto auto;
     // Data
-    public Model model;
+    public MegreMode.Models.Model model;
     public ObservableArray<Item> items;
-    public void Init(Model model){
+    public void Init(MegreMode.Models.Model model){
       this.model=model;
       auto = new Auto().Init(this);
       unlock = new Unlock().Init(model);

@@ -10,7 +10,7 @@ namespace MegreMode.Crtlers
     public static float interval = 5;
     int timer = 0;
     public Lv data;
-    public Config config;
+    public MegreMode.Models.Config config;
     public void StartWork(){
       if(timer!=-1)Timer.ClearInterval(timer);
       timer=Timer.SetInterval(OnProfit,interval);

@@ -67,7 +67,7 @@ namespace Mission.Listener
 
         void OnMegreBuy(Crtler.BuyResultInfo info)
         {
-            if (info.rsl != MegreMode.Crtlers.Crtler.BuyResult.Success)
+            if (info.rsl != MegreMode.Crtlers.Crtler.BuyResult.SuccessCurr1 && info.rsl != MegreMode.Crtlers.Crtler.BuyResult.SuccessCurr2)
             {
                 return;
             }

@@ -42,6 +42,7 @@ namespace UnityEngine
                 }
             Send("Update");
             RunInvokes();
+            UnityPlayer.Deliver();
             RunCoroutines(false);
             Send("LateUpdate");
             UIFrame.AfterLateUpdate();

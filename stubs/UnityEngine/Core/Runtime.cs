@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo("DOTween")]
 [assembly: InternalsVisibleTo("Host")]
+[assembly: InternalsVisibleTo("AndroidPlugins")]
 
 namespace UnityEngine
 {

@@ -47,7 +47,7 @@ namespace Achieve
             foreach(var kv in itemss)
             {
                 var type = kv.Key;
-                Type itype = assembly.GetType("Achieve.Listener." + type);
+                System.Type itype = assembly.GetType("Achieve.Listener." + type);
                 if (itype != null)
                 {
                     Listener.Base listener = Activator.CreateInstance(itype) as Listener.Base;

@@ -52,7 +52,7 @@ namespace Mission
                 item.state.On(On_ItemState_VC);
                 items[v.type] = item;
 
-                Type type = assembly.GetType("Mission.Listener." + v.type);
+                System.Type type = assembly.GetType("Mission.Listener." + v.type);
                 if (type != null)
                 {
                     Listener.Base listener = Activator.CreateInstance(type) as Listener.Base;

@@ -151,6 +151,7 @@ namespace CurrencyNs
 
     public static Currency MaxValue{get;} = new Currency(ulong.MaxValue);
     public static Currency MinValue{get;} = new Currency(0ul);
+    public static Currency Bitcoin{get;} = new Currency(1ul);
 
     /// <summary>
     /// 海量数字解析

@@ -17,7 +17,7 @@ public class AdCtrler
     #region ------------------------广告控制逻辑-------------------------
     public void ShowBannerAd(AdSlot slot)
     {
-        PlatformTools.ShowAd(ADType.Banner, slot + "");
+        PlatformTools.ShowBannerAd(slot + "");
     }
     public void HideBannerAd(AdSlot slot)
     {

@@ -12,7 +12,9 @@ public class Boat : MonoBehaviour, IRecycable
     {
         Jump,
         Move,
-        Break
+        Break,
+        AvatarBack,
+        AvatarIdle
     }
 
     public enum Event
@@ -253,7 +255,7 @@ public class Boat : MonoBehaviour, IRecycable
 
     protected virtual void OnDead() { }
 
-    public void Dead(DropItem dropItem)
+    public void Dead(DropItem dropItem = null)
     {
         _ec.Emit(Event.Dead, this);
         OnDead();

@@ -4,7 +4,7 @@ using UnityEngine;
 
 class CrtLib {
     #region Rorate
-    public static IEnumerator RorateY(Transform tsf, float toAngle, float time, Action onEnd) {
+    public static IEnumerator RorateY(Transform tsf, float toAngle, float time, Action onEnd = null) {
         var orgUp = tsf.up;
         float timer = 0;
         var orgY = tsf.localEulerAngles.y;

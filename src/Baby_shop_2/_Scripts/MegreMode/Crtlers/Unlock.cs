@@ -5,7 +5,7 @@ namespace MegreMode.Crtlers
 {
   public class Unlock
   {
-    Model model;
+    MegreMode.Models.Model model;
     Lv[] lvs;
     const int protectedLv=2;
     Observable<int> toLv;
@@ -13,7 +13,7 @@ namespace MegreMode.Crtlers
     const int postpone1=3;
     const int postpone2=1;
     const int postpone3=1;
-    public Unlock Init(Model model){
+    public Unlock Init(MegreMode.Models.Model model){
       this.model=model;
       lvs=model.lvs;
       toLv=model.unlockLv;

@@ -49,8 +49,17 @@ namespace Achieve.Models
         }
         public class State
         {
+            /// <summary>
+            /// 未完成
+            /// </summary>
             public const int NOT_CPL = 0;
+            /// <summary>
+            /// 已完成未领取奖励
+            /// </summary>
             public const int CPLED_NOT_REWARD = 1;
+            /// <summary>
+            /// 已领取奖励
+            /// </summary>
             public const int REWARDED = 2;
         }
 

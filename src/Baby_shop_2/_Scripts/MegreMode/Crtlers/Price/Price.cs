@@ -14,11 +14,11 @@ namespace MegreMode.Crtlers
     public Observable<Currency> recommendLvPrice=new Observable<Currency>(Currency.MaxValue);
     public Observable<int> recommendLv=new Observable<int>(-1);
 
-    protected Model model;
+    protected MegreMode.Models.Model model;
     protected const int protectedLv=2;//受保护的等级
     protected const int unlock2Buy=5;//往下解锁购买等级，每往下一级解锁1个购买按钮
 
-    public virtual Price Init(Model model){
+    public virtual Price Init(MegreMode.Models.Model model){
       this.model=model;
       model.unlockLv.On(On_unlockLv_VC);
       buyCounts = model.buyCounts;

@@ -65,7 +65,7 @@ namespace MegreMode.Crtlers
       recommendLvPrice.Value = model.lvs[lv].price.Value;
     }
 
-    public override Price Init(Model model){
+    public override Price Init(MegreMode.Models.Model model){
       minLv=model.maxLv+1;
       base.Init(model);
       rValues=new Currency[model.lvs.Length];

@@ -56,7 +56,7 @@ public class WorldProcessPanel : UIPanelBase
 				isInit = true,
 			};
 
-		if(vo.ctx)
+		if(vo.ctx != null)
 		{
 			ctx = vo.ctx;
 		}

@@ -1,0 +1,176 @@
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace GameHost
+{
+    // The Unity player's part: builds what each scene holds, runs the frames and delivers a player's taps and drags.
+    public static class Host
+    {
+        public const float Step = 1f / 30f;
+        static bool _listening;
+
+        // Starts the game as the player does: the "index" scene with its StartUp.
+        public static void Start()
+        {
+            if (!_listening)
+            {
+                SceneManager.sceneLoaded += OnSceneLoaded;
+                _listening = true;
+            }
+            SceneManager.LoadScene("index");
+            PlayerLoop.RunFrame(Step);
+        }
+
+        // Scenes are not files here: each holds what the Unity scene holds.
+        static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            switch (scene.name)
+            {
+                case "index":
+                    new GameObject("StartUp").AddComponent<StartUp>();
+                    break;
+                case "WorldIndex":
+                case "PoolTycoon":
+                    break;
+                default:
+                    new GameObject("Stage").AddComponent<Stage>();
+                    break;
+            }
+        }
+
+        public static void Frame() => PlayerLoop.RunFrame(Step);
+
+        // Runs that much game time at once.
+        public static void Wait(float seconds)
+        {
+            for (float t = 0; t < seconds - 1e-4f; t += Step) PlayerLoop.RunFrame(Step);
+        }
+
+        // Active objects whose path ends in the name, the top-most page or panel first.
+        static List<GameObject> FindAll(string name)
+        {
+            var all = new List<GameObject>();
+            foreach (var root in GameObject.roots.ToArray())
+                foreach (var go in root.Walk(false))
+                    if (Path(go).EndsWith("/" + name.TrimStart('/'))) all.Add(go);
+            all.Reverse();
+            return all;
+        }
+
+        static string Path(GameObject go)
+        {
+            var sb = new StringBuilder(go.name);
+            for (var t = go.transform.parent; t != null; t = t.parent) sb.Insert(0, t.name + "/");
+            return "/" + sb;
+        }
+
+        // The page or panel that holds an object.
+        static UIBase Owner(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+                if (t.gameObject.components.Find(c => c is UIBase) is UIBase ui) return ui;
+            return null;
+        }
+
+        static string Find(string name, out GameObject target, out Vector2 point)
+        {
+            target = null;
+            point = Vector2.zero;
+            var found = FindAll(name);
+            if (found.Count == 0) return "no active " + name;
+            string blocked = null;
+            foreach (var go in found)
+            {
+                UIFrame.ScreenPointOf(go, out point);
+                var hits = new List<RaycastResult>();
+                UIFrame.Raycast(point, hits);
+                var top = hits.Count > 0 ? hits[0].gameObject : null;
+                if (top != null && !Related(top, go) && Owner(top) != Owner(go))
+                {
+                    blocked = name + " is blocked by " + Path(top);
+                    continue;
+                }
+                target = go;
+                return null;
+            }
+            return blocked;
+        }
+
+        static bool Related(GameObject a, GameObject b) => a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform);
+
+        static PointerEventData Pointer(GameObject target, Vector2 point)
+        {
+            return new PointerEventData(EventSystem.current)
+            {
+                position = point,
+                pointerCurrentRaycast = new RaycastResult { gameObject = target },
+            };
+        }
+
+        // A tap: pointer down, up and click on the object, as a finger on the screen.
+        public static string Tap(string name)
+        {
+            var error = Find(name, out var target, out var point);
+            if (error != null) return error;
+            var data = Pointer(target, point);
+            var click = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+            ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerDownHandler>(target), data, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerUpHandler>(target), data, ExecuteEvents.pointerUpHandler);
+            if (click == null) return "nothing to tap on " + name;
+            ExecuteEvents.Execute(click, data, ExecuteEvents.pointerClickHandler);
+            return null;
+        }
+
+        // A drag from one object, dropped over another.
+        public static string Drag(string from, string to)
+        {
+            var error = Find(from, out var fromGo, out var p0);
+            if (error != null) return error;
+            var toGo = FindAll(to);
+            if (toGo.Count == 0) return "no active " + to;
+            UIFrame.ScreenPointOf(toGo[0], out var p1);
+            var dragGo = ExecuteEvents.GetEventHandler<IDragHandler>(fromGo);
+            if (dragGo == null) return "nothing to drag on " + from;
+            var data = Pointer(fromGo, p0);
+            ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerDownHandler>(fromGo), data, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IBeginDragHandler>(fromGo), data, ExecuteEvents.beginDragHandler);
+            const int steps = 5;
+            for (int i = 1; i <= steps; i++)
+            {
+                var p = Vector2.Lerp(p0, p1, (float)i / steps);
+                data.delta = p - data.position;
+                data.position = p;
+                var hits = new List<RaycastResult>();
+                UIFrame.Raycast(p, hits);
+                data.pointerCurrentRaycast = hits.Count > 0 ? hits[0] : new RaycastResult();
+                ExecuteEvents.Execute(dragGo, data, ExecuteEvents.dragHandler);
+                Frame();
+            }
+            ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IEndDragHandler>(fromGo), data, ExecuteEvents.endDragHandler);
+            ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerUpHandler>(fromGo), data, ExecuteEvents.pointerUpHandler);
+            return null;
+        }
+
+        // The screen: the active hierarchy with each Text's text.
+        public static string Tree()
+        {
+            var sb = new StringBuilder();
+            foreach (var root in GameObject.roots.ToArray()) Print(root.transform, 0, sb);
+            return sb.ToString();
+        }
+
+        static void Print(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf) return;
+            sb.Append(' ', depth * 2).Append(t.name);
+            var text = t.gameObject.components.Find(c => c is Text) as Text;
+            if (text != null) sb.Append(" \"").Append(text.text).Append('"');
+            sb.Append('\n');
+            for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1, sb);
+        }
+    }
+}

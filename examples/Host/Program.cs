@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Globalization;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace GameHost
+{
+    // Starts the game and plays the commands a player types, one a line:
+    // tap NAME | drag FROM TO | wait SECONDS | tree | scene NAME | quit
+    static class Program
+    {
+        static void Main()
+        {
+            var commands = new BlockingCollection<string>();
+            new Thread(() =>
+            {
+                string line;
+                while ((line = System.Console.ReadLine()) != null) commands.Add(line);
+                commands.CompleteAdding();
+            }) { IsBackground = true }.Start();
+
+            Host.Start();
+            var clock = Stopwatch.StartNew();
+            double next = 0;
+            while (true)
+            {
+                if (commands.TryTake(out var line))
+                {
+                    if (!Run(line.Trim())) break;
+                }
+                else if (commands.IsCompleted) break;
+                Host.Frame();
+                next += Host.Step;
+                var sleep = next - clock.Elapsed.TotalSeconds;
+                if (sleep > 0) Thread.Sleep(TimeSpan.FromSeconds(sleep));
+            }
+            PlayerLoop.Quit();
+        }
+
+        static bool Run(string line)
+        {
+            if (line.Length == 0) return true;
+            System.Console.WriteLine("> " + line);
+            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            string answer = null;
+            switch (words[0])
+            {
+                case "tap" when words.Length == 2:
+                    answer = Host.Tap(words[1]);
+                    break;
+                case "drag" when words.Length == 3:
+                    answer = Host.Drag(words[1], words[2]);
+                    break;
+                case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var s):
+                    Host.Wait(s);
+                    break;
+                case "tree":
+                    answer = Host.Tree();
+                    break;
+                case "scene" when words.Length == 2:
+                    SceneManager.LoadScene(words[1]);
+                    break;
+                case "quit":
+                    return false;
+                default:
+                    answer = "commands: tap NAME | drag FROM TO | wait SECONDS | tree | scene NAME | quit";
+                    break;
+            }
+            if (answer != null) System.Console.WriteLine(answer.TrimEnd('\n'));
+            return true;
+        }
+    }
+}

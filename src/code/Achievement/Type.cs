@@ -1,0 +1,7 @@
+namespace Achieve
+{
+    public enum Type
+    {
+        MegreBoatCount,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Mission
+{
+    public enum Type
+    {
+        BuyBoat,
+        MergeBoat,
+        Lottery,
+        UnlockBoat,
+        WatchAd,
+        OnLineTime,
+    }
+}

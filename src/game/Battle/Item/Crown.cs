@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace StageItemNS
+{
+    public class Crown : MonoBehaviour
+    {
+    }
+}
