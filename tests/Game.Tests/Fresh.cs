@@ -28,7 +28,7 @@ static class Fresh
     public static bool Elsewhere(object test, bool keepPrefs = false, [CallerMemberName] string method = null)
     {
         var type = test.GetType();
-        if (AssemblyLoadContext.GetLoadContext(type.Assembly) is Context) return false;
+        if (AssemblyLoadContext.GetLoadContext(type.Assembly) != AssemblyLoadContext.Default) return false;
         if (!keepPrefs) Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
         Environment.SetEnvironmentVariable("UNITY_LOG", "off");
         var ctx = new Context(Path.GetDirectoryName(type.Assembly.Location));

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+public class DataTests
+{
+    [Fact]
+    public void ConfigDataReadsEveryFile()
+    {
+        var cfg = new ConfigData();
+        Assert.True(cfg.names.Length > 1);
+        Assert.Equal(30, cfg.boatSkin.Length);
+        Assert.Equal(29, cfg.boatSkin[29].index);
+        Assert.NotEmpty(cfg.item);
+        Assert.NotEmpty(cfg.obstacle);
+        Assert.NotEmpty(cfg.reward == null ? null : cfg.unlockJO);
+        Assert.Null(cfg.exp[0]);
+        Assert.Equal(1, cfg.exp[1].Level);
+        Assert.All(cfg.humanSkinEx, ex => Assert.Contains(cfg.humanSkin, h => h.name == ex.name));
+        Assert.All(cfg.mapJO, m => Assert.Contains(cfg.stage, s => s.name == m.name));
+        Assert.True(cfg.stage.Length >= 2);
+    }
+
+    [Fact]
+    public void LvCtrlerRollsLevelsFromExp()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+        var lv = new LvCtrler { exp = new LocalStorageBBInt(new BlackBoard(), "exp", 250), config = new ConfigData().exp };
+        lv.Init();
+        Assert.Equal(2, lv.lv);
+        Assert.Equal(50, lv.next);
+        Assert.True(lv.AddExp(60));
+        Assert.Equal(3, lv.lv);
+    }
+
+    [Fact]
+    public void UnlockCtrlerMapsThePlayCountToMapAndPointAndUnlocksAtItsValue()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Host.Start();
+        var data = Game.Instance.data;
+        var unlock = data.unlock;
+        Assert.Equal(7, Game.Instance.cfg.humanSkin.Length);
+        Assert.Equal(1, unlock.item.dict["Speed"].unlockValue);
+        Assert.False(unlock.datas[8].isUnlock);
+        for (int i = 0; i < 8; i++) unlock.ValidPlay();
+        Assert.Equal(1, unlock.curMapIndex);
+        Assert.Equal(2, unlock.curPointIndex);
+        Assert.Equal("Stage2", unlock.curMapJo.name);
+        Assert.True(unlock.datas[8].isUnlock);
+        Assert.False(unlock.datas[9].isUnlock);
+        Assert.True(data.isCptUp.Value);
+    }
+
+    [Fact]
+    public void CurrencyModelRewardsScaleWithTheMergeProfit()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Host.Start();
+        Host.Wait(2);
+        var cu = Game.Instance.data.currency;
+        var profit = MegreMode.Mgr.Instance.model.totleProfit;
+        var before = cu.GetStageTotleRankGold(0);
+        Assert.Equal(profit.Value, before);
+        MegreMode.Mgr.Instance.ctrler.BuyRecommend();
+        Assert.Equal(before * 2, cu.GetStageTotleRankGold(0));
+        Assert.Equal(profit.Value, cu.GetStageBigCoinValue());
+    }
+}
