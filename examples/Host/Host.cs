@@ -86,18 +86,41 @@ namespace GameHost
             foreach (var go in found)
             {
                 UIFrame.ScreenPointOf(go, out point);
-                var hits = new List<RaycastResult>();
-                UIFrame.Raycast(point, hits);
-                var top = hits.Count > 0 ? hits[0].gameObject : null;
-                if (top != null && !Related(top, go) && Owner(top) != Owner(go))
+                var cover = Cover(go, point);
+                if (cover != null)
                 {
-                    blocked = name + " is blocked by " + Path(top);
+                    blocked = name + " is blocked by " + Path(cover);
                     continue;
                 }
                 target = go;
                 return null;
             }
             return blocked;
+        }
+
+        // What covers the object at that point: a full-screen graphic of another page or panel above it (a modal
+        // panel's mask, the input block). Parts of placeholder views all sit at the centre, so only those count.
+        static GameObject Cover(GameObject go, Vector2 point)
+        {
+            var hits = new List<RaycastResult>();
+            UIFrame.Raycast(point, hits);
+            foreach (var hit in hits)
+            {
+                var top = hit.gameObject;
+                if (Related(top, go)) return null;
+                if (Owner(top) != Owner(go) && FullScreen(top)) return top;
+            }
+            return null;
+        }
+
+        static bool FullScreen(GameObject go)
+        {
+            var rt = go.transform as RectTransform;
+            var canvas = rt == null ? null : UIFrame.CanvasOf(rt);
+            if (canvas == null) return false;
+            var size = (canvas.transform as RectTransform).rect.size;
+            var own = rt.rect.size;
+            return own.x >= size.x - 1 && own.y >= size.y - 1;
         }
 
         static bool Related(GameObject a, GameObject b) => a.transform.IsChildOf(b.transform) || b.transform.IsChildOf(a.transform);

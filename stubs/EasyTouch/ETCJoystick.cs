@@ -71,6 +71,8 @@ public class ETCJoystick : ETCBase
 
     void Update()
     {
+        // a dynamic joystick shows (and catches touches) only while it is held
+        foreach (var g in GetComponentsInChildren<UnityEngine.UI.Graphic>()) g.enabled = isOnDrag;
         if (!useFixedUpdate) Move();
     }
 

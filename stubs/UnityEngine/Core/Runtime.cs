@@ -20,7 +20,7 @@ namespace UnityEngine
         public static float time => s_Time;
         internal static float unscaledTime => s_UnscaledTime;
         internal static float unscaledDeltaTime => s_UnscaledDelta;
-        internal static int frameCount => s_FrameCount;
+        public static int frameCount => s_FrameCount;
 
         internal static void BeginFrame(float realDelta)
         {

@@ -19,7 +19,7 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(ValueType); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || f.Name.Contains("k__BackingField") && !f.IsDefined(typeof(SerializeField))) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.Name.Contains("k__BackingField") && !f.IsDefined(typeof(SerializeField))) continue;
                     bool engine = t.Assembly == s_Engine;
                     if (!engine && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
                     if (!IsSerializable(f.FieldType, engine)) continue;
@@ -72,7 +72,8 @@ namespace UnityEngine
 
         [ThreadStatic] static int s_BindDepth;
 
-        // On a placeholder, a missing GameObject or component reference is the child named after the field (made if missing).
+        // On a placeholder, a missing GameObject or component reference is the child named after the field (made if missing),
+        // found among the object's own parts.
         internal static void BindPlaceholder(Component c)
         {
             if (s_BindDepth > 6) return;
@@ -86,6 +87,8 @@ namespace UnityEngine
                     if (!isGo && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) continue;
                     if (!Object.IsNull(f.GetValue(c) as Object)) continue;
                     if (c.GetType().Assembly == s_Engine) continue;
+                    // a script that points back at this one is a link made at run time, not a part of the prefab
+                    if (!isGo && Array.Exists(Fields(t), g => g.FieldType.IsAssignableFrom(c.GetType()))) continue;
                     var child = FindDescendant(c.transform, f.Name) ?? c.transform.MakeChild(f.Name);
                     f.SetValue(c, isGo ? (object)child.gameObject : child.gameObject.GetComponent(t));
                 }
@@ -103,7 +106,8 @@ namespace UnityEngine
                 foreach (var ch in t.m_Children)
                 {
                     if (ch.name == name) return ch;
-                    queue.Enqueue(ch);
+                    // a child holding a script of the game is a view of its own: its parts are not this one's
+                    if (!ch.gameObject.components.Exists(c => c.GetType().Assembly != s_Engine)) queue.Enqueue(ch);
                 }
             }
             return null;

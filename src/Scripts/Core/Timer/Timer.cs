@@ -14,6 +14,7 @@ public static class Timer
         public float delay;
         public float time;
         public bool isCleared;
+        public int frame;
     }
 
     static int _lastId;
@@ -68,12 +69,12 @@ public static class Timer
         {
             _runner = Singleton<DDOL>.Instance.go.AddComponent<Runner>();
         }
-        var item = new Item { id = ++_lastId, kind = kind, action = action, delay = delay };
+        var item = new Item { id = ++_lastId, kind = kind, action = action, delay = delay, frame = Time.frameCount };
         _items.Add(item);
         return item.id;
     }
 
-    // handlers may set or clear timers: walk a copy, skip the cleared ones
+    // handlers may set or clear timers: walk a copy, skip the cleared ones; a timer starts on the frame after it is set
     static void Tick(bool isFixed, float dt)
     {
         _ticking.Clear();
@@ -81,7 +82,7 @@ public static class Timer
         for (int i = 0; i < _ticking.Count; i++)
         {
             var item = _ticking[i];
-            if (item.isCleared || (item.kind == Kind.FixUpdate) != isFixed) continue;
+            if (item.isCleared || item.frame == Time.frameCount || (item.kind == Kind.FixUpdate) != isFixed) continue;
             switch (item.kind)
             {
                 case Kind.TimeOut:
