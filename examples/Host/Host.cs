@@ -37,7 +37,13 @@ namespace GameHost
                 case "PoolTycoon":
                     break;
                 default:
+                    // a stage scene: the Stage, and the camera rig that follows the player (enabled by the stage)
                     new GameObject("Stage").AddComponent<Stage>();
+                    var rig = new GameObject("CameraRig").AddComponent<Camera_PoolIO>();
+                    rig.enabled = false;
+                    var camera = new GameObject("Main Camera").AddComponent<Camera>();
+                    camera.transform.SetParent(rig.transform, false);
+                    rig.interCamera = camera.transform;
                     break;
             }
         }

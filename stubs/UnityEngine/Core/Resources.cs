@@ -70,6 +70,7 @@ namespace UnityEngine
             var key = "prefab:" + path;
             if (s_Cache.TryGetValue(key, out var cached) && cached) return (GameObject)cached;
             var go = new GameObject(Path.GetFileName(path), true) { m_Placeholder = true };
+            if (path.StartsWith("Prefab/UI/")) go.transform.ToRect();
             var file = Path.Combine(root, path + ".prefab");
             if (File.Exists(file))
             {

@@ -87,13 +87,22 @@ namespace UnityEngine
                     if (!isGo && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) continue;
                     if (!Object.IsNull(f.GetValue(c) as Object)) continue;
                     if (c.GetType().Assembly == s_Engine) continue;
-                    // a script that points back at this one is a link made at run time, not a part of the prefab
-                    if (!isGo && Array.Exists(Fields(t), g => g.FieldType.IsAssignableFrom(c.GetType()))) continue;
+                    if (!isGo && IsRunTimeLink(c, t)) continue;
                     var child = FindDescendant(c.transform, f.Name) ?? c.transform.MakeChild(f.Name);
                     f.SetValue(c, isGo ? (object)child.gameObject : child.gameObject.GetComponent(t));
                 }
             }
             finally { s_BindDepth--; }
+        }
+
+        // A field holding a script of the game that is not a part of the prefab but set at run time: one that points
+        // back at its owner, or, outside the UI, one whose script itself holds scripts of the game (an entity, not a part).
+        static bool IsRunTimeLink(Component owner, Type t)
+        {
+            if (t.Assembly == s_Engine) return false;
+            var fields = Fields(t);
+            if (Array.Exists(fields, g => g.FieldType.IsAssignableFrom(owner.GetType()))) return true;
+            return !(owner.transform is RectTransform) && Array.Exists(fields, g => typeof(Component).IsAssignableFrom(g.FieldType) && g.FieldType.Assembly != s_Engine);
         }
 
         static Transform FindDescendant(Transform root, string name)

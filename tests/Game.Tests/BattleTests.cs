@@ -1,0 +1,71 @@
+using System.Linq;
+using BoatNS;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+    static void PlayStage()
+    {
+        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
+        Host.Start();
+        Host.Wait(3);
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(3);
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Frame();
+    }
+
+    [Fact]
+    public void BoatStateMachineSwitchesOnlyWhereCanSwitchToAllows()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayStage();
+        var enemy = Stage.Instance.enemys[0];
+        Assert.Equal(FSM.State.Moving, enemy.fsmState);
+        enemy.Dead();
+        Assert.Equal(FSM.State.Dead, enemy.fsmState);
+        enemy.fsm.ChangeState(FSM.State.Moving);
+        Assert.Equal(FSM.State.Dead, enemy.fsmState);
+    }
+
+    [Fact]
+    public void ColliderMgrFindsTheOwnerOfACollider()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayStage();
+        var player = Stage.Instance.player;
+        Assert.Same(player, ColliderMgr.Instance[player.bodyTE.cld].boat);
+        var human = Object.FindObjectOfType<Human>();
+        Assert.Same(human, ColliderMgr.Instance[human.trg].human);
+        Assert.Equal(ColliderType.Human, ColliderMgr.Instance[human.trg].type);
+    }
+
+    [Fact]
+    public void ABoatHitByWavesLosesHumansAndSinksWhenNoneIsLeft()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayStage();
+        Host.Wait(2);
+        var stage = Stage.Instance;
+        var enemy = stage.enemys[0];
+        foreach (var h in stage.humans.Where(h => h.state == Human.State.Flowing).Take(3).ToList())
+            stage.OnBoatHitHuman(enemy, h);
+        int before = enemy.humanCount;
+        Assert.True(before >= 3);
+        var wave = Game.Instance.pool.wave.Get();
+        wave.Attake(stage.player, false);
+        Assert.True(stage.OnWaveHitBoat(wave, enemy));
+        Assert.True(enemy.humanCount < before);
+        for (int i = 0; i < 10 && enemy.fsmState != FSM.State.Dead; i++)
+        {
+            Assert.NotEqual(FSM.State.Dead, enemy.fsmState);
+            stage.OnWaveHitBoat(wave, enemy);
+        }
+        Assert.Equal(0, enemy.humanCount);
+        Assert.Equal(FSM.State.Dead, enemy.fsmState);
+    }
+}
