@@ -146,7 +146,10 @@ namespace GameHost
             var error = Find(name, out var target, out var point);
             if (error != null) return error;
             var data = Pointer(target, point);
+            // a finger on a widget lands on its button
             var click = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+            foreach (var go in target.Walk(false))
+                if (click == null && ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) == go) click = target = go;
             ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerDownHandler>(target), data, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerUpHandler>(target), data, ExecuteEvents.pointerUpHandler);
             if (click == null) return "nothing to tap on " + name;

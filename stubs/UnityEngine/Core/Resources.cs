@@ -70,7 +70,14 @@ namespace UnityEngine
             var key = "prefab:" + path;
             if (s_Cache.TryGetValue(key, out var cached) && cached) return (GameObject)cached;
             var go = new GameObject(Path.GetFileName(path), true) { m_Placeholder = true };
-            if (path.StartsWith("Prefab/UI/")) go.transform.ToRect();
+            // pages, panels and other UI prefabs stretch over their parent, as the real ones do
+            if (path.StartsWith("Prefab/UI/"))
+            {
+                var rt = go.transform.ToRect();
+                rt.m_AnchorMin = Vector2.zero;
+                rt.m_AnchorMax = Vector2.one;
+                rt.m_SizeDelta = Vector2.zero;
+            }
             var file = Path.Combine(root, path + ".prefab");
             if (File.Exists(file))
             {
