@@ -56,13 +56,18 @@ namespace GameHost
             for (float t = 0; t < seconds - 1e-4f; t += Step) PlayerLoop.RunFrame(Step);
         }
 
-        // Active objects whose path ends in the name, the top-most page or panel first.
+        // Active objects whose path ends in the name, the top-most page or panel first;
+        // NAME#i is the i-th of them in the tree's order, when several share the name.
         static List<GameObject> FindAll(string name)
         {
+            int index = -1;
+            var hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index)) name = name.Substring(0, hash);
             var all = new List<GameObject>();
             foreach (var root in GameObject.roots.ToArray())
                 foreach (var go in root.Walk(false))
                     if (Path(go).EndsWith("/" + name.TrimStart('/'))) all.Add(go);
+            if (index >= 0) return index < all.Count ? new List<GameObject> { all[index] } : new List<GameObject>();
             all.Reverse();
             return all;
         }
@@ -136,6 +141,7 @@ namespace GameHost
             return new PointerEventData(EventSystem.current)
             {
                 position = point,
+                pressEventCamera = UIFrame.EventCameraOf(target.transform),
                 pointerCurrentRaycast = new RaycastResult { gameObject = target },
             };
         }
@@ -162,14 +168,19 @@ namespace GameHost
         {
             var error = Find(from, out var fromGo, out var p0);
             if (error != null) return error;
-            var toGo = FindAll(to);
-            if (toGo.Count == 0) return "no active " + to;
-            UIFrame.ScreenPointOf(toGo[0], out var p1);
             var dragGo = ExecuteEvents.GetEventHandler<IDragHandler>(fromGo);
             if (dragGo == null) return "nothing to drag on " + from;
             var data = Pointer(fromGo, p0);
             ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerDownHandler>(fromGo), data, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IBeginDragHandler>(fromGo), data, ExecuteEvents.beginDragHandler);
+            // what to drop on may show only once the drag began (a recycle area)
+            var toGo = FindAll(to);
+            if (toGo.Count == 0)
+            {
+                ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IEndDragHandler>(fromGo), data, ExecuteEvents.endDragHandler);
+                return "no active " + to;
+            }
+            UIFrame.ScreenPointOf(toGo[0], out var p1);
             const int steps = 5;
             for (int i = 1; i <= steps; i++)
             {

@@ -45,6 +45,7 @@ namespace UnityEngine
             UnityPlayer.Deliver();
             RunCoroutines(false);
             Send("LateUpdate");
+            FlushDestroyed();
             UIFrame.AfterLateUpdate();
             RunCoroutines(true);
             FlushDestroyed();

@@ -1,0 +1,59 @@
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+public class MergePageTests
+{
+    static MegreMode.Crtlers.Crtler StartMergePage()
+    {
+        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
+        Host.Start();
+        Host.Wait(3);
+        return MegreMode.Mgr.Instance.ctrler;
+    }
+
+    [Fact]
+    public void APlayerBuysTwoBoatsAndMergesThemByDrag()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        var c = StartMergePage();
+        var gold = Game.Instance.data.gold.Value;
+        for (int i = 0; i < 2; i++)
+        {
+            gold -= c.price.recommendLvPrice.Value;
+            Assert.Null(Host.Tap("buyBtn"));
+            Host.Wait(0.5f);
+        }
+        Assert.Equal(gold, Game.Instance.data.gold.Value);
+        Assert.Contains("msgTxt \"购买成功\"", Host.Tree());
+        Assert.Equal(1, c.items[2].data.lv);
+
+        Assert.Null(Host.Drag("item(Clone)#0", "item(Clone)#2"));
+        Host.Wait(0.5f);
+        Assert.Null(c.items[0]);
+        Assert.Equal(1, c.items[1].data.lv);
+        Assert.Equal(2, c.items[2].data.lv);
+        var tree = Host.Tree();
+        Assert.Contains("lvTxt \"2\"", tree);
+        Assert.Contains("UnlockBoatPanel", tree);
+    }
+
+    [Fact]
+    public void BuyingToastsWhenTheBoardIsFullOrGoldIsShortAndRecyclingFreesASlot()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        var c = StartMergePage();
+        Game.Instance.data.gold.Value = 100000;
+        for (int i = 0; i < 12; i++) Host.Tap("buyBtn");
+        Host.Frame();
+        Assert.Contains("msgTxt \"没有更多位置\"", Host.Tree());
+
+        Assert.Null(Host.Drag("item(Clone)#5", "deleteArea"));
+        Assert.Null(c.items[5]);
+        Game.Instance.data.gold.Value = 10;
+        Host.Tap("buyBtn");
+        Host.Frame();
+        Assert.Contains("msgTxt \"金币不足\"", Host.Tree());
+        Assert.Null(c.items[5]);
+    }
+}
