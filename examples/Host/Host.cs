@@ -118,8 +118,8 @@ namespace GameHost
             foreach (var hit in hits)
             {
                 var top = hit.gameObject;
-                if (Related(top, go)) return null;
-                if (Owner(top) != Owner(go) && FullScreen(top)) return top;
+                if (Related(top, go) || Owner(top) == Owner(go)) return null;
+                if (FullScreen(top)) return top;
             }
             return null;
         }

@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("DOTween")]
 [assembly: InternalsVisibleTo("Host")]
 [assembly: InternalsVisibleTo("AndroidPlugins")]
+[assembly: InternalsVisibleTo("Game.Tests")]
 
 namespace UnityEngine
 {
