@@ -41,15 +41,17 @@ namespace UnityEngine
         static readonly Dictionary<string, Type> s_Classes = new Dictionary<string, Type>();
         static readonly HashSet<Assembly> s_Scanned = new HashSet<Assembly>();
         static bool s_PluginsLoaded;
+        // the player's assemblies: those loaded beside the engine
+        static readonly System.Runtime.Loader.AssemblyLoadContext s_Player = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly);
 
         internal static Type Find(string className)
         {
             if (!s_PluginsLoaded)
             {
                 s_PluginsLoaded = true;
-                try { Assembly.Load("AndroidPlugins"); } catch (Exception) { }
+                try { s_Player.LoadFromAssemblyName(new AssemblyName("AndroidPlugins")); } catch (Exception) { }
             }
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var asm in s_Player.Assemblies)
             {
                 if (!s_Scanned.Add(asm) || !Array.Exists(asm.GetReferencedAssemblies(), n => n.Name == "UnityEngine")) continue;
                 Type[] types;

@@ -107,14 +107,16 @@ namespace UnityEngine
             }
         }
 
+        // A type of the player's assemblies (those loaded beside the engine).
         internal static Type FindType(string name)
         {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            var assemblies = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly).Assemblies.ToArray();
+            foreach (var asm in assemblies)
             {
                 var t = asm.GetType(name);
                 if (t != null) return t;
             }
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            foreach (var asm in assemblies)
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch { continue; }
