@@ -198,6 +198,26 @@ namespace GameHost
             return null;
         }
 
+        // Typing into an input field: its text is replaced and its edit ends.
+        public static string Type(string name, string text)
+        {
+            var error = Find(name, out var target, out _);
+            if (error != null) return error;
+            var field = target.GetComponentInChildren<InputField>();
+            if (field == null) return "no input field on " + name;
+            field.EndEdit(text);
+            return null;
+        }
+
+        // A finger holding the joystick at (x, y) within its circle; (0, 0) lets it go.
+        public static string Stick(float x, float y)
+        {
+            var stick = Object.FindObjectOfType<ETCJoystick>();
+            if (stick == null) return "no joystick";
+            stick.SetAxis(new Vector2(x, y));
+            return null;
+        }
+
         // The screen: the active hierarchy with each Text's text.
         public static string Tree()
         {

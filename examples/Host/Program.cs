@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 namespace GameHost
 {
     // Starts the game and plays the commands a player types, one a line:
-    // tap NAME | drag FROM TO | wait SECONDS | tree | scene NAME | quit
+    // tap NAME | drag FROM TO | stick X Y | type NAME TEXT | wait SECONDS | tree | scene NAME | quit
     static class Program
     {
         static void Main()
@@ -60,13 +60,20 @@ namespace GameHost
                 case "tree":
                     answer = Host.Tree();
                     break;
+                case "stick" when words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)
+                                                    && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var y):
+                    answer = Host.Stick(x, y);
+                    break;
+                case "type" when words.Length >= 2:
+                    answer = Host.Type(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim());
+                    break;
                 case "scene" when words.Length == 2:
                     SceneManager.LoadScene(words[1]);
                     break;
                 case "quit":
                     return false;
                 default:
-                    answer = "commands: tap NAME | drag FROM TO | wait SECONDS | tree | scene NAME | quit";
+                    answer = "commands: tap NAME | drag FROM TO | stick X Y | type NAME TEXT | wait SECONDS | tree | scene NAME | quit";
                     break;
             }
             if (answer != null) System.Console.WriteLine(answer.TrimEnd('\n'));
