@@ -131,6 +131,7 @@ public class PlayPage : UIBase
     {
         maskBtn.gameObject.SetActive(false);
         playGuide.gameObject.SetActive(false);
+        Boat.canJump = true;
         Stage.Instance.StartStage();
         ticker.Run(stageTime);
     }
@@ -147,6 +148,7 @@ public class PlayPage : UIBase
 
     void OnStageEnd(object arg)
     {
+        Boat.canJump = false;
         ticker.Dispose();
     }
 
