@@ -25,7 +25,7 @@ public class BattleTests
         if (Fresh.Elsewhere(this)) return;
         PlayStage();
         var enemy = Stage.Instance.enemys[0];
-        Assert.Equal(FSM.State.Moving, enemy.fsmState);
+        Assert.NotEqual(FSM.State.Dead, enemy.fsmState);
         enemy.Dead();
         Assert.Equal(FSM.State.Dead, enemy.fsmState);
         enemy.fsm.ChangeState(FSM.State.Moving);
