@@ -13,7 +13,7 @@ namespace GameHost
         public const float Step = 1f / 30f;
         static bool _listening;
 
-        // Starts the game as the player does: the "index" scene with its StartUp.
+        // Starts the game as an Android build does: the privacy pre-scene, which goes on to "index".
         public static void Start()
         {
             if (!_listening)
@@ -21,7 +21,7 @@ namespace GameHost
                 SceneManager.sceneLoaded += OnSceneLoaded;
                 _listening = true;
             }
-            SceneManager.LoadScene("index");
+            SceneManager.LoadScene("Privacy");
             PlayerLoop.RunFrame(Step);
         }
 
@@ -30,6 +30,9 @@ namespace GameHost
         {
             switch (scene.name)
             {
+                case "Privacy":
+                    new GameObject("UPASceneHandler").AddComponent<UPASceneHandler>().jumpSceneName = "index";
+                    break;
                 case "index":
                     new GameObject("StartUp").AddComponent<StartUp>();
                     break;

@@ -1,0 +1,86 @@
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class ModuleTests
+{
+    [Fact]
+    public void EveryStartPassesThePrivacySceneIntoIndex()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Host.Start();
+        Assert.Equal("Privacy", SceneManager.GetActiveScene().name);
+        Host.Wait(3);
+        Assert.Equal("index", SceneManager.GetActiveScene().name);
+        Assert.IsType<MegrePage>(Game.Instance.ui.curPage);
+    }
+
+    [Fact]
+    public void TheTycoonRoundTripHandsTheValuesOverAndBackToTheHomePage()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
+        Host.Start();
+        Host.Wait(3);
+        var data = Game.Instance.data;
+        Game.Instance.LeaveTo_Tycoon_FromEnd(4);
+        Host.Wait(2);
+        Assert.Equal("PoolTycoon", SceneManager.GetActiveScene().name);
+        Assert.Equal((ulong)data.gold.Value, TranslateManager.Coins);
+        Assert.Equal(4, OfParty.HumanCountOnFeiji);
+        Assert.Equal(data.UID.Value, OfParty.UserID);
+        Assert.True(OfParty.isSound);
+
+        TranslateManager.Coins = 12345;
+        SceneManager.LoadScene("index");
+        Host.Wait(2);
+        Assert.IsType<HomePage>(Game.Instance.ui.curPage);
+        Assert.Equal(12345, (int)data.gold.Value);
+        Assert.False(data.isLeavingToTycoon.Value);
+    }
+
+    [Fact]
+    public void TheAutoEndDebugFlagEndsAStageWithItsType()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
+        Config.Debug.autoEndStage = true;
+        Config.Debug.autoEndStageType = StageEndContext.Type.Win;
+        Host.Start();
+        Host.Wait(3);
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
+        Host.Wait(3);
+        StageEndContext end = null;
+        Stage.Listen(true, Stage.Event.End, e => end = (StageEndContext)e);
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(3.5f);
+        Assert.Equal(StageEndContext.Type.Win, end.type);
+        Assert.True(end.isValidPlay);
+    }
+
+    [Fact]
+    public void TheStageRankListFollowsTheBoatsHumans()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
+        Host.Start();
+        Host.Wait(3);
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
+        Host.Wait(3);
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(2);
+        var stage = Stage.Instance;
+        var player = stage.player;
+        foreach (var h in stage.humans.Where(h => h.state == Human.State.Flowing).Take(3).ToList())
+            stage.OnBoatHitHuman(player, h);
+        Host.Frame();
+        var row = Object.FindObjectOfType<PlayPage>().GetComponentsInChildren<RankItem>().First(r => r.nameTxt.text == player.data.name);
+        Assert.Equal(player.humanCount.ToString(), row.scoreTxt.text);
+    }
+}
