@@ -22,6 +22,7 @@ public class StageTests
         if (Fresh.Elsewhere(this)) return;
         var page = EnterStage();
         page.stageTime = 8;
+        Stage.Instance.ctx.player.buffs.Add(StageItemType.Shield);
         StageEndContext end = null;
         Stage.Listen(true, Stage.Event.End, e => end = (StageEndContext)e);
         var gold = Game.Instance.data.gold.Value;

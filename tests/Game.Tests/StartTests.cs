@@ -9,6 +9,7 @@ public class StartTests
     {
         if (Fresh.Elsewhere(this)) return;
         Host.Start();
+        Host.Wait(0.2f);
         Assert.Contains("LoadPage", Host.Tree());
         Host.Wait(3);
         Assert.IsType<MegrePage>(Game.Instance.ui.curPage);

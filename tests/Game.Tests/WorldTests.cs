@@ -21,6 +21,7 @@ public class WorldTests
         Assert.Null(Host.Tap("WorldProcessPanel(Clone)/playBtn"));
         for (int round = 0; round < 3; round++)
         {
+            Game.Instance.data.lsBuff.itemShield.Set();
             Host.Wait(5);
             Assert.Equal(StageContext.Type.World, Stage.Instance.ctx.type);
             Assert.Equal(round, Stage.Instance.ctx.worldMatchLv);
