@@ -6,17 +6,11 @@ public class AdTests
 {
     static int paid;
 
-    static void StartGame()
-    {
-        Host.Start();
-        Host.Wait(2);
-    }
-
     [Fact]
     public void RewardedVideoPaysOnlyOnSuccessAndToastsOnFailureOrTimeout()
     {
         if (Fresh.Elsewhere(this)) return;
-        StartGame();
+        Play.MergePage();
         var ad = Game.Instance.ad;
 
         ad.ShowRewardVideo(AdSlot.Lottery, () => paid++);
@@ -43,7 +37,7 @@ public class AdTests
     public void VVipShowsAnInterstitialEveryFourthCheckpointButNotForVvip()
     {
         if (Fresh.Elsewhere(this)) return;
-        StartGame();
+        Play.MergePage();
         var vvip = Game.Instance.vvip;
         int ends = 0;
         for (int i = 0; i < 3; i++) vvip.CheckOnStageEnd(() => ends++);

@@ -6,24 +6,13 @@ using Xunit;
 
 public class BattleTests
 {
-    static void PlayStage()
-    {
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
-        Assert.Null(Host.Tap("playBtn"));
-        Host.Wait(1);
-        Assert.Null(Host.Tap("playBtn"));
-        Host.Wait(3);
-        Assert.Null(Host.Tap("maskBtn"));
-        Host.Frame();
-    }
-
     [Fact]
     public void BoatStateMachineSwitchesOnlyWhereCanSwitchToAllows()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayStage();
+        Play.Stage();
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Frame();
         var enemy = Stage.Instance.enemys[0];
         Assert.NotEqual(FSM.State.Dead, enemy.fsmState);
         enemy.Dead();
@@ -36,7 +25,9 @@ public class BattleTests
     public void ColliderMgrFindsTheOwnerOfACollider()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayStage();
+        Play.Stage();
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Frame();
         var player = Stage.Instance.player;
         Assert.Same(player, ColliderMgr.Instance[player.bodyTE.cld].boat);
         var human = Object.FindObjectOfType<Human>();
@@ -48,7 +39,9 @@ public class BattleTests
     public void ABoatHitByWavesLosesHumansAndSinksWhenNoneIsLeft()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayStage();
+        Play.Stage();
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Frame();
         Host.Wait(2);
         var stage = Stage.Instance;
         var enemy = stage.enemys[0];

@@ -5,20 +5,12 @@ using Xunit;
 
 public class BoostTests
 {
-    static MegreMode.Crtlers.Crtler StartMergePage()
-    {
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
-        return MegreMode.Mgr.Instance.ctrler;
-    }
-
     [Fact]
     public void TheShopSellsALevelForItsPrice()
     {
         if (Fresh.Elsewhere(this)) return;
         PlayerPrefs.SetInt("megre-unlockLv_I", 2);
-        var c = StartMergePage();
+        var c = Play.MergePage();
         Assert.Null(Host.Tap("megreMemu/shopBtn"));
         Host.Wait(1);
         var gold = Game.Instance.data.gold.Value;
@@ -32,7 +24,7 @@ public class BoostTests
     public void ANewLevelUnlocksItsSkinAndItsRewardPaysDiamonds()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMergePage();
+        var c = Play.MergePage();
         c.BuyRecommend();
         c.Drop(0, 1);
         Host.Wait(0.5f);
@@ -47,7 +39,7 @@ public class BoostTests
     public void AutoBuysAndMergesOnItsOwnAfterItsVideo()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMergePage();
+        var c = Play.MergePage();
         Assert.Null(Host.Tap("autoBtn"));
         Host.Wait(10);
         Assert.Contains(Enumerable.Range(0, c.items.Length).Select(i => c.items[i]), i => i != null && i.data.lv >= 2);

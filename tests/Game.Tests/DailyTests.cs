@@ -6,18 +6,11 @@ using Xunit;
 
 public class DailyTests
 {
-    static void StartMergePage()
-    {
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
-    }
-
     [Fact]
     public void SignInPaysDayOneAtOnceTheNextDaysAfterAVideoAndOnlyOncePerDay()
     {
         if (Fresh.Elsewhere(this)) return;
-        StartMergePage();
+        Play.MergePage();
         var data = Game.Instance.data;
         var profit = MegreMode.Mgr.Instance.model.totleProfit.Value;
         var gold = data.gold.Value;
@@ -42,7 +35,7 @@ public class DailyTests
     public void ASpinPaysWhatTheWheelLandsOnAndCountsDownTheDaysSpins()
     {
         if (Fresh.Elsewhere(this)) return;
-        StartMergePage();
+        Play.MergePage();
         Assert.Null(Host.Tap("lotteryBtn"));
         Host.Wait(0.5f);
         var panel = UnityEngine.Object.FindObjectOfType<LotteryPanel>();
@@ -79,7 +72,7 @@ public class DailyTests
     public void MergingALevelTwoBoatMakesItsAchievementClaimableAndMissionsResetOnANewDay()
     {
         if (Fresh.Elsewhere(this)) return;
-        StartMergePage();
+        Play.MergePage();
         var c = MegreMode.Mgr.Instance.ctrler;
         c.BuyRecommend();
         c.Drop(0, 1);

@@ -8,9 +8,7 @@ public class HomeTests
     // The home page is reached through the Tycoon round trip: the end page's helicopter leaves, the module hands back.
     static HomePage ReachHomePage()
     {
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
+        Play.MergePage();
         Game.Instance.LeaveTo_Tycoon_FromEnd(3);
         Host.Wait(2);
         SceneManager.LoadScene("index");
@@ -22,9 +20,7 @@ public class HomeTests
     public void TheShopRaisesVipForGoldPaysTheDailyCurrencyOnceAndToastsWhenMoneyIsShort()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
+        Play.MergePage();
         var data = Game.Instance.data;
         var gold = data.gold.Value;
         Assert.Null(Host.Tap("coinBtn"));

@@ -4,19 +4,11 @@ using Xunit;
 
 public class MergePageTests
 {
-    static MegreMode.Crtlers.Crtler StartMergePage()
-    {
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
-        return MegreMode.Mgr.Instance.ctrler;
-    }
-
     [Fact]
     public void APlayerBuysTwoBoatsAndMergesThemByDrag()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMergePage();
+        var c = Play.MergePage();
         var gold = Game.Instance.data.gold.Value;
         for (int i = 0; i < 2; i++)
         {
@@ -42,7 +34,7 @@ public class MergePageTests
     public void BuyingToastsWhenTheBoardIsFullOrGoldIsShortAndRecyclingFreesASlot()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMergePage();
+        var c = Play.MergePage();
         Game.Instance.data.gold.Value = 100000;
         for (int i = 0; i < 12; i++) Host.Tap("buyBtn");
         Host.Frame();

@@ -6,19 +6,11 @@ using Xunit;
 
 public class MergeTests
 {
-    static MegreMode.Crtlers.Crtler StartMerge()
-    {
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
-        return MegreMode.Mgr.Instance.ctrler;
-    }
-
     [Fact]
     public void BuyingTakesThePriceAndFillsTheFirstEmptySlot()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMerge();
+        var c = Play.MergePage();
         var gold = Game.Instance.data.gold.Value;
         var price = c.price.recommendLvPrice.Value;
         c.BuyRecommend();
@@ -33,7 +25,7 @@ public class MergeTests
     public void MergingTwoBoatsOfALevelMakesOneOfTheNextAndOpensANewLevelOtherwiseSwaps()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMerge();
+        var c = Play.MergePage();
         var model = MegreMode.Mgr.Instance.model;
         c.BuyRecommend();
         c.Drop(0, 1);
@@ -54,7 +46,7 @@ public class MergeTests
     public void RecyclingFreesASlot()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMerge();
+        var c = Play.MergePage();
         c.Delete(0);
         Assert.Null(c.items[0]);
         Assert.Equal(0, (int)MegreMode.Mgr.Instance.model.totleProfit.Value);
@@ -66,7 +58,7 @@ public class MergeTests
     public void NewLevelsOpenForVideoAndDiamondsBeforeGoldAndTheRecommendationFollows()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMerge();
+        var c = Play.MergePage();
         var model = MegreMode.Mgr.Instance.model;
         for (int i = 0; i < 6; i++) c.unlock.UnlockNewLv();
         Assert.Equal(7, model.unlockLv.Value);
@@ -86,7 +78,7 @@ public class MergeTests
     public void AMissionCountsItsEventAndPaysOnce()
     {
         if (Fresh.Elsewhere(this)) return;
-        var c = StartMerge();
+        var c = Play.MergePage();
         var mission = Game.Instance.mission.items[Mission.Type.UnlockBoat];
         Assert.Equal(Mission.Models.Item.State.NOT_CPL, mission.state.Value);
         c.BuyRecommend();

@@ -21,9 +21,7 @@ public class ModuleTests
     public void TheTycoonRoundTripHandsTheValuesOverAndBackToTheHomePage()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
+        Play.MergePage();
         var data = Game.Instance.data;
         Game.Instance.LeaveTo_Tycoon_FromEnd(4);
         Host.Wait(2);
@@ -45,15 +43,9 @@ public class ModuleTests
     public void TheAutoEndDebugFlagEndsAStageWithItsType()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
         Config.Debug.autoEndStage = true;
         Config.Debug.autoEndStageType = StageEndContext.Type.Win;
-        Host.Start();
-        Host.Wait(3);
-        Assert.Null(Host.Tap("playBtn"));
-        Host.Wait(1);
-        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
-        Host.Wait(3);
+        Play.Stage();
         StageEndContext end = null;
         Stage.Listen(true, Stage.Event.End, e => end = (StageEndContext)e);
         Assert.Null(Host.Tap("maskBtn"));
@@ -66,13 +58,7 @@ public class ModuleTests
     public void TheStageRankListFollowsTheBoatsHumans()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
-        Assert.Null(Host.Tap("playBtn"));
-        Host.Wait(1);
-        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
-        Host.Wait(3);
+        Play.Stage();
         Assert.Null(Host.Tap("maskBtn"));
         Host.Wait(2);
         var stage = Stage.Instance;

@@ -4,23 +4,11 @@ using Xunit;
 
 public class StageTests
 {
-    static PlayPage EnterStage()
-    {
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        Host.Start();
-        Host.Wait(3);
-        Assert.Null(Host.Tap("playBtn"));
-        Host.Wait(1);
-        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
-        Host.Wait(3);
-        return Assert.IsType<PlayPage>(Game.Instance.ui.curPage);
-    }
-
     [Fact]
     public void AStagePlayedToTheEndOfItsCountdownShowsItsResultsAndPays()
     {
         if (Fresh.Elsewhere(this)) return;
-        var page = EnterStage();
+        var page = Play.Stage();
         page.stageTime = 8;
         Stage.Instance.ctx.player.buffs.Add(StageItemType.Shield);
         StageEndContext end = null;
@@ -40,7 +28,7 @@ public class StageTests
     public void TheFirstSinkingOffersARevivalWhoseVideoBringsTheBoatBackShielded()
     {
         if (Fresh.Elsewhere(this)) return;
-        EnterStage();
+        Play.Stage();
         Assert.Null(Host.Tap("maskBtn"));
         Host.Wait(1);
         var player = Stage.Instance.player;

@@ -8,12 +8,10 @@ public class WorldTests
     public void ThreeWorldRoundsWonPayTheWorldGoldAndFinishTheChapter()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
         PlayerPrefs.SetInt("playCount_I", 6);
         Config.Debug.autoEndStage = true;
         Config.Debug.autoEndStageType = StageEndContext.Type.Win;
-        Host.Start();
-        Host.Wait(3);
+        Play.MergePage();
         Assert.Null(Host.Tap("playBtn"));
         Host.Wait(1);
         Assert.Null(Host.Tap("worldPlayBtn"));
@@ -40,10 +38,8 @@ public class WorldTests
     public void TheTrialPlaysOneStageInItsSkinWithTimedBuffsWithoutKeepingIt()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
         PlayerPrefs.SetInt("vipLv_I", 1);
-        Host.Start();
-        Host.Wait(3);
+        Play.MergePage();
         var data = Game.Instance.data;
         var using0 = data.usingHumanName.Value;
         Assert.Null(Host.Tap("coinBtn"));

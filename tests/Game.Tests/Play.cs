@@ -1,0 +1,27 @@
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+// How the tests reach the places a player reaches, through the host.
+static class Play
+{
+    // A save past the first-time guide, started up to the merge page; returns the merge board's controller.
+    public static MegreMode.Crtlers.Crtler MergePage()
+    {
+        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
+        Host.Start();
+        Host.Wait(3);
+        return MegreMode.Mgr.Instance.ctrler;
+    }
+
+    // From the merge page's play button to the current chapter's stage, waiting for the tap that starts it.
+    public static PlayPage Stage()
+    {
+        MergePage();
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
+        Host.Wait(3);
+        return Assert.IsType<PlayPage>(Game.Instance.ui.curPage);
+    }
+}
