@@ -4,10 +4,8 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         internal readonly EventSystem eventSystem;
-        internal bool used;
 
         public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
-        internal void Use() => used = true;
     }
 
     public class PointerEventData : BaseEventData
@@ -18,11 +16,6 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public Camera pressEventCamera { get; internal set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-
-        internal RaycastResult pointerPressRaycast;
-        internal Vector2 pressPosition;
-        internal GameObject pointerPress, rawPointerPress, pointerDrag;
-        internal bool eligibleForClick, dragging;
     }
 
     public struct RaycastResult
@@ -34,7 +27,6 @@ namespace UnityEngine.EventSystems
         internal Vector2 screenPosition;
         internal Camera eventCamera;
 
-        internal bool isValid => gameObject != null;
         public override string ToString() => "Name: " + (gameObject != null ? gameObject.name : "null") + " depth: " + depth + " sortingOrder: " + sortingOrder;
     }
 }
