@@ -157,8 +157,13 @@ namespace GameHost
             var data = Pointer(target, point);
             // a finger on a widget lands on its button
             var click = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
-            foreach (var go in target.Walk(false))
-                if (click == null && ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) == go) click = target = go;
+            if (click == null)
+                foreach (var go in target.Walk(false))
+                    if (ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) == go)
+                    {
+                        click = target = go;
+                        break;
+                    }
             ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerDownHandler>(target), data, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerUpHandler>(target), data, ExecuteEvents.pointerUpHandler);
             if (click == null) return "nothing to tap on " + name;

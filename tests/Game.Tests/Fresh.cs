@@ -22,14 +22,12 @@ static class Fresh
         }
     }
 
-    public static string prefsFile => Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS");
-
     // True when the caller is in the runner's load: the test method has then run in a fresh one.
-    public static bool Elsewhere(object test, bool keepPrefs = false, [CallerMemberName] string method = null)
+    public static bool Elsewhere(object test, [CallerMemberName] string method = null)
     {
         var type = test.GetType();
         if (AssemblyLoadContext.GetLoadContext(type.Assembly) != AssemblyLoadContext.Default) return false;
-        if (!keepPrefs) Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
         Environment.SetEnvironmentVariable("UNITY_LOG", "off");
         var ctx = new Context(Path.GetDirectoryName(type.Assembly.Location));
         try

@@ -76,7 +76,7 @@ namespace UnityEngine
         // found among the object's own parts.
         internal static void BindPlaceholder(Component c)
         {
-            if (s_BindDepth > 6) return;
+            if (s_BindDepth > 6 || c.GetType().Assembly == s_Engine) return;
             s_BindDepth++;
             try
             {
@@ -86,7 +86,6 @@ namespace UnityEngine
                     bool isGo = t == typeof(GameObject);
                     if (!isGo && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) continue;
                     if (!Object.IsNull(f.GetValue(c) as Object)) continue;
-                    if (c.GetType().Assembly == s_Engine) continue;
                     if (!isGo && IsRunTimeLink(c, t)) continue;
                     var child = FindDescendant(c.transform, f.Name) ?? c.transform.MakeChild(f.Name);
                     f.SetValue(c, isGo ? (object)child.gameObject : child.gameObject.GetComponent(t));

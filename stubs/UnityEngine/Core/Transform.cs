@@ -83,11 +83,7 @@ namespace UnityEngine
             if (m_Parent != null) m_Parent.m_Children.Remove(this);
             else GameObject.roots.Remove(go);
             m_Parent = parent;
-            if (parent != null)
-            {
-                parent.m_Children.Add(this);
-                if (parent.gameObject.m_Placeholder && !go.m_Placeholder) { }
-            }
+            if (parent != null) parent.m_Children.Add(this);
             else if (!go.m_IsAsset) GameObject.roots.Add(go);
             if (worldPositionStays)
             {
@@ -245,11 +241,10 @@ namespace UnityEngine
         internal void GetWorldCorners(Vector3[] four)
         {
             var r = rect;
-            four[0] = TransformPointLocal(new Vector3(r.xMin, r.yMin, 0));
-            four[1] = TransformPointLocal(new Vector3(r.xMin, r.yMax, 0));
-            four[2] = TransformPointLocal(new Vector3(r.xMax, r.yMax, 0));
-            four[3] = TransformPointLocal(new Vector3(r.xMax, r.yMin, 0));
+            four[0] = TransformPoint(new Vector3(r.xMin, r.yMin, 0));
+            four[1] = TransformPoint(new Vector3(r.xMin, r.yMax, 0));
+            four[2] = TransformPoint(new Vector3(r.xMax, r.yMax, 0));
+            four[3] = TransformPoint(new Vector3(r.xMax, r.yMin, 0));
         }
-        Vector3 TransformPointLocal(Vector3 p) => TransformPoint(p);
     }
 }
