@@ -40,11 +40,18 @@ namespace GameHost
                 case "PoolTycoon":
                     break;
                 default:
-                    // a stage scene: the Stage, and the camera rig that follows the player (enabled by the stage)
+                    // a stage scene: the Stage, the pool whose wall of solid pieces holds the boats in, and the camera
+                    // rig that follows the player (enabled by the stage)
                     new GameObject("Stage").AddComponent<Stage>();
+                    var pool = new GameObject("WaterPool").AddComponent<WaterPool>();
+                    pool.radius = 40;
+                    pool.wall = new GameObject("wall");
+                    pool.wall.transform.SetParent(pool.transform, false);
+                    pool.wall.transform.localScale = new Vector3(1, 4, 2);
+                    pool.wall.AddComponent<Collider>().isTrigger = false;
                     var rig = new GameObject("CameraRig").AddComponent<Camera_PoolIO>();
                     rig.enabled = false;
-                    var camera = new GameObject("Main Camera").AddComponent<Camera>();
+                    var camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
                     camera.transform.SetParent(rig.transform, false);
                     rig.interCamera = camera.transform;
                     break;

@@ -61,4 +61,62 @@ public class StageTests
         Assert.True(data.gold.Value > gold || data.lsBuff.itemSpeed.isValid || data.lsBuff.itemShield.isValid
             || data.lsBuff.humanUp.isValid || data.lsBuff.itemSuperHit.isValid);
     }
+
+    [Fact]
+    public void AnItemASunkBoatDropsGivesThePlayerWhoSailsOverItItsBuffAndTimer()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        var page = Play.Stage();
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(1);
+        Config.Debug.itemType = StageItemType.Speed;
+        var enemy = Stage.Instance.enemys[0];
+        enemy.OnHumanAllDead();
+        var player = Stage.Instance.player;
+        Assert.False(player.playState.speed.isOn);
+        player.transform.position = enemy.transform.position;
+        Host.Wait(0.5f);
+        Assert.True(player.playState.speed.isOn);
+        Assert.Matches("^[0-9]+s$", page.speedBi.timeTxt.text);
+    }
+
+    [Fact]
+    public void AnUnlockedObstacleStandsInThePoolAndThrowsBackABoatThatHitsIt()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetInt("playCount_I", 5);
+        Play.Stage();
+        var ball = Object.FindObjectOfType<ForceElastic_Each>();
+        Assert.NotNull(ball);
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(1);
+        var player = Stage.Instance.player;
+        player.transform.position = ball.transform.position + new Vector3(2, 0, 0);
+        Host.Wait(1);
+        Assert.True(Vector3.Distance(player.transform.position, ball.transform.position) > 4);
+    }
+
+    [Fact]
+    public void ALostStageShowsTheLoseTitleThenTheEndPageWhoseButtonsComeLast()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetInt("playCount_I", 6);
+        Play.Stage();
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(1);
+        var player = Stage.Instance.player;
+        player.SubHuman(player.humanCount + 1);
+        Host.Wait(1.5f);
+        Assert.Null(Host.Tap("RevivePanel(Clone)/giveupBtn"));
+        Host.Wait(0.5f);
+        var tree = Host.Tree();
+        Assert.Contains("loseTitle", tree);
+        Assert.DoesNotContain("winTitle", tree);
+        Assert.DoesNotContain("timesUpTitle", tree);
+        Host.Wait(1);
+        Assert.IsType<EndPage>(Game.Instance.ui.curPage);
+        Assert.NotNull(Host.Tap("continueBtn"));
+        Host.Wait(6);
+        Assert.Null(Host.Tap("continueBtn"));
+    }
 }

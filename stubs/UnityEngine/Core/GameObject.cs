@@ -18,6 +18,8 @@ namespace UnityEngine
         internal Dictionary<string, string> m_View;
         int m_Layer;
 
+        public string tag { get; set; } = "Untagged";
+
         public GameObject(string name) : this(name, false) { }
         internal GameObject() : this("New Game Object", false) { }
 

@@ -87,7 +87,9 @@ namespace UnityEngine
                     if (!isGo && (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract)) continue;
                     if (!Object.IsNull(f.GetValue(c) as Object)) continue;
                     if (!isGo && IsRunTimeLink(c, t)) continue;
-                    var child = FindDescendant(c.transform, f.Name) ?? c.transform.MakeChild(f.Name);
+                    // a component the view file puts on the object itself, or a part of its own
+                    var own = !isGo && c.gameObject.m_View != null && c.gameObject.m_View.ContainsKey(t.Name) ? c.transform : null;
+                    var child = own ?? FindDescendant(c.transform, f.Name) ?? c.transform.MakeChild(f.Name);
                     f.SetValue(c, isGo ? (object)child.gameObject : child.gameObject.GetComponent(t));
                 }
             }

@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public Camera() { s_All.Add(this); }
 
-        // The first enabled Camera on an active GameObject, in creation order.
+        // The first enabled Camera tagged MainCamera on an active GameObject, in creation order.
         public static Camera main
         {
             get
@@ -31,7 +31,7 @@ namespace UnityEngine
                 {
                     var c = s_All[i];
                     if (c.m_Destroyed) { s_All.RemoveAt(i--); continue; }
-                    if (c.isActiveAndEnabled) return c;
+                    if (c.isActiveAndEnabled && c.gameObject.tag == "MainCamera") return c;
                 }
                 return null;
             }

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class StageEndContext
 {
-    public enum Type { Win, Dead, TimesUp, Lose }
+    public enum Type { Win, Dead, TimesUp, Lose = Dead }
     public StageContext ctx;
     public GameObject winBigMesh;
     public GameObject winTempCaremaTarget;
