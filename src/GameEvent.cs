@@ -5,8 +5,6 @@ public enum GameEvent
 {
     OnAppShow,
     OnAppHide,
-    OnAppPause,
-    OnAppResume,
     OnAppKill,
     OnDateChange,
     OnProjectLeave,
@@ -15,4 +13,6 @@ public enum GameEvent
     AdVideoCheck,
     AdVideoShow,
     AdVideoRsl,
+    OnAppPause = OnAppHide,
+    OnAppResume = OnAppShow,
 }

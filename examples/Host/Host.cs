@@ -113,6 +113,12 @@ namespace GameHost
                     blocked = name + " is blocked by " + Path(cover);
                     continue;
                 }
+                // a finger hits only what has a graphic that takes raycasts there
+                if (go.transform is RectTransform && !Hits(go, point))
+                {
+                    blocked = name + " has nothing to hit";
+                    continue;
+                }
                 target = go;
                 return null;
             }
@@ -132,6 +138,13 @@ namespace GameHost
                 if (FullScreen(top)) return top;
             }
             return null;
+        }
+
+        static bool Hits(GameObject go, Vector2 point)
+        {
+            var hits = new List<RaycastResult>();
+            UIFrame.Raycast(point, hits);
+            return hits.Exists(h => h.gameObject.transform.IsChildOf(go.transform));
         }
 
         static bool FullScreen(GameObject go)

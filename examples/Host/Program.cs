@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 namespace GameHost
 {
     // Starts the game and plays the commands a player types, one a line:
-    // tap NAME | drag FROM TO | stick X Y | type NAME TEXT | wait SECONDS | tree | scene NAME | quit
+    // tap NAME | drag FROM TO | stick X Y | type NAME TEXT | wait SECONDS | tree | scene NAME | home | return | quit
     static class Program
     {
         static void Main()
@@ -70,10 +70,16 @@ namespace GameHost
                 case "scene" when words.Length == 2:
                     SceneManager.LoadScene(words[1]);
                     break;
+                case "home":
+                    PlayerLoop.Pause(true);
+                    break;
+                case "return":
+                    PlayerLoop.Pause(false);
+                    break;
                 case "quit":
                     return false;
                 default:
-                    answer = "commands: tap NAME | drag FROM TO | stick X Y | type NAME TEXT | wait SECONDS | tree | scene NAME | quit";
+                    answer = "commands: tap NAME | drag FROM TO | stick X Y | type NAME TEXT | wait SECONDS | tree | scene NAME | home | return | quit";
                     break;
             }
             if (answer != null) System.Console.WriteLine(answer.TrimEnd('\n'));

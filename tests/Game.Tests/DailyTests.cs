@@ -84,6 +84,7 @@ public class DailyTests
         Assert.Null(Host.Tap("missionBtn"));
         Host.Wait(0.5f);
         Assert.Null(Host.Tap("achieveTgl"));
+        Assert.DoesNotContain("missionSR", Host.Tree());
         var item = Array.Find(UnityEngine.Object.FindObjectOfType<MissionPanel>().GetComponentsInChildren<AchieveItem>(), i => i.btnTxt.text != "未完成");
         item.rewardBtn.onClick.Invoke();
         Assert.Equal(diam + 48, Game.Instance.data.diam.Value);

@@ -29,6 +29,20 @@ static class Fresh
         if (AssemblyLoadContext.GetLoadContext(type.Assembly) != AssemblyLoadContext.Default) return false;
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
         Environment.SetEnvironmentVariable("UNITY_LOG", "off");
+        Run(type, method);
+        return true;
+    }
+
+    // The player quits and starts the program again: the test goes on in that method, in a new load that keeps the
+    // PlayerPrefs file.
+    public static void Restart(object test, string method)
+    {
+        UnityEngine.PlayerLoop.Quit();
+        Run(test.GetType(), method);
+    }
+
+    static void Run(Type type, string method)
+    {
         var ctx = new Context(Path.GetDirectoryName(type.Assembly.Location));
         try
         {
@@ -43,6 +57,5 @@ static class Fresh
         {
             ctx.Unload();
         }
-        return true;
     }
 }

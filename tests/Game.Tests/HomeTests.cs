@@ -8,9 +8,7 @@ public class HomeTests
     // The home page is reached through the Tycoon round trip: the end page's helicopter leaves, the module hands back.
     static HomePage ReachHomePage()
     {
-        Play.MergePage();
-        Game.Instance.LeaveTo_Tycoon_FromEnd(3);
-        Host.Wait(2);
+        Play.Tycoon();
         SceneManager.LoadScene("index");
         Host.Wait(2);
         return Assert.IsType<HomePage>(Game.Instance.ui.curPage);
@@ -104,5 +102,18 @@ public class HomeTests
         Assert.Equal("Bob", Game.Instance.data.name.Value);
         Assert.Null(Host.Type("nameIf", ""));
         Assert.Equal("玩家", Game.Instance.data.name.Value);
+    }
+
+    [Fact]
+    public void ASkinDraggedToTheMiddleIsSelectedAndPlayedWith()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetInt("playCount_I", 3);
+        var page = ReachHomePage();
+        Host.Wait(0.5f);
+        Assert.Null(Host.Drag("humanItemPfb(Clone)#1", "humanItemPfb(Clone)#0"));
+        Host.Wait(0.5f);
+        Assert.Equal(1, page.humanSS.curIndex);
+        Assert.Equal("2", page.CollectForCtx().humanSkin.name);
     }
 }

@@ -48,4 +48,15 @@ public class MergePageTests
         Assert.Contains("msgTxt \"金币不足\"", Host.Tree());
         Assert.Null(c.items[5]);
     }
+
+    [Fact]
+    public void LeavingTheAppKeepsTheLeaveTimeAndComingBackTakesItUp()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Play.MergePage();
+        PlayerLoop.Pause(true);
+        Assert.NotEqual(-1, PlayerPrefs.GetInt("megre-leaveTimestamp_I"));
+        PlayerLoop.Pause(false);
+        Assert.Equal(-1, PlayerPrefs.GetInt("megre-leaveTimestamp_I"));
+    }
 }

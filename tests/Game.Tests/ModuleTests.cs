@@ -21,13 +21,10 @@ public class ModuleTests
     public void TheTycoonRoundTripHandsTheValuesOverAndBackToTheHomePage()
     {
         if (Fresh.Elsewhere(this)) return;
-        Play.MergePage();
+        Play.Tycoon();
         var data = Game.Instance.data;
-        Game.Instance.LeaveTo_Tycoon_FromEnd(4);
-        Host.Wait(2);
-        Assert.Equal("PoolTycoon", SceneManager.GetActiveScene().name);
         Assert.Equal((ulong)data.gold.Value, TranslateManager.Coins);
-        Assert.Equal(4, OfParty.HumanCountOnFeiji);
+        Assert.True(OfParty.HumanCountOnFeiji > 0);
         Assert.Equal(data.UID.Value, OfParty.UserID);
         Assert.True(OfParty.isSound);
 
@@ -37,6 +34,24 @@ public class ModuleTests
         Assert.IsType<HomePage>(Game.Instance.ui.curPage);
         Assert.Equal(12345, (int)data.gold.Value);
         Assert.False(data.isLeavingToTycoon.Value);
+    }
+
+    [Fact]
+    public void QuittingInTycoonKeepsTheMoneyItHoldsForTheNextStart()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Play.Tycoon();
+        TranslateManager.Coins = 7543;
+        TranslateManager.Diamonds = 294;
+        Fresh.Restart(this, nameof(StartAfterQuittingInTycoon));
+    }
+
+    public void StartAfterQuittingInTycoon()
+    {
+        Host.Start();
+        Host.Wait(3);
+        Assert.Equal(7543, (int)Game.Instance.data.gold.Value);
+        Assert.Equal(294, (int)Game.Instance.data.diam.Value);
     }
 
     [Fact]

@@ -24,4 +24,20 @@ static class Play
         Host.Wait(3);
         return Assert.IsType<PlayPage>(Game.Instance.ui.curPage);
     }
+
+    // From a stage played to the end of its countdown, the end page's helicopter that flies the boat's people to the
+    // Tycoon module.
+    public static void Tycoon()
+    {
+        var page = Stage();
+        page.stageTime = 3;
+        global::Stage.Instance.ctx.player.buffs.Add(StageItemType.Shield);
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(12);
+        Assert.Null(Host.Tap("UnlockItemPanel(Clone)/closeBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("jumpToTycoonBtn"));
+        Host.Wait(8);
+        Assert.Equal("PoolTycoon", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
 }

@@ -55,4 +55,24 @@ public class WorldTests
         Assert.Equal(ctx.humanSkin.name, Stage.Instance.player.data.humanSkinId);
         Assert.Equal(using0, data.usingHumanName.Value);
     }
+
+    [Fact]
+    public void AWorldRoundPlayedFromTheTrialMapKeepsItsOutfitATrial()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetInt("vipLv_I", 1);
+        PlayerPrefs.SetInt("playCount_I", 6);
+        Play.MergePage();
+        var using0 = Game.Instance.data.usingHumanName.Value;
+        Assert.Null(Host.Tap("coinBtn"));
+        Host.Wait(0.5f);
+        Assert.Null(Host.Tap("siPost"));
+        Host.Wait(2);
+        Assert.Null(Host.Tap("worldPlayBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("WorldProcessPanel(Clone)/playBtn"));
+        Host.Wait(5);
+        Assert.True(Stage.Instance.ctx.isTrial);
+        Assert.Equal(using0, Game.Instance.data.usingHumanName.Value);
+    }
 }

@@ -154,7 +154,10 @@ namespace UnityEngine
         internal Component GrowComponent(Type type)
         {
             if (!m_Placeholder || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return null;
-            return AddComponent(type);
+            var c = AddComponent(type);
+            // a real prefab's button has its image, which takes the finger's raycasts
+            if (c is UI.Selectable s && FindComponent(typeof(UI.Graphic)) == null) s.targetGraphic = (UI.Graphic)AddComponent(typeof(UI.Image));
+            return c;
         }
 
         public Component GetComponent(Type type) => FindComponent(type) ?? GrowComponent(type);

@@ -88,6 +88,16 @@ namespace UnityEngine
             }
         }
 
+        // Sends OnApplicationFocus and OnApplicationPause, as Unity does when the player leaves the app (the phone's
+        // home button) or comes back to it, and keeps PlayerPrefs.
+        public static void Pause(bool paused)
+        {
+            foreach (var message in paused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" })
+                foreach (var b in s_Behaviours.ToArray())
+                    if (!b.m_Destroyed && b.m_Awoken) Lifecycle.Call(b, message, message == "OnApplicationPause" ? paused : !paused);
+            PlayerPrefs.Flush();
+        }
+
         // Sends OnApplicationQuit, as Unity does when the player quits, and keeps PlayerPrefs.
         public static void Quit()
         {

@@ -1,4 +1,5 @@
-// Stand-in for uGUI's Toggle (UnityEngine.UI): isOn, flipped by a click, raises onValueChanged when it changes.
+// Stand-in for uGUI's Toggle and ToggleGroup (UnityEngine.UI): isOn, flipped by a click, raises onValueChanged when it
+// changes; toggles under one group have at most one on, and keep one on unless the group allows switching off.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -14,11 +15,31 @@ namespace UnityEngine.UI
 
         public bool isOn { get => m_IsOn; set => Set(value, true); }
 
+        // A view file holds no references: a toggle's group is the ToggleGroup on its parent.
+        ToggleGroup group => transform.parent == null ? null : transform.parent.gameObject.FindComponent(typeof(ToggleGroup)) as ToggleGroup;
+
         internal void Set(bool value, bool sendCallback)
         {
             if (m_IsOn == value) return;
+            var others = Others();
+            if (!value && others != null && !group.allowSwitchOff && !Array.Exists(others, t => t.m_IsOn)) return;
             m_IsOn = value;
+            if (value && others != null)
+                foreach (var other in others) other.SwitchOff(sendCallback);
             if (sendCallback) onValueChanged?.Invoke(m_IsOn);
+        }
+
+        Toggle[] Others()
+        {
+            var g = group;
+            return g == null ? null : Array.FindAll(g.GetComponentsInChildren<Toggle>(), t => t != this && t.transform.parent == g.transform);
+        }
+
+        void SwitchOff(bool sendCallback)
+        {
+            if (!m_IsOn) return;
+            m_IsOn = false;
+            if (sendCallback) onValueChanged?.Invoke(false);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -26,5 +47,10 @@ namespace UnityEngine.UI
             if (!IsActive() || !IsInteractable()) return;
             isOn = !isOn;
         }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        [SerializeField] internal bool allowSwitchOff;
     }
 }

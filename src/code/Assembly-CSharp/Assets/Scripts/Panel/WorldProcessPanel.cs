@@ -152,6 +152,7 @@ public class WorldProcessPanel : UIPanelBase
 			chapterIndex = ctx.chapterIndex,
 			type = StageContext.Type.World,
 			worldMatchLv = curLv,
+			isTrial = ctx.isTrial,
 		};
 		game.GotoWorld(ctx);
 	}
