@@ -2,9 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Global tuning tables. The StartUp object holds a serialized instance; Set() publishes its tables
-/// to the static members the game reads (Config.Stage.poolRadius, Config.Game.lockFrame, ...).
-/// The statics start with the defaults below, so code running before StartUp.Start reads the same values.
+/// 全局配置 : StartUp 上的实例由 Set() 写到静态成员，静态成员的初始值同下面的默认值
 /// </summary>
 [Serializable]
 public class Config
@@ -116,7 +114,7 @@ public class Config
         public int atkPercentInNear;
     }
 
-    /// <summary>Debug switches (Data.cs: using Debug = Config.Debug). All off by default.</summary>
+    /// <summary>调试开关，默认全关</summary>
     public static class Debug
     {
         [Serializable]
@@ -222,7 +220,7 @@ public class Config
         boatJumpInHome = true,
     };
 
-    /// <summary>Indexed by the stage index (Data.unlock.curValue = playCount): 6 stages per map, 10 maps.</summary>
+    /// <summary>关卡难度，按关卡序号（每张地图 6 关，共 10 张地图）</summary>
     public DifficultyConfig[] difficultyStage = new DifficultyConfig[]
     {
             new DifficultyConfig { enemyCount = 3, startHumanCounts = new int[] { 0, 1, 1 }, maxAimCount = 1, atkPercentInNear = 10 },
@@ -287,7 +285,7 @@ public class Config
             new DifficultyConfig { enemyCount = 6, startHumanCounts = new int[] { 7, 8, 8, 9, 9, 10 }, maxAimCount = 3, atkPercentInNear = 50 },
     };
 
-    /// <summary>Indexed by chapterIndex * 3 + worldMatchLv (3 world-match rounds per chapter), 10 chapters.</summary>
+    /// <summary>世界赛难度，按 chapterIndex * 3 + worldMatchLv（每章 3 轮，共 10 章）</summary>
     public DifficultyConfig[] difficultyWorld = new DifficultyConfig[]
     {
             new DifficultyConfig { enemyCount = 4, startHumanCounts = new int[] { 1, 2, 2, 3 }, maxAimCount = 2, atkPercentInNear = 20 },
@@ -322,10 +320,10 @@ public class Config
             new DifficultyConfig { enemyCount = 6, startHumanCounts = new int[] { 9, 10, 10, 11, 11, 12 }, maxAimCount = 3, atkPercentInNear = 60 },
     };
 
-    /// <summary>Extra start humans per VIP level (index = Data.vipLv; 0 = no VIP).</summary>
+    /// <summary>各 VIP 等级多给的初始人数（0 为非 VIP）</summary>
     public int[] vipHumanUp = new int[] { 0, 2, 4, 6, 8, 10 };
 
-    /// <summary>Camera distance (x Camera.fbDisPreLv) per boat pose level 0..4, proportional to the boat scale 1..1.8.</summary>
+    /// <summary>各造型等级的相机距离（乘 Camera.fbDisPreLv）</summary>
     public float[] cameraLvZoom = new float[] { 10, 12, 14, 16, 18 };
 
     public void Set()

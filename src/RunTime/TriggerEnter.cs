@@ -1,9 +1,6 @@
 using System;
 using UnityEngine;
 
-/// <summary>
-/// Hands the OnTriggerEnter of its own collider to onEnter.
-/// </summary>
 public class TriggerEnter : MonoBehaviour
 {
     public event Action<Collider> onEnter;

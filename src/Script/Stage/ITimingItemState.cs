@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// A buff that is on for a time (BoatNS.TimingItemState): its state, its changes and its remaining time.
+/// 限时 buff 的状态和剩余时间
 /// </summary>
 public interface ITimingItemState : IDisposable
 {

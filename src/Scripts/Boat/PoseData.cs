@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Where one human stands on the boat (local to the boat's poseRoot or waitRoot) and the clip it plays there.
+/// 船上一个人的站位（poseRoot 或 waitRoot 下的本地坐标）和动作
 /// </summary>
 [Serializable]
 public class PoseData
@@ -13,7 +13,7 @@ public class PoseData
     public string clipName;
 
     /// <summary>
-    /// Json/PoseConfig: the wait places in the order humans fill them, and the formations of pose levels 1, 2, ... each larger than the last.
+    /// Json/PoseConfig : 等待位（按上船顺序）和各造型等级的站位
     /// </summary>
     [Serializable]
     class PoseConfig
@@ -23,7 +23,7 @@ public class PoseData
     }
 
     /// <summary>
-    /// The pose levels from 0 (nobody in formation) up, linked by prev/next; the last level's next has a size no count reaches.
+    /// 造型等级，从 0 级（没有人）起用 prev/next 相连，最后一级的 next 永远达不到
     /// </summary>
     public static PoseGroupData[] NonSerialize(string json, out PoseData[] waitConfig)
     {

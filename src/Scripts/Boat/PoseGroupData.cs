@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The formation of one pose level: size humans at datas; prev/next are the levels below and above.
+/// 一个造型等级的站位，prev/next 为上下一级
 /// </summary>
 [Serializable]
 public class PoseGroupData

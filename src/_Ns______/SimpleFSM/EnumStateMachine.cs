@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace EnumFSM
 {
     /// <summary>
-    /// An enum-keyed state machine: ChangeState asks the current state CanSwitchTo, ChangeStateForce does not.
+    /// 状态机 : ChangeState 先问当前状态 CanSwitchTo，ChangeStateForce 直接切换
     /// </summary>
     public class StateMachine<TEnum> where TEnum : Enum
     {

@@ -1,7 +1,7 @@
 namespace EnemyAI
 {
     /// <summary>
-    /// What an enemy boat is doing about the player (EnemyAI.Context.actionType).
+    /// 敌船对玩家的行动
     /// </summary>
     public enum ActionType
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A collider registered in ColliderMgr and the stage object it belongs to (the one that matches type).
+/// 注册到 ColliderMgr 的碰撞体和它所属的对象（与 type 对应）
 /// </summary>
 public class ColliderInfo
 {

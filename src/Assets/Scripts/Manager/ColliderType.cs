@@ -1,5 +1,5 @@
 /// <summary>
-/// What a collider registered in ColliderMgr belongs to.
+/// 碰撞体所属对象的类型
 /// </summary>
 public enum ColliderType
 {

@@ -74,7 +74,7 @@ public static class Timer
         return item.id;
     }
 
-    // handlers may set or clear timers: walk a copy, skip the cleared ones; a timer starts on the frame after it is set
+    // 回调里可能增删计时器 : 遍历副本，跳过已清除的；新计时器下一帧才开始
     static void Tick(bool isFixed, float dt)
     {
         _ticking.Clear();

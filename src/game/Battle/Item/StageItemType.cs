@@ -1,6 +1,5 @@
 /// <summary>
-/// Stage item (drop / buff) types; the names are the prefab names under Resources/Prefab/Stage/Item/ and the names in Json/StageItem.
-/// Grouped as DropItem maps them: buffs, boat widgets, actions.
+/// 关卡道具，名字即 Resources/Prefab/Stage/Item/ 下的预制体名
 /// </summary>
 public enum StageItemType
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Boat widget items (the StageItemType values DropItem maps to Widget); the names are the prefab names under Resources/Prefab/Stage/BoatWidgetItem/.
+/// 船挂件道具，名字即 Resources/Prefab/Stage/BoatWidgetItem/ 下的预制体名
 /// </summary>
 public enum StateItemType_Widget
 {

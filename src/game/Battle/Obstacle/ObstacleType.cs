@@ -1,5 +1,5 @@
 /// <summary>
-/// Obstacle types; the names are the prefab names under Resources/Prefab/Stage/Obstacle/ and the names in Json/Obstacle.
+/// 障碍物，名字即 Resources/Prefab/Stage/Obstacle/ 下的预制体名
 /// </summary>
 public enum ObstacleType
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// Effect types; the names are the prefab names under Resources/Prefab/FX/ and the keys of the effect pools.
+/// 特效，名字即 Resources/Prefab/FX/ 下的预制体名
 /// </summary>
 public enum FX
 {
