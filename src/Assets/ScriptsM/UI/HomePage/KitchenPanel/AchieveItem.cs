@@ -27,13 +27,13 @@ public class AchieveItem : MonoBehaviour
         SetInfo();
         bonueTxt.text = model.cfg.reward;
     }
-    private void On_item_cur_VC(int nv, int ov)
+    private void On_item_cur_VC(int ov, int nv)
     {
-        SetPcs(nv, model.cfg.target);
+        SetPcs(ov, model.cfg.target);
     }
-    private void On_item_state_VC(int nv, int ov)
+    private void On_item_state_VC(int ov, int nv)
     {
-        switch ((ItemState)nv)
+        switch ((ItemState)ov)
         {
             case ItemState.unfull:
                 btnTxt.text = "未完成";
