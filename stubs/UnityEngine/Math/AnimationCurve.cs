@@ -24,15 +24,6 @@ namespace UnityEngine
         public WeightedMode weightedMode;
         public int tangentMode;
 
-        internal Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
-        internal Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-            inWeight = kDefaultWeight; outWeight = kDefaultWeight;
-            weightedMode = WeightedMode.None; tangentMode = 0;
-        }
-
         public Keyframe(float time, float value, float inTangent, float outTangent, float inWeight, float outWeight)
         {
             this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
@@ -66,41 +57,6 @@ namespace UnityEngine
                 for (int i = 0; i < order.Length; i++) sorted[i] = list[order[i]];
                 m_Curve = sorted;
             }
-        }
-
-        internal int length { get { return m_Curve.Length; } }
-
-        internal Keyframe this[int index] { get { return m_Curve[index]; } }
-
-        internal int AddKey(Keyframe key)
-        {
-            List<Keyframe> list = new List<Keyframe>(m_Curve);
-            int i = 0;
-            while (i < list.Count && list[i].time < key.time) i++;
-            if (i < list.Count && list[i].time == key.time) return -1;
-            list.Insert(i, key);
-            m_Curve = list.ToArray();
-            return i;
-        }
-
-        internal int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-        internal static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            float tangent = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, tangent), new Keyframe(timeEnd, valueEnd, tangent, 0f));
-        }
-
-        internal static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return Linear(timeStart, value, timeEnd, value);
-        }
-
-        internal static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
 
         // Value of the curve at time; clamped to the first/last key outside the key range.

@@ -24,22 +24,6 @@ namespace UnityEngine
             m_Center = min + m_Extents;
         }
 
-        internal void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-
-        internal void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.m_Center - bounds.m_Extents);
-            Encapsulate(bounds.m_Center + bounds.m_Extents);
-        }
-
-        internal void Expand(float amount)
-        {
-            amount *= 0.5f;
-            m_Extents = m_Extents + new Vector3(amount, amount, amount);
-        }
-
-        internal void Expand(Vector3 amount) { m_Extents = m_Extents + amount * 0.5f; }
-
         internal bool Intersects(Bounds bounds)
         {
             Vector3 aMin = min, aMax = max, bMin = bounds.min, bMax = bounds.max;
@@ -61,8 +45,6 @@ namespace UnityEngine
             Vector3 lo = min, hi = max;
             return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
         }
-
-        internal float SqrDistance(Vector3 point) { return (ClosestPoint(point) - point).sqrMagnitude; }
 
         public override string ToString()
         {

@@ -14,8 +14,6 @@ namespace UnityEngine
 
         internal Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-        internal Color ToColor() { return new Color(r / 255f, g / 255f, b / 255f, a / 255f); }
-
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);

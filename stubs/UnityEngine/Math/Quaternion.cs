@@ -61,8 +61,6 @@ namespace UnityEngine
             return FromBasis(xAxis, yAxis, zAxis);
         }
 
-        internal static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
         // Rotation whose matrix has the columns x, y, z (an orthonormal basis).
         internal static Quaternion FromBasis(Vector3 x, Vector3 y, Vector3 z)
         {
@@ -147,15 +145,6 @@ namespace UnityEngine
 
         internal static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-        internal static float Angle(Quaternion a, Quaternion b)
-        {
-            float dot = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return dot > 1f - kEpsilon ? 0f : (float)Math.Acos(dot) * 2f * Mathf.Rad2Deg;
-        }
-
-        // Unity's Quaternion == (the operator itself is not part of the stand-in's public surface).
-        internal static bool Approximately(Quaternion a, Quaternion b) { return Dot(a, b) > 1f - kEpsilon; }
-
         internal static Quaternion Inverse(Quaternion rotation)
         {
             float n = Dot(rotation, rotation);
@@ -169,43 +158,6 @@ namespace UnityEngine
             float mag = (float)Math.Sqrt(Dot(q, q));
             if (mag < Mathf.Epsilon) return identity;
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
-        }
-
-        internal void Normalize() { this = Normalize(this); }
-        internal Quaternion normalized { get { return Normalize(this); } }
-
-        internal static Quaternion Lerp(Quaternion a, Quaternion b, float t) { return LerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        internal static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            float sign = Dot(a, b) < 0f ? -1f : 1f;
-            return Normalize(new Quaternion(
-                a.x + (b.x * sign - a.x) * t,
-                a.y + (b.y * sign - a.y) * t,
-                a.z + (b.z * sign - a.z) * t,
-                a.w + (b.w * sign - a.w) * t));
-        }
-
-        internal static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-        internal static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            a = Normalize(a); b = Normalize(b);
-            double dot = Dot(a, b);
-            if (dot < 0.0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
-            if (dot > 0.9995) return LerpUnclamped(a, b, t);
-            double theta = Math.Acos(Math.Min(dot, 1.0));
-            double sinTheta = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1.0 - t) * theta) / sinTheta);
-            float wb = (float)(Math.Sin(t * theta) / sinTheta);
-            return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
-        }
-
-        internal static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            if (angle == 0f) return to;
-            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
         }
 
         internal static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
@@ -222,15 +174,6 @@ namespace UnityEngine
             }
             Vector3 c = Vector3.Cross(from, to);
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + dot));
-        }
-
-        internal void ToAngleAxis(out float angle, out Vector3 axis)
-        {
-            Quaternion q = Normalize(this);
-            if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            angle = 2f * (float)Math.Acos(Math.Min(q.w, 1f)) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(Math.Max(0f, 1f - q.w * q.w));
-            axis = s < 1e-6f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
         }
 
         public override string ToString()
