@@ -15,7 +15,6 @@ namespace UnityEngine
         public override string name { get => m_GameObject != null ? m_GameObject.name : base.name; set { if (m_GameObject != null) m_GameObject.name = value; } }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        internal Component GetComponent(Type type) => m_GameObject.GetComponent(type);
 
         public T GetComponentInChildren<T>()
         {
@@ -124,7 +123,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return Time.time >= m_WaitUntil;
                 case Coroutine c: return c.finished;
                 case AsyncOperation op: return op.isDone;
-                case WaitUntil wu: return wu.m_Predicate();
                 default: return Time.frameCount > m_WaitFrame;
             }
         }
@@ -149,7 +147,6 @@ namespace UnityEngine
                 m_Wait = cur;
                 m_WaitFrame = Time.frameCount;
                 if (cur is WaitForSeconds ws) m_WaitUntil = Time.time + ws.m_Seconds;
-                if (cur is WaitUntil wu && wu.m_Predicate()) continue;
                 return;
             }
         }
@@ -162,10 +159,4 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public sealed class WaitUntil : YieldInstruction
-    {
-        internal readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-    }
 }

@@ -46,16 +46,6 @@ namespace UnityEngine
 
         public bool activeSelf => m_ActiveSelf;
 
-        internal bool inScene
-        {
-            get
-            {
-                var t = transform;
-                while (t.m_Parent != null) t = t.m_Parent;
-                return !t.gameObject.m_IsAsset;
-            }
-        }
-
         public bool activeInHierarchy
         {
             get

@@ -44,7 +44,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) { if (values.Remove(key)) s_Dirty = true; }
-        internal static void DeleteAll() { values.Clear(); s_Dirty = true; }
 
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, (double)value);

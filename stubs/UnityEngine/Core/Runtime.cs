@@ -12,22 +12,18 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float s_DeltaTime, s_Time, s_UnscaledTime, s_UnscaledDelta;
+        static float s_DeltaTime, s_Time;
         static int s_FrameCount;
         internal static bool s_InFixed;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime => s_InFixed ? fixedDeltaTime : s_DeltaTime;
         public static float time => s_Time;
-        internal static float unscaledTime => s_UnscaledTime;
-        internal static float unscaledDeltaTime => s_UnscaledDelta;
         public static int frameCount => s_FrameCount;
 
         internal static void BeginFrame(float realDelta)
         {
             s_FrameCount++;
-            s_UnscaledDelta = realDelta;
-            s_UnscaledTime += realDelta;
             s_DeltaTime = Math.Min(realDelta, 0.3333333f) * timeScale;
             s_Time += s_DeltaTime;
         }

@@ -1,13 +1,12 @@
 // Stand-in for Unity's Transform and RectTransform (UnityEngine): hierarchy, local/world space, RectTransform geometry.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal List<Transform> m_Children = new List<Transform>();
@@ -21,7 +20,6 @@ namespace UnityEngine
         internal Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount => m_Children.Count;
         public Transform GetChild(int index) => m_Children[index];
-        public IEnumerator GetEnumerator() => m_Children.ToArray().GetEnumerator();
 
         public virtual Vector3 localPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Quaternion localRotation { get => m_LocalRotation; set => m_LocalRotation = value; }
@@ -41,7 +39,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
-        internal Vector3 right => rotation * new Vector3(1, 0, 0);
         internal Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
         internal Vector3 TransformPoint(Vector3 p)

@@ -61,16 +61,5 @@ namespace UnityEngine.EventSystems
                 if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
             return null;
         }
-
-        // Executes on the first of root and its ancestors that handles T; returns that object.
-        internal static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
-        {
-            if (root == null) return null;
-            var chain = new List<GameObject>();
-            for (var t = root.transform; t != null; t = t.parent) chain.Add(t.gameObject);
-            foreach (var go in chain)
-                if (Execute(go, eventData, functor)) return go;
-            return null;
-        }
     }
 }

@@ -15,8 +15,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() => m_Calls?.Clear();
 
-        internal int listenerCount => m_Calls == null ? 0 : m_Calls.Count;
-
         internal void AddCall(Delegate call)
         {
             if (call == null) return;

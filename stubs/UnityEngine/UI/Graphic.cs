@@ -15,9 +15,6 @@ namespace UnityEngine.UI
 
         public RectTransform rectTransform => transform as RectTransform;
 
-        // The nearest enabled Canvas this graphic is drawn by.
-        internal Canvas canvas => UIFrame.CanvasOf(transform);
-
         protected override void OnEnable() { base.OnEnable(); SetAllDirty(); }
 
         public virtual void SetAllDirty() { m_Dirty = true; }
@@ -59,9 +56,6 @@ namespace UnityEngine.UI
         internal readonly List<int> indices = new List<int>();
 
         public VertexHelper() { }
-
-        internal int currentVertCount => verts.Count;
-        internal int currentIndexCount => indices.Count;
 
         public void Clear() { verts.Clear(); indices.Clear(); }
         public void AddVert(UIVertex v) => verts.Add(v);
