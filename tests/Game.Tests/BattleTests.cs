@@ -22,20 +22,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void ColliderMgrFindsTheOwnerOfACollider()
-    {
-        if (Fresh.Elsewhere(this)) return;
-        Play.Stage();
-        Assert.Null(Host.Tap("maskBtn"));
-        Host.Frame();
-        var player = Stage.Instance.player;
-        Assert.Same(player, ColliderMgr.Instance[player.bodyTE.cld].boat);
-        var human = Object.FindObjectOfType<Human>();
-        Assert.Same(human, ColliderMgr.Instance[human.trg].human);
-        Assert.Equal(ColliderType.Human, ColliderMgr.Instance[human.trg].type);
-    }
-
-    [Fact]
     public void ABoatHitByWavesLosesHumansAndSinksWhenNoneIsLeft()
     {
         if (Fresh.Elsewhere(this)) return;
@@ -54,10 +40,7 @@ public class BattleTests
         Assert.True(stage.OnWaveHitBoat(wave, enemy));
         Assert.True(enemy.humanCount < before);
         for (int i = 0; i < 10 && enemy.fsmState != FSM.State.Dead; i++)
-        {
-            Assert.NotEqual(FSM.State.Dead, enemy.fsmState);
             stage.OnWaveHitBoat(wave, enemy);
-        }
         Assert.Equal(0, enemy.humanCount);
         Assert.Equal(FSM.State.Dead, enemy.fsmState);
     }

@@ -15,7 +15,7 @@ public class DataTests
         Assert.Equal(29, cfg.boatSkin[29].index);
         Assert.NotEmpty(cfg.item);
         Assert.NotEmpty(cfg.obstacle);
-        Assert.NotEmpty(cfg.reward == null ? null : cfg.unlockJO);
+        Assert.NotEmpty(cfg.unlockJO);
         Assert.Null(cfg.exp[0]);
         Assert.Equal(1, cfg.exp[1].Level);
         Assert.All(cfg.humanSkinEx, ex => Assert.Contains(cfg.humanSkin, h => h.name == ex.name));

@@ -4,6 +4,10 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
+using Xunit;
+
+// The tests share the process's environment (the PlayerPrefs file's path), so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // A game test runs in its own load of the engine, the game and the host, as a new start of the program:
 // no static state carries over from another test. PlayerPrefs go to a file of the test's own.

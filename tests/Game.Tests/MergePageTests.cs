@@ -17,6 +17,8 @@ public class MergePageTests
             Host.Wait(0.5f);
         }
         Assert.Equal(gold, Game.Instance.data.gold.Value);
+        var lv1 = MegreMode.Mgr.Instance.model.lvs[1];
+        Assert.Equal(lv1.config.unitPrice * System.Math.Pow(lv1.config.unitPriceIncCoef, 2), lv1.price.Value);
         Assert.Contains("msgTxt \"购买成功\"", Host.Tree());
         Assert.Equal(1, c.items[2].data.lv);
 
@@ -58,5 +60,51 @@ public class MergePageTests
         Assert.NotEqual(-1, PlayerPrefs.GetInt("megre-leaveTimestamp_I"));
         PlayerLoop.Pause(false);
         Assert.Equal(-1, PlayerPrefs.GetInt("megre-leaveTimestamp_I"));
+    }
+
+    [Fact]
+    public void EveryFifthGoldPurchaseOfALevelThreeBoatOffersTwoLevelsMoreForAVideo()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetInt("megre-unlockLv_I", 9);
+        var c = Play.MergePage();
+        Game.Instance.data.gold.Value = 1e12;
+        var lv3 = MegreMode.Mgr.Instance.model.lvs[3];
+        for (int i = 0; i < 5; i++) c.Buy(lv3);
+        Host.Wait(0.5f);
+        Assert.Null(Host.Tap("MegreFreeLvUpPanel(Clone)/adBtn"));
+        Host.Wait(2);
+        Assert.Equal(5, c.items[5].data.lv);
+    }
+
+    [Fact]
+    public void TheFloatingBonusPaysItsCoinsForAVideo()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Play.MergePage();
+        var flow = Object.FindObjectOfType<MegreMode.Views.FlowItem>();
+        Host.Wait(flow.waitTime + 1);
+        var gold = Game.Instance.data.gold.Value;
+        var bonus = flow.bonus;
+        Assert.Null(Host.Tap("underItem/itemBtn"));
+        Host.Wait(4);
+        Assert.True(Game.Instance.data.gold.Value >= gold + bonus / 50 * 50);
+    }
+
+    [Fact]
+    public void AnHourAwayAfterQuittingPaysOfflineEarningsAtTheNextStart()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Play.MergePage();
+        Fresh.Restart(this, nameof(StartAnHourLater));
+    }
+
+    public void StartAnHourLater()
+    {
+        PlayerPrefs.SetInt("megre-leaveTimestamp_I", PlayerPrefs.GetInt("megre-leaveTimestamp_I") - 3600);
+        Play.MergePage();
+        Assert.Contains("欢迎回来", Host.Tree());
+        var away = MegreMode.Mgr.Instance.model.totleProfit.Value * (0.2 * 3600 / 5);
+        Assert.True(Game.Instance.data.gold.Value >= 5000 + away);
     }
 }

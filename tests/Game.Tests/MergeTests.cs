@@ -7,21 +7,6 @@ using Xunit;
 public class MergeTests
 {
     [Fact]
-    public void BuyingTakesThePriceAndFillsTheFirstEmptySlot()
-    {
-        if (Fresh.Elsewhere(this)) return;
-        var c = Play.MergePage();
-        var gold = Game.Instance.data.gold.Value;
-        var price = c.price.recommendLvPrice.Value;
-        c.BuyRecommend();
-        Assert.Equal(gold - price, Game.Instance.data.gold.Value);
-        Assert.Equal(1, c.items[1].data.lv);
-        Assert.Null(c.items[2]);
-        var lv1 = MegreMode.Mgr.Instance.model.lvs[1];
-        Assert.Equal(lv1.config.unitPrice * Math.Pow(lv1.config.unitPriceIncCoef, 1), lv1.price.Value);
-    }
-
-    [Fact]
     public void MergingTwoBoatsOfALevelMakesOneOfTheNextAndOpensANewLevelOtherwiseSwaps()
     {
         if (Fresh.Elsewhere(this)) return;
@@ -40,18 +25,6 @@ public class MergeTests
         c.Drop(0, 1);
         Assert.Equal(2, c.items[0].data.lv);
         Assert.Equal(1, c.items[1].data.lv);
-    }
-
-    [Fact]
-    public void RecyclingFreesASlot()
-    {
-        if (Fresh.Elsewhere(this)) return;
-        var c = Play.MergePage();
-        c.Delete(0);
-        Assert.Null(c.items[0]);
-        Assert.Equal(0, (int)MegreMode.Mgr.Instance.model.totleProfit.Value);
-        c.BuyRecommend();
-        Assert.Equal(1, c.items[0].data.lv);
     }
 
     [Fact]

@@ -25,15 +25,25 @@ static class Play
         return Assert.IsType<PlayPage>(Game.Instance.ui.curPage);
     }
 
+    // A stage played to the end of a short countdown by a shielded player who picks up the most people, up to its end
+    // page and the first popup there.
+    public static void EndPage()
+    {
+        var page = Stage();
+        page.stageTime = 3;
+        var stage = global::Stage.Instance;
+        stage.ctx.player.buffs.Add(StageItemType.Shield);
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(1);
+        foreach (var h in stage.humans.FindAll(h => h.state == Human.State.Flowing).GetRange(0, 5)) stage.OnBoatHitHuman(stage.player, h);
+        Host.Wait(14);
+    }
+
     // From a stage played to the end of its countdown, the end page's helicopter that flies the boat's people to the
     // Tycoon module.
     public static void Tycoon()
     {
-        var page = Stage();
-        page.stageTime = 3;
-        global::Stage.Instance.ctx.player.buffs.Add(StageItemType.Shield);
-        Assert.Null(Host.Tap("maskBtn"));
-        Host.Wait(12);
+        EndPage();
         Assert.Null(Host.Tap("UnlockItemPanel(Clone)/closeBtn"));
         Host.Wait(1);
         Assert.Null(Host.Tap("jumpToTycoonBtn"));

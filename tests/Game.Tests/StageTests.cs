@@ -44,22 +44,52 @@ public class StageTests
     }
 
     [Fact]
-    public void AKeyOpensAChestThatPaysItsPrize()
+    public void TheKeyThatFillsTheBarOpensTheChestsWhereAKeyPaysAPrize()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetString("guideStep_S", GuideCtrler.STEP_CPL);
-        PlayerPrefs.SetInt("keyCount_I", 3);
-        Host.Start();
-        Host.Wait(3);
+        PlayerPrefs.SetInt("keyCount_I", 2);
+        Play.EndPage();
         var data = Game.Instance.data;
+        Assert.Equal(3, data.keyCount.Value);
         var gold = data.gold.Value;
-        Game.Instance.ui.ShowPanel(UIName.ChestPanel);
-        Host.Frame();
-        Assert.Null(Host.Tap("itemPfb(Clone)#0"));
+        Assert.Null(Host.Tap("itemRoot/itemPfb(Clone)#0"));
         Host.Wait(2);
         Assert.Equal(2, data.keyCount.Value);
         Assert.True(data.gold.Value > gold || data.lsBuff.itemSpeed.isValid || data.lsBuff.itemShield.isValid
             || data.lsBuff.humanUp.isValid || data.lsBuff.itemSuperHit.isValid);
+    }
+
+    [Fact]
+    public void AnUnlockShownOnTheEndPagePaysItsVideoBonusThenTheButtonsShow()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Play.EndPage();
+        Assert.Contains("UnlockItemPanel", Host.Tree());
+        var data = Game.Instance.data;
+        var gold = data.gold.Value;
+        var bonus = data.currency.GetStageTotleRankGold(1) + data.currency.GetStageKillRankGold(1);
+        Assert.Null(Host.Tap("UnlockItemPanel(Clone)/adBtn"));
+        Host.Wait(4);
+        Assert.Equal(gold + bonus / 50 * 50, data.gold.Value);
+        Assert.Null(Host.Tap("continueBtn"));
+    }
+
+    [Fact]
+    public void AChapterReachedPaysItsDiamondsOnTheMapAndAgainForAVideo()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        PlayerPrefs.SetInt("playCount_I", 6);
+        PlayerPrefs.SetInt("isCptUp_B", 1);
+        Play.MergePage();
+        var data = Game.Instance.data;
+        var diam = data.diam.Value;
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(1);
+        Assert.Equal(diam + 900, data.diam.Value);
+        Assert.Null(Host.Tap("UnlockCptPanel(Clone)/adBtn"));
+        Host.Wait(2);
+        Assert.Equal(diam + 1800, data.diam.Value);
+        Assert.False(data.isCptUp.Value);
     }
 
     [Fact]
