@@ -107,14 +107,16 @@ namespace GameHost
             foreach (var go in found)
             {
                 UIFrame.ScreenPointOf(go, out point);
-                var cover = Cover(go, point);
+                var hits = new List<RaycastResult>();
+                UIFrame.Raycast(point, hits);
+                var cover = Cover(go, hits);
                 if (cover != null)
                 {
                     blocked = name + " is blocked by " + Path(cover);
                     continue;
                 }
                 // a finger hits only what has a graphic that takes raycasts there
-                if (go.transform is RectTransform && !Hits(go, point))
+                if (go.transform is RectTransform && !hits.Exists(h => h.gameObject.transform.IsChildOf(go.transform)))
                 {
                     blocked = name + " has nothing to hit";
                     continue;
@@ -125,12 +127,11 @@ namespace GameHost
             return blocked;
         }
 
-        // What covers the object at that point: a full-screen graphic of another page or panel above it (a modal
-        // panel's mask, the input block). Parts of placeholder views all sit at the centre, so only those count.
-        static GameObject Cover(GameObject go, Vector2 point)
+        // What covers the object among the raycast's hits at its point: a full-screen graphic of another page or panel
+        // above it (a modal panel's mask, the input block). Parts of placeholder views all sit at the centre, so only
+        // those count.
+        static GameObject Cover(GameObject go, List<RaycastResult> hits)
         {
-            var hits = new List<RaycastResult>();
-            UIFrame.Raycast(point, hits);
             foreach (var hit in hits)
             {
                 var top = hit.gameObject;
@@ -138,13 +139,6 @@ namespace GameHost
                 if (FullScreen(top)) return top;
             }
             return null;
-        }
-
-        static bool Hits(GameObject go, Vector2 point)
-        {
-            var hits = new List<RaycastResult>();
-            UIFrame.Raycast(point, hits);
-            return hits.Exists(h => h.gameObject.transform.IsChildOf(go.transform));
         }
 
         static bool FullScreen(GameObject go)

@@ -25,6 +25,17 @@ static class Play
         return Assert.IsType<PlayPage>(Game.Instance.ui.curPage);
     }
 
+    // A VIP level bought in the shop, which opens the outfit trial's map.
+    public static void TrialMap()
+    {
+        PlayerPrefs.SetInt("vipLv_I", 1);
+        MergePage();
+        Assert.Null(Host.Tap("coinBtn"));
+        Host.Wait(0.5f);
+        Assert.Null(Host.Tap("siPost"));
+        Host.Wait(2);
+    }
+
     // A stage played to the end of a short countdown by a shielded player who picks up the most people, up to its end
     // page and the first popup there.
     public static void EndPage()

@@ -38,14 +38,9 @@ public class WorldTests
     public void TheTrialPlaysOneStageInItsSkinWithTimedBuffsWithoutKeepingIt()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetInt("vipLv_I", 1);
-        Play.MergePage();
+        Play.TrialMap();
         var data = Game.Instance.data;
         var using0 = data.usingHumanName.Value;
-        Assert.Null(Host.Tap("coinBtn"));
-        Host.Wait(0.5f);
-        Assert.Null(Host.Tap("siPost"));
-        Host.Wait(2);
         Assert.True(data.lsBuff.humanUp.isValid && data.lsBuff.itemSpeed.isValid && data.lsBuff.itemSuperHit.isValid);
         Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
         Host.Wait(3);
@@ -60,14 +55,9 @@ public class WorldTests
     public void AWorldRoundPlayedFromTheTrialMapKeepsItsOutfitATrial()
     {
         if (Fresh.Elsewhere(this)) return;
-        PlayerPrefs.SetInt("vipLv_I", 1);
         PlayerPrefs.SetInt("playCount_I", 6);
-        Play.MergePage();
+        Play.TrialMap();
         var using0 = Game.Instance.data.usingHumanName.Value;
-        Assert.Null(Host.Tap("coinBtn"));
-        Host.Wait(0.5f);
-        Assert.Null(Host.Tap("siPost"));
-        Host.Wait(2);
         Assert.Null(Host.Tap("worldPlayBtn"));
         Host.Wait(1);
         Assert.Null(Host.Tap("WorldProcessPanel(Clone)/playBtn"));

@@ -21,18 +21,13 @@ namespace UnityEngine.UI
         internal void Set(bool value, bool sendCallback)
         {
             if (m_IsOn == value) return;
-            var others = Others();
-            if (!value && others != null && !group.allowSwitchOff && !Array.Exists(others, t => t.m_IsOn)) return;
+            var g = group;
+            var others = g == null ? new Toggle[0] : Array.FindAll(g.GetComponentsInChildren<Toggle>(), t => t != this && t.transform.parent == g.transform);
+            if (!value && g != null && !g.allowSwitchOff && !Array.Exists(others, t => t.m_IsOn)) return;
             m_IsOn = value;
-            if (value && others != null)
+            if (value)
                 foreach (var other in others) other.SwitchOff(sendCallback);
             if (sendCallback) onValueChanged?.Invoke(m_IsOn);
-        }
-
-        Toggle[] Others()
-        {
-            var g = group;
-            return g == null ? null : Array.FindAll(g.GetComponentsInChildren<Toggle>(), t => t != this && t.transform.parent == g.transform);
         }
 
         void SwitchOff(bool sendCallback)
