@@ -21,10 +21,10 @@ public class ModuleTests
     public void TheTycoonRoundTripHandsTheValuesOverAndBackToTheHomePage()
     {
         if (Fresh.Elsewhere(this)) return;
-        Play.Tycoon();
+        int people = Play.Tycoon();
         var data = Game.Instance.data;
         Assert.Equal((ulong)data.gold.Value, TranslateManager.Coins);
-        Assert.True(OfParty.HumanCountOnFeiji > 0);
+        Assert.Equal(people, OfParty.HumanCountOnFeiji);
         Assert.Equal(data.UID.Value, OfParty.UserID);
         Assert.True(OfParty.isSound);
 

@@ -51,14 +51,16 @@ static class Play
     }
 
     // From a stage played to the end of its countdown, the end page's helicopter that flies the boat's people to the
-    // Tycoon module.
-    public static void Tycoon()
+    // Tycoon module; returns how many people the helicopter takes: the boat's people and its captain.
+    public static int Tycoon()
     {
         EndPage();
         Assert.Null(Host.Tap("UnlockItemPanel(Clone)/closeBtn"));
         Host.Wait(1);
+        int people = global::Stage.Instance.player.humanCount + 1;
         Assert.Null(Host.Tap("jumpToTycoonBtn"));
         Host.Wait(8);
         Assert.Equal("PoolTycoon", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        return people;
     }
 }
