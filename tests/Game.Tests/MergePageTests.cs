@@ -27,9 +27,18 @@ public class MergePageTests
         Assert.Null(c.items[0]);
         Assert.Equal(1, c.items[1].data.lv);
         Assert.Equal(2, c.items[2].data.lv);
+        var model = MegreMode.Mgr.Instance.model;
+        Assert.Equal(2, model.unlockLv.Value);
+        Assert.Equal(model.configs[1].profit + model.configs[2].profit, model.totleProfit.Value);
         var tree = Host.Tree();
         Assert.Contains("lvTxt \"2\"", tree);
         Assert.Contains("UnlockBoatPanel", tree);
+
+        Assert.Null(Host.Tap("UnlockBoatPanel(Clone)/rewardBtn"));
+        Host.Wait(0.5f);
+        Assert.Null(Host.Drag("item(Clone)#1", "item(Clone)#2"));
+        Assert.Equal(2, c.items[1].data.lv);
+        Assert.Equal(1, c.items[2].data.lv);
     }
 
     [Fact]
@@ -52,14 +61,27 @@ public class MergePageTests
     }
 
     [Fact]
-    public void LeavingTheAppKeepsTheLeaveTimeAndComingBackTakesItUp()
+    public void NothingRunsWhileThePlayerIsAwayAndTheMergePagesNextShowPaysTheTimeAway()
     {
         if (Fresh.Elsewhere(this)) return;
         Play.MergePage();
+        var gold = Game.Instance.data.gold.Value;
         PlayerLoop.Pause(true);
-        Assert.NotEqual(-1, PlayerPrefs.GetInt("megre-leaveTimestamp_I"));
+        Host.Wait(10);
+        var leave = (ILocalStorage<int>)JsRef.field[Game.Instance.megre, "leaveTimestamp"];
+        leave.Value -= 3600;
         PlayerLoop.Pause(false);
+        Assert.Equal(gold, Game.Instance.data.gold.Value);
         Assert.Equal(-1, PlayerPrefs.GetInt("megre-leaveTimestamp_I"));
+        Assert.DoesNotContain("欢迎回来", Host.Tree());
+
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
+        Host.Wait(3);
+        Game.Instance.GotoMain();
+        Host.Wait(3);
+        Assert.Contains("欢迎回来", Host.Tree());
     }
 
     [Fact]

@@ -7,27 +7,6 @@ using Xunit;
 public class MergeTests
 {
     [Fact]
-    public void MergingTwoBoatsOfALevelMakesOneOfTheNextAndOpensANewLevelOtherwiseSwaps()
-    {
-        if (Fresh.Elsewhere(this)) return;
-        var c = Play.MergePage();
-        var model = MegreMode.Mgr.Instance.model;
-        c.BuyRecommend();
-        c.Drop(0, 1);
-        Assert.Null(c.items[0]);
-        Assert.Equal(2, c.items[1].data.lv);
-        Assert.Equal(2, model.unlockLv.Value);
-        Assert.Equal(model.configs[2].profit, model.totleProfit.Value);
-        Host.Frame();
-        Assert.Contains("UnlockBoatPanel", Host.Tree());
-
-        c.BuyRecommend();
-        c.Drop(0, 1);
-        Assert.Equal(2, c.items[0].data.lv);
-        Assert.Equal(1, c.items[1].data.lv);
-    }
-
-    [Fact]
     public void NewLevelsOpenForVideoAndDiamondsBeforeGoldAndTheRecommendationFollows()
     {
         if (Fresh.Elsewhere(this)) return;

@@ -111,7 +111,7 @@ public class StageTests
     }
 
     [Fact]
-    public void AnUnlockedObstacleStandsInThePoolAndThrowsBackABoatThatHitsIt()
+    public void AnUnlockedBallStandsInThePoolAndABoatThatSailsIntoItKnocksItAway()
     {
         if (Fresh.Elsewhere(this)) return;
         PlayerPrefs.SetInt("playCount_I", 5);
@@ -120,10 +120,10 @@ public class StageTests
         Assert.NotNull(ball);
         Assert.Null(Host.Tap("maskBtn"));
         Host.Wait(1);
-        var player = Stage.Instance.player;
-        player.transform.position = ball.transform.position + new Vector3(2, 0, 0);
+        var start = ball.transform.position;
+        Stage.Instance.player.transform.position = start + new Vector3(2, 0, 0);
         Host.Wait(1);
-        Assert.True(Vector3.Distance(player.transform.position, ball.transform.position) > 4);
+        Assert.True(ball.transform.position.x < start.x - 10);
     }
 
     [Fact]

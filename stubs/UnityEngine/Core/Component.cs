@@ -112,12 +112,10 @@ namespace UnityEngine
 
         internal bool finished => m_Done || m_Stopped;
 
-        // Whether the coroutine may go on in this phase of the frame.
-        internal bool Ready(bool endOfFrame)
+        // Whether the coroutine may go on in this frame.
+        internal bool Ready()
         {
             if (finished) return false;
-            if (m_Wait is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
             switch (m_Wait)
             {
                 case WaitForSeconds _: return Time.time >= m_WaitUntil;
@@ -157,6 +155,4 @@ namespace UnityEngine
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

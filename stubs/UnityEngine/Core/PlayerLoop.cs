@@ -17,9 +17,11 @@ namespace UnityEngine
         internal static readonly List<Object> s_DestroyQueue = new List<Object>();
         internal static readonly List<AsyncOperation> s_Operations = new List<AsyncOperation>();
         static float s_FixedTime;
+        static bool s_Paused;
 
         public static void RunFrame(float deltaTime)
         {
+            if (s_Paused) return;
             Time.BeginFrame(deltaTime);
             SceneManager.LoadPending();
             foreach (var op in s_Operations.ToArray()) op.Complete();
@@ -43,12 +45,10 @@ namespace UnityEngine
             Send("Update");
             RunInvokes();
             UnityPlayer.Deliver();
-            RunCoroutines(false);
+            RunCoroutines();
             Send("LateUpdate");
             FlushDestroyed();
             UIFrame.AfterLateUpdate();
-            RunCoroutines(true);
-            FlushDestroyed();
             PlayerPrefs.Flush();
         }
 
@@ -71,10 +71,10 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (var co in s_Coroutines.ToArray())
-                if (co.Ready(endOfFrame)) co.Step();
+                if (co.Ready()) co.Step();
             s_Coroutines.RemoveAll(c => c.finished);
         }
 
@@ -89,9 +89,10 @@ namespace UnityEngine
         }
 
         // Sends OnApplicationFocus and OnApplicationPause, as Unity does when the player leaves the app (the phone's
-        // home button) or comes back to it, and keeps PlayerPrefs.
+        // home button) or comes back to it, and keeps PlayerPrefs. No frame runs while the player is away.
         public static void Pause(bool paused)
         {
+            s_Paused = paused;
             foreach (var message in paused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" })
                 foreach (var b in s_Behaviours.ToArray())
                     if (!b.m_Destroyed && b.m_Awoken) Lifecycle.Call(b, message, message == "OnApplicationPause" ? paused : !paused);

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Color32 (UnityEngine): RGBA colour in bytes.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -13,10 +12,5 @@ namespace UnityEngine
         public byte a;
 
         internal Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
-        }
     }
 }

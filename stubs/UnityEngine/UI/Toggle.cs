@@ -1,5 +1,5 @@
 // Stand-in for uGUI's Toggle and ToggleGroup (UnityEngine.UI): isOn, flipped by a click, raises onValueChanged when it
-// changes; toggles under one group have at most one on, and keep one on unless the group allows switching off.
+// changes; toggles under one group have one on.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -23,7 +23,7 @@ namespace UnityEngine.UI
             if (m_IsOn == value) return;
             var g = group;
             var others = g == null ? new Toggle[0] : Array.FindAll(g.GetComponentsInChildren<Toggle>(), t => t != this && t.transform.parent == g.transform);
-            if (!value && g != null && !g.allowSwitchOff && !Array.Exists(others, t => t.m_IsOn)) return;
+            if (!value && g != null && !Array.Exists(others, t => t.m_IsOn)) return;
             m_IsOn = value;
             if (value)
                 foreach (var other in others) other.SwitchOff(sendCallback);
@@ -44,8 +44,5 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ToggleGroup : UIBehaviour
-    {
-        [SerializeField] internal bool allowSwitchOff;
-    }
+    public class ToggleGroup : UIBehaviour { }
 }
