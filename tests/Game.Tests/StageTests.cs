@@ -25,6 +25,26 @@ public class StageTests
     }
 
     [Fact]
+    public void AStageWithFewerBoatsThanRankRowsStillFinishesItsEndPage()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Play.MergePage();
+        Config.difficulty_Stage[0].enemyCount = 2;
+        Assert.Null(Host.Tap("playBtn"));
+        Host.Wait(1);
+        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
+        Host.Wait(3);
+        ((PlayPage)Game.Instance.ui.curPage).stageTime = 3;
+        Stage.Instance.ctx.player.buffs.Add(StageItemType.Shield);
+        Assert.Null(Host.Tap("maskBtn"));
+        Host.Wait(20);
+        Assert.Equal(3, Stage.Instance.boats.Count);
+        Assert.Null(Host.Tap("UnlockItemPanel(Clone)/closeBtn"));
+        Host.Wait(8);
+        Assert.Null(Host.Tap("continueBtn"));
+    }
+
+    [Fact]
     public void TheFirstSinkingOffersARevivalWhoseVideoBringsTheBoatBackShielded()
     {
         if (Fresh.Elsewhere(this)) return;

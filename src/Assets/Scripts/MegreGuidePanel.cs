@@ -186,7 +186,7 @@ public class MegreGuidePanel : UIPanelBase
 
         cmMask.gameObject.SetActive(false);
 
-        if (mmgr.model.unlockLv.Value >= 3)
+        if (mmgr.model.unlockLv.Value >= 4)
         {
             Setp6_Start();
             return;

@@ -124,6 +124,6 @@ public class MissionPanel : UIPanelBase
         if (fstReward == -1)
             return;
 
-        sr.normalizedPosition = new Vector2(0, (fstIndex - fstReward) / (float)fstIndex);
+        sr.normalizedPosition = new Vector2(0, (fstIndex - fstReward) / (float)Mathf.Max(1, fstIndex));
     }
 }

@@ -91,6 +91,11 @@ namespace UnityEngine
         {
             PlayerLoop.s_Invokes.Add(new PlayerLoop.PendingInvoke { owner = this, method = methodName, at = Time.time + time });
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            PlayerLoop.s_Invokes.RemoveAll(i => i.owner == this && i.method == methodName);
+        }
     }
 
     public class YieldInstruction { }

@@ -64,7 +64,7 @@ public abstract class SkinSelectItem : MonoBehaviour
         {
             t.Kill();
         }
-        transform.DOScale(Vector3.one * (isOn ? 1.2f : 1f), 0.2f);
+        t = transform.DOScale(Vector3.one * (isOn ? 1.2f : 1f), 0.2f);
         Play(isOn);
     }
     public virtual void HighLightQuick(bool isOn)

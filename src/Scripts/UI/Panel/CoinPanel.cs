@@ -43,6 +43,7 @@ public class CoinPanel : UIPanelBase
     protected override void OnHide(UISwitchEvent e)
     {
         this.ListenUI(false);
+        this.ListenGold(false);
     }
 
     private void ListenUI(bool isOn)

@@ -40,9 +40,9 @@ public class PageDragtorH : PageDragtor
     public override PageDragtor Update()
     {
         _leftOfs = GetPivot2Left(target);
-        maxOfs = target.sizeDelta.x - itemEdge;
-
         itemEdge = target.GetChild(0).GetComponent<RectTransform>().rect.width;
+
+        maxOfs = target.sizeDelta.x - itemEdge;
 
         return base.Update();
     }

@@ -47,6 +47,7 @@ public class ToasePanel : UIPanelBase
 
     protected override void OnHide(UISwitchEvent e)
     {
+        Timer.ClearTimeOut(timer);
         timer = -1;
     }
 }

@@ -26,6 +26,7 @@ public class Rollnum
     {
         if(!txt.gameObject.activeInHierarchy)
         {
+            Stop();
             txt.text = "" + to;
             return;
         }

@@ -132,6 +132,10 @@ public class UIButton : Button
             }
             stack.Push(root);
         }
+        if (stack.Count < 2)
+        {
+            return null;
+        }
         stack.Pop();
         return stack.Pop().gameObject.gameObject;
     }

@@ -92,7 +92,7 @@ public class EndPage : UIBase
         int end = Mathf.Min(boats.Count, start + ris.Length);
         if (end - start < ris.Length)
         {
-            start = end - ris.Length;
+            start = Mathf.Max(0, end - ris.Length);
         }
         for (int i = start; i < end; i++)
         {

@@ -78,7 +78,7 @@ public class RedPointChecker : MonoBehaviour
 
     void SetRp(bool isOn, GameObject rp)
     {
-        if (isOn == rp.activeSelf)
+        if (isOn == rp.activeSelf && (!isOn || !dict[rp.transform.parent].isFree))
         {
             return;
         }

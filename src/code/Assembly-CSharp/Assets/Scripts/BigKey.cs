@@ -49,7 +49,7 @@ public class BigKey : MonoBehaviour
 		acc += dur;
 		//2
 		dur = .2f;
-		seq.Insert(acc, meTrans.DOScale(Vector3.one * 1.5f, dur));
+		seq.Insert(acc, meTrans.DOScale(Vector3.one, dur));
 		acc += dur;
 		//3
 		dur = .3f;

@@ -115,7 +115,7 @@ internal class DebugPanel {
         BtnConfig cfg;
         public BtnObj Clone() {
             var cbtn = GameObject.Instantiate(btn);
-            cbtn.transform.SetParent(btn.transform.parent, true);
+            cbtn.transform.SetParent(btn.transform.parent, false);
             return new BtnObj { btn = cbtn, txt = cbtn.transform.GetChild(0).GetComponent<Text>() };
         }
         public void Set(BtnConfig cfg) {

@@ -31,7 +31,7 @@ public class KeyBar:MonoBehaviour
     public Image GetCurKey() {
         if (_count< keySlotsImg.Length)
         {
-            return keySlotsImg[_count - 1];
+            return keySlotsImg[Mathf.Max(0, _count - 1)];
         }
         else
         {

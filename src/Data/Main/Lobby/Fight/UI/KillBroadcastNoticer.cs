@@ -13,6 +13,7 @@ public class KillBroadcastNoticer : MonoBehaviour
         killerAvatar.Set(killer);
         beKillAvatar.Set(beKill);
         gameObject.SetActive(true);
+        CancelInvoke("Reset");
         Invoke("Reset", time);
     }
 

@@ -10,6 +10,11 @@ public class GuideHighlightMask : MaskableGraphic
     {
         mCanRefresh = true;
         mTarget = target;
+		if (null == mTarget)
+		{
+			_RefreshView();
+			return;
+		}
 		if (!string.IsNullOrEmpty(param))
 		{
 			int width, height;

@@ -19,6 +19,7 @@ public class SequenceFrameAnime : MonoBehaviour
     }
 
     public void Play() {
+        gameObject.SetActive(true);
         StartCoroutine( PlayAnm());
     }
 
