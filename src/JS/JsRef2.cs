@@ -64,7 +64,7 @@ public class JsRef2
         public MethodProxy Method(string methodName, params System.Type[] argTypes)
         {
             MethodInfo method;
-            if (argTypes == null)
+            if (argTypes == null || argTypes.Length == 0)
             {
                 try
                 {
@@ -145,7 +145,7 @@ public class JsRef2
                 System.Reflection.ParameterInfo pi = parameters[i];
                 if (pi.IsIn) sb.Append("in ");
                 if (pi.IsOut) sb.Append("out ");
-                if (pi.IsRetval) sb.Append("ref ");
+                if (pi.ParameterType.IsByRef && !pi.IsIn && !pi.IsOut) sb.Append("ref ");
                 sb.Append(pi.ParameterType.Name);
                 sb.Append(" ");
                 sb.Append(pi.Name);

@@ -143,14 +143,16 @@ public class ResMgr {
     public static System.Collections.IEnumerator LoadDir<T>(
         IEnumerable<T> datas,
         System.Func<T, string> onGetName,
-        string basePath)
+        string basePath,
+        System.Action<Dictionary<string, T>> onLoaded)
         where T : UnityEngine.Object {
         var dict = new Dictionary<string, T>();
         foreach (var d in datas) {
             var name = onGetName(d);
             var rsl = Resources.LoadAsync(basePath + name);
-            yield return rsl.isDone;
+            yield return rsl;
             dict[name] = rsl.asset as T;
         }
+        onLoaded(dict);
     }
 }

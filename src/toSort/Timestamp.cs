@@ -58,7 +58,7 @@ public class Timestamp
     }
 
     /// <summary>
-    /// 获取1970年1月1日0時至今经历的毫秒数32位
+    /// 获取1970年1月1日0時至今经历的毫秒数的低32位，会回绕，只用于求时间差
     /// </summary>
     public static int MilliSecond
     {
@@ -66,7 +66,7 @@ public class Timestamp
         {
             //每毫秒 10000 的倒数
             double sencondNum = 0.0001;
-            return (int)((DateTime.UtcNow.Ticks - 621355968000000000) * sencondNum);
+            return (int)(long)((DateTime.UtcNow.Ticks - 621355968000000000) * sencondNum);
         }
     }
 }

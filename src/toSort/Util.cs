@@ -149,7 +149,8 @@ public static class Util
         FieldInfo[] fields = to.GetType().GetFields();
         foreach (var field in fields)
         {
-            field.SetValue(to, field.GetValue(from));
+            var fromField = from.GetType().GetField(field.Name);
+            if (fromField != null) field.SetValue(to, fromField.GetValue(from));
         }
     }
 

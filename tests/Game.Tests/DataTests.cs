@@ -68,4 +68,27 @@ public class DataTests
         Assert.Equal(before * 2, cu.GetStageTotleRankGold(0));
         Assert.Equal(profit.Value, cu.GetStageBigCoinValue());
     }
+
+    [Fact]
+    public void AListenerThatAddsOrDropsAnotherWhileItRunsRunsOncePerChange()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        var c = Play.MergePage();
+        var ec = Game.Instance.ec;
+        var gold = Game.Instance.data.gold;
+        int ecCalls = 0, goldCalls = 0, itemCalls = 0;
+        Action<object> later = _ => { };
+        ec.On(GameEvent.AdVideoCall, _ => { ecCalls++; ec.Off(GameEvent.AdVideoCall, later); });
+        ec.On(GameEvent.AdVideoCall, later);
+        ec.Emit(GameEvent.AdVideoCall);
+        Assert.Equal(1, ecCalls);
+
+        gold.On((nv, ov) => { if (++goldCalls == 1) gold.On((a, b) => { }); });
+        gold.Value += (CurrencyNs.Currency)1;
+        Assert.Equal(1, goldCalls);
+
+        c.items.On((pos, nv, ov) => { if (++itemCalls == 1) c.items.On((p, n, o) => { }); });
+        c.BuyRecommend();
+        Assert.Equal(1, itemCalls);
+    }
 }

@@ -16,7 +16,7 @@ public static class GizmoUtil
         for(int i = 0; i < devide; i++){
             float T = (float)i / subract;
             Gizmos.color = Color.Lerp(colorF, colorT, T);
-            Gizmos.DrawLine(Vector3.Lerp(posF, posT, T), Vector3.Lerp(posF, posT, (float)(i+1)/subract));
+            Gizmos.DrawLine(Vector3.Lerp(posF, posT, (float)i / devide), Vector3.Lerp(posF, posT, (float)(i+1)/devide));
         }
         Gizmos.color = lastColor;
     }

@@ -110,13 +110,13 @@ public class EventCenter<T>
         }
         
         int i = 0;
-        int oldCount = list.Count;
         
         for (; i < list.Count; )
         {
+            var handler = list[i];
             try
             {
-                list[i].Invoke(value);
+                handler.Invoke(value);
             }
             catch (Exception e)
             {
@@ -124,12 +124,11 @@ public class EventCenter<T>
                 UnityEngine.Debug.LogError(e);
             }
         
-            //如果 count 不变，就增加 i 
-            if (oldCount == list.Count)
+            //如果自身仍在 i 处，就增加 i 
+            if (i < list.Count && list[i] == handler)
             {
                 ++i;
             }
-            else oldCount = list.Count;
 
             
         }

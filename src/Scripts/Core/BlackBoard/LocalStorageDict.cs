@@ -107,7 +107,7 @@ public abstract class LocalStorageDict<T,T2> : ILocalStorageDict<T>, IEnumerable
     /// <returns></returns>
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
     {
-        return _dict.Values.GetEnumerator();
+        return GetEnumerator();
     }
     
     public IEnumerator<T> GetEnumerator()

@@ -49,7 +49,7 @@ public abstract class LocalStorageT<T> : ILocalStorage,ILocalStorage<T>
 
     public void Save()
     {
-        Set(Get());
+        SetPrefs(_value);
     }
 
     public void Reload()
@@ -65,5 +65,6 @@ public abstract class LocalStorageT<T> : ILocalStorage,ILocalStorage<T>
     public void Clear()
     {
         PlayerPrefs.DeleteKey(_name);
+        _value = _defaultValue;
     }
 }

@@ -321,6 +321,11 @@ public class Console
             i++;
         }
 
+        if (withColorHead)
+        {
+            AppendColorTail();
+            sb.Append(Separate);
+        }
         sb.Remove(sb.Length - 1, 1);
         arg = null;
         s = sb.ToString();

@@ -57,12 +57,11 @@ public class ObservableArray<T>
     public void Set(int i, T t)
     {
         T t2 = _values[i];
+        _values[i] = t;
         if (!Equals(t, t2))
         {
             Emit(i, t, t2);
         }
-
-        _values[i] = t;
     }
 
     /// <summary>
@@ -146,14 +145,14 @@ public class ObservableArray<T>
     /// <param name="value2"></param>
     protected void Emit(int index, T value1, T value2)
     {
-        int count = _list.Count;
-        if (count == 0) return;
+        if (_list.Count == 0) return;
         int i = 0;
         while (i < _list.Count)
         {
+            var handler = _list[i];
             try
             {
-                _list[i].Invoke(index, value1, value2);
+                handler.Invoke(index, value1, value2);
             }
             catch (Exception e)
             {
@@ -162,10 +161,8 @@ public class ObservableArray<T>
                 Debug.LogError(e);
             }
 
-            if (count != _list.Count //数量改变！ 需要重新刷新
-                )
-                count = _list.Count;
-            else i++;
+            if (i < _list.Count && _list[i] == handler) //自身被移除时，后一个已移到 i 处
+                i++;
         }
     }
 }

@@ -27,7 +27,7 @@ public abstract class ObservableLS<T, T2> : Observable<T>, IObservableLS<T> wher
 
     public void Save()
     {
-        _ls.Set(_ls.Get());
+        _ls.Save();
     }
 
     ///重新读取
@@ -41,11 +41,13 @@ public abstract class ObservableLS<T, T2> : Observable<T>, IObservableLS<T> wher
     public void Reset()
     {
         _ls.Reset();
+        this.Value = _ls.Value;
     }
 
     public void Clear()
     {
         _ls.Clear();
+        this.Value = _ls.Value;
     }
 }
 

@@ -107,27 +107,24 @@ public class BlackBoard<T>
         {
             return;
         }
-        int i = 0, imax = handlerList.Count;
+        int i = 0;
         while (i < handlerList.Count)
         {
+            var handler = handlerList[i];
         	try 
             {
-                handlerList[i](value1, value2);
+                handler(value1, value2);
             }
             catch (Exception e)
             {
                 Debug.LogError("[BlackBoard] Emit error with name : " + name +", "+ value2 +" -> " + value1);
                 Debug.LogError(e);
             }
-            ///某些情况下，执行handlerList[i]监听函数时，会产生新的监听函数，加入与自身的事件列表
-            ///此时的条件判断目的是为了让逻辑不会因为handlerList增加成员而造成部分监听方法执行多次
-            if (imax == handlerList.Count)
+            ///执行handlerList[i]监听函数时，可能增删自身事件列表的监听函数
+            ///自身仍在i处才前进；自身被移除时，后一个已移到i处
+            if (i < handlerList.Count && handlerList[i] == handler)
             {
                 i++;
-            }
-            else
-            {
-                imax = handlerList.Count;
             }
         };
     }
