@@ -281,7 +281,7 @@ public class CurrencyModel
     public Currency GetChestOpenGold()
     {
         return MegreMode.Mgr.Instance.model.totleProfit.Value *
-               (int) (Megre.stageChestGoldCoef * UnityEngine.Random.Range(0.9f, 1.1f));
+               (Megre.stageChestGoldCoef * UnityEngine.Random.Range(0.9f, 1.1f));
     }
 
     public Currency GetStageBigCoinValue()
@@ -291,7 +291,7 @@ public class CurrencyModel
 
     public Currency GetStageSmallCoinValue()
     {
-        return MegreMode.Mgr.Instance.model.totleProfit.Value * (int) Megre.stageSmallCoinCoef;
+        return MegreMode.Mgr.Instance.model.totleProfit.Value * Megre.stageSmallCoinCoef;
     }
 
     public Currency GetWorldMatchWinGold()
@@ -302,13 +302,13 @@ public class CurrencyModel
     public Currency GetStageTotleRankGold(int rank)
     {
         return MegreMode.Mgr.Instance.model.totleProfit.Value *
-               (int) (Megre.stageRankGoldCoef * Megre.stageGoldCoef[rank]);
+               (Megre.stageRankGoldCoef * Megre.stageGoldCoef[rank]);
     }
 
     public Currency GetStageKillRankGold(int rank)
     {
         return MegreMode.Mgr.Instance.model.totleProfit.Value *
-               (int) (Megre.stageKillGoldCoef * Megre.stageGoldCoef[rank]);
+               (Megre.stageKillGoldCoef * Megre.stageGoldCoef[rank]);
     }
 
     public Currency GetCptUnlockDiam()
@@ -565,10 +565,10 @@ public class UnlockCtrler
             T jo;
             if (toDict.TryGetValue(kv.Key, out jo))
             {
+                jo.unlockValue = kv.Value.valueNeeds;
                 if (jo.unlockValue > _maxValue)
                     _maxValue = jo.unlockValue;
 
-                jo.unlockValue = kv.Value.valueNeeds;
                 facade.dict[kv.Key] = jo;
                 facade.list.Add(jo);
                 var data = new MapData(kv.Value, jo, curValue);

@@ -6,8 +6,6 @@ public class RotSelfX : MonoBehaviour
 
     private void Update()
     {
-        var eulers = transform.localEulerAngles;
-        eulers.x += roundPreSecond * 360 * Time.deltaTime;
-        transform.localEulerAngles = eulers;
+        transform.Rotate(new Vector3(roundPreSecond * 360 * Time.deltaTime, 0, 0), Space.Self);
     }
 }

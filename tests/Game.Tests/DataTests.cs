@@ -67,6 +67,11 @@ public class DataTests
         MegreMode.Mgr.Instance.ctrler.BuyRecommend();
         Assert.Equal(before * 2, cu.GetStageTotleRankGold(0));
         Assert.Equal(profit.Value, cu.GetStageBigCoinValue());
+        Assert.Equal(profit.Value * 0.5f, cu.GetStageSmallCoinValue());
+        Assert.Equal(profit.Value * 0.8f, cu.GetStageTotleRankGold(1));
+        Assert.Equal(profit.Value * (1.5f * 0.8f), cu.GetStageKillRankGold(1));
+        Assert.InRange((double)cu.GetChestOpenGold(), (double)profit.Value * 2.25, (double)profit.Value * 2.75);
+        Assert.NotEqual(profit.Value * 2, cu.GetChestOpenGold());
     }
 
     [Fact]

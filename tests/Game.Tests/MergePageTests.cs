@@ -85,6 +85,25 @@ public class MergePageTests
     }
 
     [Fact]
+    public void AnHourAwayWhileOnAStageIsPaidOnceAsOfflineEarnings()
+    {
+        if (Fresh.Elsewhere(this)) return;
+        Play.Stage();
+        var megre = Game.Instance.megre;
+        PlayerLoop.Pause(true);
+        var leave = (ILocalStorage<int>)JsRef.field[megre, "leaveTimestamp"];
+        leave.Value -= 3600;
+        JsRef.field[megre, "hideTimestamp"] = (int)JsRef.field[megre, "hideTimestamp"] - 3600;
+        PlayerLoop.Pause(false);
+        var gold = Game.Instance.data.gold.Value;
+        var profit = MegreMode.Mgr.Instance.model.totleProfit.Value;
+        Game.Instance.GotoMain();
+        Host.Wait(3);
+        Assert.Contains("欢迎回来", Host.Tree());
+        Assert.True(Game.Instance.data.gold.Value < gold + profit * 600);
+    }
+
+    [Fact]
     public void EveryFifthGoldPurchaseOfALevelThreeBoatOffersTwoLevelsMoreForAVideo()
     {
         if (Fresh.Elsewhere(this)) return;

@@ -55,7 +55,7 @@ public class StageBuilder
 
         InitHumans(Config.Stage.freeHuman, ctx.commonHumanSkinName);
         List<PlayerData> pds = new List<PlayerData>(ctx.enemys);
-        pds.Insert(Random.Range(0, pds.Count), ctx.player);
+        pds.Insert(Random.Range(0, pds.Count + 1), ctx.player);
         InitBoatsInCircle(pds);
         LoadObstacle(ctx.map);
 

@@ -30,14 +30,14 @@ public class CircleWaterPool : WaterPoolBase
 
     public override Vector3 GetEdgePoint(Vector3 point)
     {
-        return point.normalized * radius;
+        return new Vector3(point.x, 0, point.z).normalized * radius + Vector3.up * point.y;
     }
 
     public override void Clamp(ref Vector3 point)
     {
         if (point.x * point.x + point.z * point.z > radius * radius)
         {
-            point = point.normalized * radius;
+            point = new Vector3(point.x, 0, point.z).normalized * radius + Vector3.up * point.y;
         }
     }
 }

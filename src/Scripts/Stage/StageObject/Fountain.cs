@@ -7,6 +7,7 @@ public class Fountain : ObstacleBase
     public Collider cld;
 
     private int timer = -1;
+    private int endTimer = -1;
     private bool emitting;
 
     void OnEnable()
@@ -22,10 +23,11 @@ public class Fountain : ObstacleBase
 
     void Hide()
     {
-        cld.enabled = false;
+        emitting = cld.enabled = false;
         waterSFx.SetActive(false);
         waterBFx.SetActive(false);
         Timer.ClearTimer(timer);
+        Timer.ClearTimer(endTimer);
     }
 
     void StartCD()
@@ -57,8 +59,8 @@ public class Fountain : ObstacleBase
         emitting = true;
         waterSFx.SetActive(false);
         waterBFx.SetActive(true);
-        Timer.SetTimeOut(EmitEnd, 1);
-        Timer.SetTimeOut(this.Restart, 2f);
+        endTimer = Timer.SetTimeOut(EmitEnd, 1);
+        timer = Timer.SetTimeOut(this.Restart, 2f);
     }
 
     void EmitEnd()

@@ -98,7 +98,7 @@ namespace EnemyAI.UseCode
             Action_RandomMove(v3);
 
             float pass = (e.transform.position - v3).magnitude / e.indepConfig.moveSpeed;
-            ramMoveTimer.Start(pass + Random.Range(-1, 1));
+            ramMoveTimer.Start(pass + Random.Range(-1f, 1f));
         }
 
         void Branch_AimPlayer()

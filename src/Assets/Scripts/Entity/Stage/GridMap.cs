@@ -41,12 +41,12 @@ public class GridMap<T> where T : MonoBehaviour
         wRootOfs = width / 2 - wCenter;
         wCount = (int)(width / unit);
         wUnit = width / wCount;
-        float wCurRoot = wRootOfs - wUnit * 0.5f;
+        float wCurRoot = wUnit * 0.5f - wRootOfs;
 
         hRootOfs = height / 2 - hCenter;
         hCount = (int)(height / unit);
         hUnit = height / hCount;
-        float hCurRoot = hRootOfs - hUnit * 0.5f;
+        float hCurRoot = hUnit * 0.5f - hRootOfs;
         grids = new Grid<T>[wCount, hCount];
         for (int i = 0; i < wCount; i++)
         {
@@ -99,13 +99,14 @@ public class GridMap<T> where T : MonoBehaviour
     public void Clear()
     {
         ForEach((g) => g.data.Clear());
+        dict.Clear();
     }
 
     public Grid<T> GetMaxGrid()
     {
         if (!isRealMax)
         {
-            int newMaxCount = maxCount;
+            int newMaxCount = max.data.Count;
             Grid<T> newMax = max;
             ForEach((g) =>
             {

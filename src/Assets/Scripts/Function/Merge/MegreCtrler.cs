@@ -294,6 +294,7 @@ public class MegreCtrler
     void OnAppShow_ev(object arg)
     {
         if (leaveTimestamp.Value == -1) return;
+        if (hideTimestamp != -1) hideTimestamp += Timestamp.Second - leaveTimestamp.Value;
         offLineTime += Timestamp.Second - leaveTimestamp.Value;
         leaveTimestamp.Value = -1;
     }

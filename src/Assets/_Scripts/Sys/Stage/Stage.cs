@@ -95,7 +95,7 @@ public class Stage : MonoBehaviour
         if (a.humanCount != b.humanCount) return a.humanCount - b.humanCount;
         if (a.data.killCount != b.data.killCount) return a.data.killCount - b.data.killCount;
         if (a.playState.deadTime > b.playState.deadTime) return 1;
-        return -1;
+        return a.playState.deadTime < b.playState.deadTime ? -1 : 0;
     }
 
     #endregion
@@ -119,7 +119,7 @@ public class Stage : MonoBehaviour
     //距离在池子里
     public bool ContainPos(Vector3 pos) { return pos.x * pos.x + pos.z * pos.z < r * r; }
     //进一步，相当于从边缘缩一小段
-    public bool ContainPos(Vector3 pos, float edge) { return pos.x * pos.x + pos.z * pos.z < r * r - edge; }
+    public bool ContainPos(Vector3 pos, float edge) { return pos.x * pos.x + pos.z * pos.z < (r - edge) * (r - edge); }
 
     /// <summary>是否在池子外了；检查边界用的，较 ContainPos 相较更明确</summary>
     public bool IsInPool(Vector3 v3) { return v3.magnitude > r; }
