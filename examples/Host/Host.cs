@@ -200,6 +200,7 @@ namespace GameHost
             if (toGo.Count == 0)
             {
                 ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IEndDragHandler>(fromGo), data, ExecuteEvents.endDragHandler);
+                ExecuteEvents.Execute(ExecuteEvents.GetEventHandler<IPointerUpHandler>(fromGo), data, ExecuteEvents.pointerUpHandler);
                 return "no active " + to;
             }
             UIFrame.ScreenPointOf(toGo[0], out var p1);

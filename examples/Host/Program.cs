@@ -65,7 +65,7 @@ namespace GameHost
                     answer = Host.Stick(x, y);
                     break;
                 case "type" when words.Length >= 2:
-                    answer = Host.Type(words[1], line.Substring(line.IndexOf(words[1]) + words[1].Length).Trim());
+                    answer = Host.Type(words[1], line.Substring(line.IndexOf(words[1], line.IndexOf(words[0]) + words[0].Length) + words[1].Length).Trim());
                     break;
                 case "scene" when words.Length == 2:
                     SceneManager.LoadScene(words[1]);

@@ -31,6 +31,16 @@ public class AdTests
         Host.Wait(1.5f);
         Assert.Equal(1, paid);
         Assert.Contains("不能获取视频，稍后再试", Host.Tree());
+
+        // the ad plugin could not start: the video fails at once, not at the timeout
+        Host.Wait(5);
+        Assert.DoesNotContain("不能获取视频", Host.Tree());
+        var csj = typeof(PlatformTools).GetField("adc", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        JsRef.field[csj, "_ajc"] = null;
+        ad.ShowRewardVideo(AdSlot.Lottery, () => paid++);
+        Host.Frame();
+        Assert.Contains("不能获取视频，稍后再试", Host.Tree());
+        Assert.Equal(1, paid);
     }
 
     [Fact]

@@ -131,7 +131,7 @@ public class CSJCtrler : IADCtrler
             _ajc.Call("ShowRewardVideoAd", SLOT_ID_REWARD_VIDEO_AD);
 
         }
-        catch (Exception e) { Debug.LogError(e); }
+        catch (Exception e) { Debug.LogError(e); OnVideoAdResult(new ADResult { isSuccess = false, failReason = ADFailReason.Error }); }
     }
 
     /// <summary>
@@ -143,7 +143,7 @@ public class CSJCtrler : IADCtrler
         {
             _ajc.Call("ShowFullScrrenVideoAd", SLOT_ID_FULL_SCREEN_VIDEO_AD);
         }
-        catch (Exception e) { Debug.LogError(e); }
+        catch (Exception e) { Debug.LogError(e); OnVideoAdResult(new ADResult { isSuccess = false, failReason = ADFailReason.Error }); }
     }
 
     private void OnVideoAdResult(ADResult rsl)

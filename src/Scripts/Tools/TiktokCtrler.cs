@@ -24,6 +24,7 @@ public class TiktokCtrler : IADCtrler
     private TiktokVideoAdProxy_RW videoAd_RW;
     private TiktokVideoAdProxy_FS videoAd_FS;
     private Action<ADResult>/*视频广告结果回调*/ onVideoResult;
+    private ADType/*正在播放的视频广告类型*/ showingType;
 
     [System.Diagnostics.Conditional("UNITY_EDITOR")]
     private void Log(string msg) { Debug.Log(DateTime.Now.ToString() + " [TiktokCtrler] - " + msg); }
@@ -54,10 +55,12 @@ public class TiktokCtrler : IADCtrler
                 break;
             case ADType.VideoSkipable:
                 this.onVideoResult = onResult;
+                this.showingType = type;
                 this.videoAd_FS.Show(onShow);
                 break;
             case ADType.Video:
                 this.onVideoResult = onResult;
+                this.showingType = type;
                 this.videoAd_RW.Show(onShow);
                 break;
         }
@@ -88,19 +91,22 @@ public class TiktokCtrler : IADCtrler
 
     private void OnVideoAdResult_RW(ADResult rsl)
     {
-        if (NeedReflashAndHandleResult(rsl)) CreateNewVideoAd_RW();
+        if (NeedReflashAndHandleResult(rsl, ADType.Video)) CreateNewVideoAd_RW();
     }
     private void OnVideoAdResult_FS(ADResult rsl)
     {
-        if (NeedReflashAndHandleResult(rsl)) CreateNewVideoAd_FS();
+        if (NeedReflashAndHandleResult(rsl, ADType.VideoSkipable)) CreateNewVideoAd_FS();
     }
 
-    private bool NeedReflashAndHandleResult(ADResult rsl)
+    private bool NeedReflashAndHandleResult(ADResult rsl, ADType type)
     {
-        onVideoResult?.Invoke(rsl);
-        onVideoResult = null;
+        if (type == showingType)
+        {
+            onVideoResult?.Invoke(rsl);
+            onVideoResult = null;
+        }
         if (rsl.isSuccess) return true;
-        return rsl.failReason == ADFailReason.NotReady;
+        return rsl.failReason != ADFailReason.Error;
     }
 }
 
