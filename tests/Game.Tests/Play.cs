@@ -14,10 +14,12 @@ static class Play
         return MegreMode.Mgr.Instance.ctrler;
     }
 
-    // From the merge page's play button to the current chapter's stage, waiting for the tap that starts it.
-    public static PlayPage Stage()
+    // From the merge page's play button to the current chapter's stage, waiting for the tap that starts it; onMergePage
+    // runs on the merge page before the play button is tapped.
+    public static PlayPage Stage(System.Action onMergePage = null)
     {
         MergePage();
+        onMergePage?.Invoke();
         Assert.Null(Host.Tap("playBtn"));
         Host.Wait(1);
         Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));

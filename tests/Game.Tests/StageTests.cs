@@ -28,13 +28,8 @@ public class StageTests
     public void AStageWithFewerBoatsThanRankRowsStillFinishesItsEndPage()
     {
         if (Fresh.Elsewhere(this)) return;
-        Play.MergePage();
-        Config.difficulty_Stage[0].enemyCount = 2;
-        Assert.Null(Host.Tap("playBtn"));
-        Host.Wait(1);
-        Assert.Null(Host.Tap("MapPanel(Clone)/mapItemPfb(Clone)/playBtn#0"));
-        Host.Wait(3);
-        ((PlayPage)Game.Instance.ui.curPage).stageTime = 3;
+        var page = Play.Stage(() => Config.difficulty_Stage[0].enemyCount = 2);
+        page.stageTime = 3;
         Stage.Instance.ctx.player.buffs.Add(StageItemType.Shield);
         Assert.Null(Host.Tap("maskBtn"));
         Host.Wait(20);
