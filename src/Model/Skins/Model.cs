@@ -99,13 +99,13 @@ public class Model
 		return $"Image/Unlock/{name}/{_skinName}";
 	}
 	public Dictionary<string, T> LoadDict<T>(BaseJO[] datas,string path) where T:UnityEngine.Object{
-		var expel = new Dictionary<string, T>();
+		var dict = new Dictionary<string, T>();
 		for (int i = 0; i < datas.Length; i++)
 		{
 			var str = datas[i].name;
-			expel[str] = Resources.Load<T>(path + str);
+			dict[str] = Resources.Load<T>(path + str);
 		}
-		return expel;
+		return dict;
 	}
 	#region Get Unlock
 	

@@ -98,5 +98,5 @@ public class PoolMgr {
             recycles[i].RecycleAll();
         }
     }
-    delegate T OnCreatePool<T>(int count,GameObject pfb,Transform toor,string name);
+    delegate T OnCreatePool<T>(int count,GameObject pfb,Transform root,string name);
 }

@@ -109,9 +109,9 @@ namespace BoatNS
             if (buffs == null) return;
             for (int i = 0; i < buffs.Count; i++)
             {
-                if (stateDict.TryGetValue(buffs[i], out var offer))
+                if (stateDict.TryGetValue(buffs[i], out var state))
                 {
-                    offer.PreSet();
+                    state.PreSet();
                 }
             }
         }
@@ -119,8 +119,8 @@ namespace BoatNS
         {
             if (buffs == null) return;
             for (int i = 0; i < buffs.Count; i++)
-                if (stateDict.TryGetValue(buffs[i], out var offer))
-                    offer.Set(CommonBuffTime);
+                if (stateDict.TryGetValue(buffs[i], out var state))
+                    state.Set(CommonBuffTime);
         }
         public void Dispose()
         {

@@ -143,24 +143,24 @@ namespace BoatNS
         }
         void ChangePose_Add(PoseData[] datas)
         {
-            var _sf = new Stack<Human>();
+            var newPoseList = new Stack<Human>();
             //已有的+排到尾部
             var _oriPoseCount = poseList.Count;
             Human temp;
             for (int i = 0; i < _oriPoseCount; i++)
             {
                 temp = poseList.Pop();
-                _sf.Push(temp);
+                newPoseList.Push(temp);
                 temp.JumpToBoat(boat, boat.poseRoot, datas[i], i * Config.Pose.jumpInterval, false);
             }
             //待机到布局
             for (int i = _oriPoseCount; i < datas.Length; i++)
             {
                 temp = waitList.Pop();
-                _sf.Push(temp);
+                newPoseList.Push(temp);
                 temp.JumpToBoat(boat, boat.poseRoot, datas[i], i * Config.Pose.jumpInterval, false);
             }
-            poseList = _sf;
+            poseList = newPoseList;
         }
         void ChangePose_Sub(PoseData[] datas)
         {
@@ -260,16 +260,16 @@ namespace BoatNS
 
         public Stack<Human> GetAllHumans()
         {
-            var _sf = new Stack<Human>();
-            MoveHumans(_sf, waitList);
-            MoveHumans(_sf, poseList);
+            var humans = new Stack<Human>();
+            MoveHumans(humans, waitList);
+            MoveHumans(humans, poseList);
             Dispose();
-            return _sf;
+            return humans;
         }
-        void MoveHumans(Stack<Human> from, Stack<Human> to)
+        void MoveHumans(Stack<Human> to, Stack<Human> from)
         {
-            while (to.Count > 0)
-                from.Push(to.Pop());
+            while (from.Count > 0)
+                to.Push(from.Pop());
         }
 
         #region ### Debug

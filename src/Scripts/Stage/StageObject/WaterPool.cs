@@ -24,20 +24,20 @@ public class WaterPool : MonoBehaviour
 
     private void InitWalls(int number, float r, GameObject pfb, Transform parent)
     {
-        var bs = 2 * Mathf.PI * (360f / number) / 360 * 0.5f;
+        var halfStep = 2 * Mathf.PI * (360f / number) / 360 * 0.5f;
         var size = 2 * Mathf.PI * (r + 0.5f) / number;
         for (int i = 0; i < number; i++)
         {
-            var s = 2 * Mathf.PI * ((float)i / number) + bs;
-            var tt = GameObject.Instantiate(pfb).transform;
-            tt.SetParent(parent);
+            var angle = 2 * Mathf.PI * ((float)i / number) + halfStep;
+            var wallTsf = GameObject.Instantiate(pfb).transform;
+            wallTsf.SetParent(parent);
 
-            var x = Mathf.Sin(s) * r;
-            var z = Mathf.Cos(s) * r;
+            var x = Mathf.Sin(angle) * r;
+            var z = Mathf.Cos(angle) * r;
 
-            tt.position = new Vector3(x, 0, z);
-            tt.localScale = new Vector3(size, tt.localScale.y, tt.localScale.z);
-            tt.rotation = Quaternion.LookRotation(tt.position, Vector3.up);
+            wallTsf.position = new Vector3(x, 0, z);
+            wallTsf.localScale = new Vector3(size, wallTsf.localScale.y, wallTsf.localScale.z);
+            wallTsf.rotation = Quaternion.LookRotation(wallTsf.position, Vector3.up);
         }
     }
 }

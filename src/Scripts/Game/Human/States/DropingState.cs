@@ -58,9 +58,9 @@ namespace HumanFSM
         void DropWater()
         {
             deep = transform.position.y - owner.flowOfs;
-            float t1 = Mathf.Sqrt(deep * 0.2f);
+            float dropTime = Mathf.Sqrt(deep * 0.2f);
             deep *= 0.3f;
-            _mt = transform.DOMoveY(owner.flowOfs, t1)
+            _mt = transform.DOMoveY(owner.flowOfs, dropTime)
                 .SetEase(Ease.InQuad)
                 .OnComplete(OnUnderDrop);
         }

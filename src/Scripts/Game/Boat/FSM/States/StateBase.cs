@@ -108,13 +108,13 @@ namespace BoatNS
 
             float scale = config.timeScale;
 
-            float t1 = config.upTime * scale;
-            float t2 = config.stopTime * scale;
-            float t3 = config.downTime * scale;
-            float t4 = config.delayTime * scale;
+            float upTime = config.upTime * scale;
+            float stopTime = config.stopTime * scale;
+            float downTime = config.downTime * scale;
+            float delayTime = config.delayTime * scale;
 
-            float attTime = t1 + t2;
-            float totalTime = attTime + t3 + t4;
+            float attTime = upTime + stopTime;
+            float totalTime = attTime + downTime + delayTime;
 
             var pos = transform.position;
 
@@ -123,7 +123,7 @@ namespace BoatNS
                 pos += owner.body.forward * config.upDistance;
                 ClampPos(ref pos);
                 s.Insert(0,
-                    transform.DOMove(pos, t1)
+                    transform.DOMove(pos, upTime)
                     .SetEase(Ease.Linear)
                 );
             }
@@ -132,7 +132,7 @@ namespace BoatNS
                 pos += owner.body.forward * config.downDistance;
                 ClampPos(ref pos);
                 s.Insert(attTime,
-                    transform.DOMove(pos, t3)
+                    transform.DOMove(pos, downTime)
                     .SetEase(Ease.Linear)
                 );
             }
@@ -145,11 +145,11 @@ namespace BoatNS
                     jumpCtx._rc = owner.StartCoroutine(CrtLib.RorateY(owner.body, 360, attTime));
                 }
                 s.Insert(0,
-                      owner.body.transform.DOLocalMoveY(config.height, t1)
+                      owner.body.transform.DOLocalMoveY(config.height, upTime)
                       .SetEase(Ease.Linear)
                     );
                 s.Insert(attTime,
-                    owner.body.transform.DOLocalMoveY(0, t3)
+                    owner.body.transform.DOLocalMoveY(0, downTime)
                     .SetEase(Ease.Linear)
                     .OnComplete(OnAttack)
                     );
@@ -157,17 +157,17 @@ namespace BoatNS
 
                 if(config.delayTime != 0 && config.downScale != 0)
                 {
-                    float timest = t1 + t2 + t3;
-                    float timer1 = t3 * 0.33f;
-                    float timer2 = t4 - timer1;
+                    float landTime = upTime + stopTime + downTime;
+                    float sinkTime = downTime * 0.33f;
+                    float riseTime = delayTime - sinkTime;
 
-                    s.Insert(timest,
-                    owner.body.transform.DOLocalMoveY(-config.height * config.downScale, timer1)
+                    s.Insert(landTime,
+                    owner.body.transform.DOLocalMoveY(-config.height * config.downScale, sinkTime)
                     .SetEase(Ease.Linear)
                     );
 
-                    s.Insert(timest + timer1,
-                    owner.body.transform.DOLocalMoveY(0, timer2)
+                    s.Insert(landTime + sinkTime,
+                    owner.body.transform.DOLocalMoveY(0, riseTime)
                     .SetEase(Ease.Linear)
                     );
                 }
