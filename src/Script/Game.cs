@@ -48,7 +48,7 @@ public class Game : FrameworkFacade<Game>
 
 	protected override void InitUI(){
 		base.InitUI();	
-		UIButton.Init(ui3d.root,3,OnUIBtnTap);
+		UIButton.Init(ui3d.root,UIBtnStyle.Vibrate|UIBtnStyle.SE0,OnUIBtnTap);
 	}
 
 	protected override void InitInput(){

@@ -13,7 +13,7 @@ namespace Achieve.Models
         {
             this.cfg = cfg;
             cur = new ObservableLSInt(LSHEAD + cfg.type + "_" + cfg.condition + "_cur", 0);
-            state = new ObservableLSInt(LSHEAD + cfg.type + "_" + cfg.condition + "_state", 0);
+            state = new ObservableLSInt(LSHEAD + cfg.type + "_" + cfg.condition + "_state", State.NOT_CPL);
         }
         void OnCondition(int value)
         {
@@ -45,7 +45,7 @@ namespace Achieve.Models
         public void Reset()
         {
             cur.Value = 0;
-            state.Value = 0;
+            state.Value = State.NOT_CPL;
         }
         public class State
         {
