@@ -153,7 +153,6 @@ public class CSJCtrler : IADCtrler
 
         if (!rsl.isSuccess)
         {
-            ADFailReason reason = rsl.failReason;
             Log("failReason => " + rsl.failReason.ToString());
         }
     }

@@ -45,8 +45,7 @@ public class Fountain : ObstacleBase
     {
         var info = ColliderMgr.Instance[cld];
         if (info == null) return;
-        var t = info.type;
-        if(t == ColliderType.Boat)
+        if(info.type == ColliderType.Boat)
         {
             info.boat.fsm.ChangeState(BoatNS.FSM.State.SkyMoving);
             Emit();

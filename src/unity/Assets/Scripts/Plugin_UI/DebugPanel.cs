@@ -19,7 +19,7 @@ internal class DebugPanel {
         baseBO = CreateBtnPanel(root);
         baseBO.Clone().Set(new BtnConfig("Close", Close));
         baseBO.Clone().Set(new BtnConfig("Clear", Clear));
-        for (int i = 0; i < cfgs.Length; i = i + 1)
+        for (int i = 0; i < cfgs.Length; i++)
             baseBO.Clone().Set(cfgs[i]);
         baseBO.btn.gameObject.SetActive(false);
     }
