@@ -12,8 +12,8 @@ class CrtLib {
         yield return null;
         while (timer < time) {
             timer += Time.deltaTime;
-            var ag = Mathf.Lerp(orgY, toAngle, timer / time);
-            tsf.localRotation = Quaternion.AngleAxis(ag, orgUp);
+            var angle = Mathf.Lerp(orgY, toAngle, timer / time);
+            tsf.localRotation = Quaternion.AngleAxis(angle, orgUp);
             yield return null;
         }
         tsf.localRotation = Quaternion.AngleAxis(toAngle, orgUp);
@@ -26,29 +26,29 @@ class CrtLib {
     #region Jump
 
     public static IEnumerator Jump(Transform tsf, float height, float time, float wait, Action onEnd) {
-        var oh = tsf.localPosition.y;
-        var jh = oh + height;
+        var orgHeight = tsf.localPosition.y;
+        var topHeight = orgHeight + height;
         time *= 0.5f;
-        var e = MoveLocalY(tsf, oh, jh, time, null);
+        var e = MoveLocalY(tsf, orgHeight, topHeight, time, null);
         while (e.MoveNext()) {
             yield return e.Current;
         }
         yield return new WaitForSeconds(wait);
-        e = MoveLocalY(tsf, jh, oh, time, onEnd);
+        e = MoveLocalY(tsf, topHeight, orgHeight, time, onEnd);
         while (e.MoveNext()) {
             yield return e.Current;
         }
     }
     
     public static IEnumerator Jump(Transform tsf, float height, float time, Action onEnd) {
-        var oh = tsf.localPosition.y;
-        var jh = oh + height;
+        var orgHeight = tsf.localPosition.y;
+        var topHeight = orgHeight + height;
         time *= 0.5f;
-        var e = MoveLocalY(tsf, oh, jh, time, null);
+        var e = MoveLocalY(tsf, orgHeight, topHeight, time, null);
         while (e.MoveNext()) {
             yield return e.Current;
         }
-        e = MoveLocalY(tsf, jh, oh, time, onEnd);
+        e = MoveLocalY(tsf, topHeight, orgHeight, time, onEnd);
         while (e.MoveNext()) {
             yield return e.Current;
         }
