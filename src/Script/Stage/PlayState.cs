@@ -35,7 +35,6 @@ namespace BoatNS
         void CreateStates()
         {
             var _fx = SingletonMono<Game>.Instance.pool.fxs;
-            var _wdg = SingletonMono<Game>.Instance.pool.widgetItems;
             speed = CreateState(boat, boat.meshRoot, _fx, FX.ItemState_Speed);
             superHit = CreateState(boat, boat.meshRoot, _fx, FX.ItemState_SuperHit);
             superWave = CreateState(boat, boat.meshRoot, _fx, FX.ItemState_SuperWave);
