@@ -51,9 +51,7 @@ public class JsRef2
 
         public MethodProxy StaticMethod(string methodName, params System.Type[] argTypes)
         {
-            MethodProxy val = Method(methodName, argTypes);
-            _ = val.methodInfo.IsStatic;
-            return val;
+            return Method(methodName, argTypes);
         }
 
         public MethodProxy StaticMethod_Overloaded(string methodName, params System.Type[] argTypes)
