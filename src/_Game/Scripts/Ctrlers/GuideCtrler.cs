@@ -135,7 +135,7 @@ public class GuideCtrler
         Game.Instance.data.guideStep.Value = "PlayEndTimes" + winCount;
         JsRef.field[Game.Instance.vvip, "count"] = 0;
         Game.Instance.data.playCount.Value = 0;
-        if (winCount == 2)
+        if (winCount == PLAY_COUNT)
         {
             endPageCtnBtn_src.EnumTouch();
             EndPageHack_Dispose();
