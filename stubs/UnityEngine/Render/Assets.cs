@@ -17,7 +17,6 @@ namespace UnityEngine
         internal Texture2D texture;
         internal Rect rect = new Rect(0f, 0f, 100f, 100f);
         internal Vector2 pivot = new Vector2(50f, 50f);
-        internal float pixelsPerUnit = 100f;
 
         internal Sprite() { }
 

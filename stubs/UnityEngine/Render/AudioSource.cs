@@ -4,7 +4,6 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        internal float volume = 1f;
         public bool loop, mute;
         internal bool isPlaying;
         internal int oneShotCount;
