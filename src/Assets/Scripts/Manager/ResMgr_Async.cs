@@ -158,7 +158,7 @@ public class DirAssetLoaders {
         System.Action onLoadAll;
         System.Action<string> onLoadOne;
 
-        IEnumerator<TData> emrtr;
+        IEnumerator<TData> enumerator;
         string name;
         ResourceRequest rr;
         public DictLoader(int count, TDict dict,
@@ -173,14 +173,14 @@ public class DirAssetLoaders {
             this.onGetName = onGetName;
             this.onLoadAll = onLoadAll;
             this.onLoadOne = onLoadOne;
-            emrtr = datas.GetEnumerator();
+            enumerator = datas.GetEnumerator();
         }
         public System.Action OnLoadAll { set => onLoadAll = value; }
         public System.Action<string> OnLoadOne { set => onLoadOne = value; }
         public int Count => count;
         public void Load() {
-            if (emrtr.MoveNext() == false) { OnAllCpl(); return; }
-            name = onGetName(emrtr.Current);
+            if (enumerator.MoveNext() == false) { OnAllCpl(); return; }
+            name = onGetName(enumerator.Current);
             rr = Resources.LoadAsync<TRes>(basePath + name);
             rr.completed += OnOneCpl;
         }
@@ -200,7 +200,7 @@ public class DirAssetLoaders {
             onGetName = default;
             onLoadAll = default;
             onLoadOne = default;
-            emrtr = default;
+            enumerator = default;
             name = default;
             rr = default;
         }
