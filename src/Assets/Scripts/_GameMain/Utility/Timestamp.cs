@@ -52,8 +52,8 @@ public class Timestamp
         get
         {
             //每毫秒 10000 的倒数
-            double sencondNum = 0.0001;
-            return (long)((DateTime.UtcNow.Ticks - 621355968000000000) * sencondNum);
+            double milliSecondNum = 0.0001;
+            return (long)((DateTime.UtcNow.Ticks - 621355968000000000) * milliSecondNum);
         }
     }
 
@@ -65,8 +65,8 @@ public class Timestamp
         get
         {
             //每毫秒 10000 的倒数
-            double sencondNum = 0.0001;
-            return (int)(long)((DateTime.UtcNow.Ticks - 621355968000000000) * sencondNum);
+            double milliSecondNum = 0.0001;
+            return (int)(long)((DateTime.UtcNow.Ticks - 621355968000000000) * milliSecondNum);
         }
     }
 }
