@@ -66,7 +66,7 @@ public class MissionPanel : UIPanelBase
     {
         InitItems<MissionItem>(
             missionSR, missionItem,
-            1,
+            Mission.Models.Item.State.CPLED_NOT_REWARD,
             (onCreate) =>
             {
                 foreach (var kv in SingletonMono<Game>.Instance.mission.items)
@@ -83,7 +83,7 @@ public class MissionPanel : UIPanelBase
     {
         InitItems<AchieveItem>(
             achieveSR, achieveItem,
-            1,
+            Achieve.Models.Item.State.CPLED_NOT_REWARD,
             (onCreate) =>
             {
                 foreach (var kv in SingletonMono<Game>.Instance.achieve.itemss)

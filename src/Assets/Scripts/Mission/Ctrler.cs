@@ -45,7 +45,7 @@ namespace Mission
             foreach (var v in Config.List)
             {
                 Models.Item item = new Models.Item(v);
-                if (item.state.Value == 1)
+                if (item.state.Value == Models.Item.State.CPLED_NOT_REWARD)
                 {
                     waiting++;
                 }
@@ -67,11 +67,11 @@ namespace Mission
 
         void On_ItemState_VC(int nv, int ov)
         {
-            if (nv == 1)
+            if (nv == Models.Item.State.CPLED_NOT_REWARD)
             {
                 waitingRewardCount.Value++;
             }
-            if (nv == 2)
+            if (nv == Models.Item.State.REWARDED)
             {
                 waitingRewardCount.Value--;
             }

@@ -10,7 +10,7 @@ public class HumanSkinSelectItem : SkinSelectItem
     public override void Init(int index, SkinJO config, GameObject colorPfb, GameObject grayPfb)
     {
         data = Game.IN.data.unlock.human.datas[config.name];
-        var section = data.jo.unlockValue / 6 + 1;
+        var section = data.jo.unlockValue / UnlockCtrler.CountPreStage + 1;
         unlockTxt.text = $"第 {section} 章";
 
         base.Init(index, config, colorPfb, grayPfb);
