@@ -27,13 +27,13 @@ public class AchieveItem : MonoBehaviour
         SetInfo();
         bonueTxt.text = model.cfg.reward;
     }
-    private void On_item_cur_VC(int ov, int nv)
+    private void On_item_cur_VC(int nv, int ov)
     {
-        SetPcs(ov, model.cfg.target);
+        SetPcs(nv, model.cfg.target);
     }
-    private void On_item_state_VC(int ov, int nv)
+    private void On_item_state_VC(int nv, int ov)
     {
-        switch ((ItemState)ov)
+        switch ((ItemState)nv)
         {
             case ItemState.unfull:
                 btnTxt.text = "未完成";
