@@ -59,31 +59,31 @@ public class MapItem : MonoBehaviour
     }
     public void UpdateState(int curValue) //页面显示时
     {
-        bool isUnknow = vo.state != MapPanelVO.MapVo.State.Unknow;
-        bool isLocked = isUnknow && vo.state != MapPanelVO.MapVo.State.NextLocking;
+        bool isKnown = vo.state != MapPanelVO.MapVo.State.Unknow;
+        bool isUnlocked = isKnown && vo.state != MapPanelVO.MapVo.State.NextLocking;
 
-        isShowPlayBtn = isLocked && vo.state == MapPanelVO.MapVo.State.Playing;
+        isShowPlayBtn = isUnlocked && vo.state == MapPanelVO.MapVo.State.Playing;
         isShowWorldPlayBtn = false;
         bool isShowWorldCplImg = false;
 
-        unknowMask.SetActive(!isUnknow);
-        lockedMask.SetActive(!isLocked);
-        if (!isLocked)
+        unknowMask.SetActive(!isKnown);
+        lockedMask.SetActive(!isUnlocked);
+        if (!isUnlocked)
         {
             bool hasInfo = modeInfoTxt.text != "";
             modeInfoTxt.gameObject.SetActive(hasInfo);
             newModeIcon.SetActive(hasInfo);
         }
 
-        bg.enabled = isUnknow;
-        pgsBar.SetActive(isUnknow);
-        cplImg.gameObject.SetActive(isUnknow);
-        meshRoot.gameObject.SetActive(isUnknow);
+        bg.enabled = isKnown;
+        pgsBar.SetActive(isKnown);
+        cplImg.gameObject.SetActive(isKnown);
+        meshRoot.gameObject.SetActive(isKnown);
         playBtn.gameObject.SetActive(isShowPlayBtn);
         worldPlayBtn.gameObject.SetActive(isShowWorldPlayBtn);
         worldCplImg.gameObject.SetActive(isShowWorldCplImg);
 
-        if (isUnknow)
+        if (isKnown)
         {
             var pgs = vo.pgs;
             pgsValueImg.fillAmount = pgs;
