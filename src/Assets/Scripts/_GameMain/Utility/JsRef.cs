@@ -13,21 +13,21 @@ public static class JsRef
                 get
                 {
                     Type type = o.GetType();
-                    FieldInfo info = type.GetField(key, _ipnp);
+                    FieldInfo info = type.GetField(key, _instanceFlags);
                     if (info != null) return info.GetValue(o);
-                    return type.GetProperty(key, _ipnp)?.GetValue(o);
+                    return type.GetProperty(key, _instanceFlags)?.GetValue(o);
                 }
                 set
                 {
                     Type type = o.GetType();
-                    FieldInfo info = type.GetField(key, _ipnp);
+                    FieldInfo info = type.GetField(key, _instanceFlags);
                     if (info != null)
                     {
                         info.SetValue(o, value);
                         return;
                     }
 
-                    type.GetProperty(key, _ipnp)?.SetValue(o, value);
+                    type.GetProperty(key, _instanceFlags)?.SetValue(o, value);
                 }
             }
         }
@@ -36,8 +36,8 @@ public static class JsRef
         {
             public object this[object o, string key]
             {
-                get { return o.GetType().GetProperty(key, _ipnp)?.GetValue(o); }
-                set { o.GetType().GetProperty(key, _ipnp)?.SetValue(o, value); }
+                get { return o.GetType().GetProperty(key, _instanceFlags)?.GetValue(o); }
+                set { o.GetType().GetProperty(key, _instanceFlags)?.SetValue(o, value); }
             }
         }
 
@@ -45,8 +45,8 @@ public static class JsRef
         {
             public object this[object o, string key]
             {
-                get { return o.GetType().GetField(key, _ipnp)?.GetValue(o); }
-                set { o.GetType().GetField(key, _ipnp)?.SetValue(o, value); }
+                get { return o.GetType().GetField(key, _instanceFlags)?.GetValue(o); }
+                set { o.GetType().GetField(key, _instanceFlags)?.SetValue(o, value); }
             }
         }
 
@@ -55,13 +55,13 @@ public static class JsRef
             /// 方法调用
             public object this[object o, string key, params object[] args]
             {
-                get { return o.GetType().GetMethod(key, _ipnp).Invoke(o, args); }
+                get { return o.GetType().GetMethod(key, _instanceFlags).Invoke(o, args); }
             }
 
             // 获取方法
             public MethodInfo this[object o, string key]
             {
-                get { return o.GetType().GetMethod(key, _ipnp); }
+                get { return o.GetType().GetMethod(key, _instanceFlags); }
             }
         }
     }
@@ -74,12 +74,12 @@ public static class JsRef
     /// <summary>
     /// 实例 公开 非公开 : 4+16+32 =52
     /// </summary>
-    private static BindingFlags _ipnp =
+    private static BindingFlags _instanceFlags =
         BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
     public static BindingFlags InstanceFlag
     {
-        get { return _ipnp; }
+        get { return _instanceFlags; }
     }
 
     public static string GetTypeName(object o)
@@ -89,17 +89,17 @@ public static class JsRef
 
     public static object Get(object o, string key)
     {
-        return o.GetType().GetField(key, _ipnp)?.GetValue(o);
+        return o.GetType().GetField(key, _instanceFlags)?.GetValue(o);
     }
 
     public static void Set(object o, string key, object value)
     {
-        o.GetType().GetField(key, _ipnp)?.SetValue(o, value);
+        o.GetType().GetField(key, _instanceFlags)?.SetValue(o, value);
     }
 
     public static void ForIn(object o, Action<FieldInfo> onForin)
     {
-        FieldInfo[] fieldInfos = o.GetType().GetFields(_ipnp);
+        FieldInfo[] fieldInfos = o.GetType().GetFields(_instanceFlags);
         for (int i = 0; i < fieldInfos.Length; i++)
         {
             onForin.Invoke(fieldInfos[i]);
