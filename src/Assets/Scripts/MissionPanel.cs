@@ -108,7 +108,7 @@ public class MissionPanel : UIPanelBase
             (state) =>
             {
                 int index = ++fstIndex;
-                T item = Instantiate<T>(pfb) as T;
+                T item = Instantiate<T>(pfb);
 
                 item.transform.SetParent(root, false);
 

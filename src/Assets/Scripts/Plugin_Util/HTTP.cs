@@ -14,9 +14,7 @@ public static class HTTP {
         rq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
 
         using(var rd = new StreamReader(((await rq.GetResponseAsync()) as HttpWebResponse).GetResponseStream(), Encoding.GetEncoding("UTF-8"), true)) {
-            var s = rd.ReadToEnd();
-
-            return s;
+            return rd.ReadToEnd();
         }
     }
 
