@@ -176,12 +176,12 @@ public class StageBuilder
 
         if (ctx.obstacles.Count == 0)
             return;       
-        string emm = RandomEx.Range(map.staticObstacles);
-        if(emm == null)
+        string layoutName = RandomEx.Range(map.staticObstacles);
+        if(layoutName == null)
             return;
-        var ins = Resources.Load<GameObject>($"Prefab/Stage/Obstacle/Config/Random/{ctx.scene.name}/{emm}");
+        var ins = Resources.Load<GameObject>($"Prefab/Stage/Obstacle/Config/Random/{ctx.scene.name}/{layoutName}");
         if (!ins)
-            ins = Resources.Load<GameObject>($"Prefab/Stage/Obstacle/Config/Random/Default/{emm}");
+            ins = Resources.Load<GameObject>($"Prefab/Stage/Obstacle/Config/Random/Default/{layoutName}");
         if (!ins)
             return;
 

@@ -101,15 +101,15 @@ public class StageIniter
     }
     PlayerData CreateEnemyData(int startHuman)
     {
-        string ss = cfg.humanSkin[Random.Range(humanSkinRandomMin, humanSkinRandomMax)].name;
+        string humanSkinId = cfg.humanSkin[Random.Range(humanSkinRandomMin, humanSkinRandomMax)].name;
 
         return new PlayerData()
         {
             color = RandomColor(),
             name = cfg.names[Random.Range(0, cfg.names.Length)],
             boatSkinId = cfg.boatSkin[Random.Range(boatSkinRandomMin, boatSkinRandomMax)].name,
-            humanSkinId = ss,
-            avatarSp = res.avatarDict[ss],
+            humanSkinId = humanSkinId,
+            avatarSp = res.avatarDict[humanSkinId],
             startHuman = startHuman
         };
     }

@@ -805,16 +805,16 @@ public class Stage : MonoBehaviour
 
         public void OnDropCoin(int killCount, Vector3 pos)
         {
-            int i = killCount * 2;
-            if (i > 6) i = 6;
-            int j = killCount - 2;
-            if (j > 3) j = 3;
+            int smallCount = killCount * 2;
+            if (smallCount > 6) smallCount = 6;
+            int bigCount = killCount - 2;
+            if (bigCount > 3) bigCount = 3;
 
-            for (int n = 0; n < i; n++)
+            for (int n = 0; n < smallCount; n++)
             {
                 coins.Add(poolS.Get().SetAndJump(stage.ctx.sCoin, pos));
             }
-            for (int n = 0; n < j; n++)
+            for (int n = 0; n < bigCount; n++)
             {
                 coins.Add(poolB.Get().SetAndJump(stage.ctx.bCoin, pos));
             }
@@ -1076,11 +1076,11 @@ public class Stage : MonoBehaviour
         //换成大号人物模型
         var _meshCopy = eCtx.winBigMesh = ResMgr.Instantiate(Model.humanBig.skinPfbs[player.data.humanSkinId]);
         Util.SetParent001(_meshCopy.transform, player.captain.meshRoot);
-        var square = _meshCopy.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 Head");
-        if (square)
+        var head = _meshCopy.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 Head");
+        if (head)
         {
             Transform crownTsf = ResMgr.Instantiate(Resources.Load<GameObject>("Prefab/Stage/Item/" + "Crown")).transform;
-            Util.SetParent001(crownTsf, square);
+            Util.SetParent001(crownTsf, head);
             crownTsf.localPosition = Vector3.zero;
             crownTsf.rotation = Quaternion.identity;
         }
