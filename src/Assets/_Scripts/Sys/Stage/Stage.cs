@@ -403,7 +403,7 @@ public class Stage : MonoBehaviour
 
     private bool OnBoatHitBoat_KillWithPoseLv_HitResult(Boat boat1, Boat boat2)
     {
-        // 먼저 检查是不是两个都是NPC，两个都是玩家也自动处理
+        // 先检查是不是两个都是NPC，两个都是玩家也自动处理
         if (!boat1.data.isPlayer && !boat2.data.isPlayer) return OnBoatHitBoat_DropWithHumanCount(boat1, boat2);
 
         HitResult rst1, rst2;
@@ -466,7 +466,7 @@ public class Stage : MonoBehaviour
     /// </summary>
     private bool OnBoatHitBoat_KillWithPoseLv_Dmg(Boat boat1, Boat boat2)
     {
-        // 먼저 检查是不是两个都是NPC，两个都是玩家也自动处理
+        // 先检查是不是两个都是NPC，两个都是玩家也自动处理
         if (!boat1.data.isPlayer && !boat2.data.isPlayer) return OnBoatHitBoat_DropWithHumanCount(boat1, boat2);
 
         int dmg1;
