@@ -82,7 +82,6 @@ public class LocateAllItem : MonoBehaviour, IRecycable
             loi.gameObject.SetActive(false);
             lii.gameObject.SetActive(true);
 
-            var s = _boat.transform.localScale;
             lii.transform.localPosition = GetLocalPos(_boat.body.transform.position + LocateInItem.UpOffsetV3);
             lii.transform.localScale = LocateInItem.SizeOffsetV3;
         }
