@@ -51,12 +51,12 @@ namespace EnemyAI
             _ass4Gzm[1][0] = data.randomAngle * data.splitAngle;
             _ass4Gzm[1][1] = data.randomAngle;
 
-            var v2 = (from - to).normalized;
+            var vTo2From = (from - to).normalized;
             for (int i = 0; i < _ass4Gzm.Length; i++)
             {
                 for (int j = 0; j < _rss4Gzm.Length; j++)
                 {
-                    DrawGizmoArea(to, v2, _ass4Gzm[i], _rss4Gzm[j]);
+                    DrawGizmoArea(to, vTo2From, _ass4Gzm[i], _rss4Gzm[j]);
                 }
             }
         }

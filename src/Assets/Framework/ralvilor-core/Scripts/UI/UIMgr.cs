@@ -186,13 +186,13 @@ public class UIMgr : MonoBehaviour
 
             {
                 var go1 = new GameObject("Sign");
-                var RectTransform = go1.AddComponent<RectTransform>();
+                var rt = go1.AddComponent<RectTransform>();
                 var root = go.GetComponent<RectTransform>();
                 var rect = root.rect;
-                RectTransform.SetParent(root);
-                RectTransform.localScale = Vector3.one;
-                RectTransform.localPosition = new Vector3(-rect.width * 0.5f, rect.height * 0.5f, 0);
-                RectTransform.sizeDelta = new Vector2(10, 10);
+                rt.SetParent(root);
+                rt.localScale = Vector3.one;
+                rt.localPosition = new Vector3(-rect.width * 0.5f, rect.height * 0.5f, 0);
+                rt.sizeDelta = new Vector2(10, 10);
                 var img = go1.AddComponent<Image>();
                 img.color = new Color(0, 1f, 1f, 1f);
             }
