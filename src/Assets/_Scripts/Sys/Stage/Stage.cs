@@ -382,10 +382,10 @@ public class Stage : MonoBehaviour
 
         if (boat1.lv == boat2.lv)
         {
-            bool v1 = boat1.lv == 0;
-            var hs = boat1.OnBoatHit(boat2, v1 ? boat1.humanCount + 1 : (int)(boat1.humanCount * 0.3f));
+            bool isLv0 = boat1.lv == 0;
+            var hs = boat1.OnBoatHit(boat2, isLv0 ? boat1.humanCount + 1 : (int)(boat1.humanCount * 0.3f));
             AddHumansToMap(hs);
-            hs = boat2.OnBoatHit(boat1, v1 ? boat2.humanCount + 1 : (int)(boat2.humanCount * 0.3f));
+            hs = boat2.OnBoatHit(boat1, isLv0 ? boat2.humanCount + 1 : (int)(boat2.humanCount * 0.3f));
             AddHumansToMap(hs);
         }
         else
@@ -781,8 +781,8 @@ public class Stage : MonoBehaviour
             for (int i = 0; i < coins.Count; i++)
             {
                 var c = coins[i];
-                float f = Vector3.Magnitude(c.transform.position - pos) / 80f;
-                c.transform.DOMove(pos, f).onComplete = () =>
+                float duration = Vector3.Magnitude(c.transform.position - pos) / 80f;
+                c.transform.DOMove(pos, duration).onComplete = () =>
                 {
                     _OnGetCoin(c);
                 };
