@@ -382,10 +382,10 @@ public class Stage : MonoBehaviour
 
         if (boat1.lv == boat2.lv)
         {
-            bool v1 = boat1.lv == 0;
-            var hs = boat1.OnBoatHit(boat2, v1 ? boat1.humanCount + 1 : (int)(boat1.humanCount * 0.3f));
+            bool isLv0 = boat1.lv == 0;
+            var hs = boat1.OnBoatHit(boat2, isLv0 ? boat1.humanCount + 1 : (int)(boat1.humanCount * 0.3f));
             AddHumansToMap(hs);
-            hs = boat2.OnBoatHit(boat1, v1 ? boat2.humanCount + 1 : (int)(boat2.humanCount * 0.3f));
+            hs = boat2.OnBoatHit(boat1, isLv0 ? boat2.humanCount + 1 : (int)(boat2.humanCount * 0.3f));
             AddHumansToMap(hs);
         }
         else
@@ -403,7 +403,7 @@ public class Stage : MonoBehaviour
 
     private bool OnBoatHitBoat_KillWithPoseLv_HitResult(Boat boat1, Boat boat2)
     {
-        // 먼저 检查是不是两个都是NPC，两个都是玩家也自动处理
+        // 先检查是不是两个都是NPC，两个都是玩家也自动处理
         if (!boat1.data.isPlayer && !boat2.data.isPlayer) return OnBoatHitBoat_DropWithHumanCount(boat1, boat2);
 
         HitResult rst1, rst2;
@@ -466,7 +466,7 @@ public class Stage : MonoBehaviour
     /// </summary>
     private bool OnBoatHitBoat_KillWithPoseLv_Dmg(Boat boat1, Boat boat2)
     {
-        // 먼저 检查是不是两个都是NPC，两个都是玩家也自动处理
+        // 先检查是不是两个都是NPC，两个都是玩家也自动处理
         if (!boat1.data.isPlayer && !boat2.data.isPlayer) return OnBoatHitBoat_DropWithHumanCount(boat1, boat2);
 
         int dmg1;
@@ -781,8 +781,8 @@ public class Stage : MonoBehaviour
             for (int i = 0; i < coins.Count; i++)
             {
                 var c = coins[i];
-                float f = Vector3.Magnitude(c.transform.position - pos) / 80f;
-                c.transform.DOMove(pos, f).onComplete = () =>
+                float duration = Vector3.Magnitude(c.transform.position - pos) / 80f;
+                c.transform.DOMove(pos, duration).onComplete = () =>
                 {
                     _OnGetCoin(c);
                 };
@@ -805,16 +805,16 @@ public class Stage : MonoBehaviour
 
         public void OnDropCoin(int killCount, Vector3 pos)
         {
-            int i = killCount * 2;
-            if (i > 6) i = 6;
-            int j = killCount - 2;
-            if (j > 3) j = 3;
+            int smallCount = killCount * 2;
+            if (smallCount > 6) smallCount = 6;
+            int bigCount = killCount - 2;
+            if (bigCount > 3) bigCount = 3;
 
-            for (int n = 0; n < i; n++)
+            for (int n = 0; n < smallCount; n++)
             {
                 coins.Add(poolS.Get().SetAndJump(stage.ctx.sCoin, pos));
             }
-            for (int n = 0; n < j; n++)
+            for (int n = 0; n < bigCount; n++)
             {
                 coins.Add(poolB.Get().SetAndJump(stage.ctx.bCoin, pos));
             }
@@ -1076,11 +1076,11 @@ public class Stage : MonoBehaviour
         //换成大号人物模型
         var _meshCopy = eCtx.winBigMesh = ResMgr.Instantiate(Model.humanBig.skinPfbs[player.data.humanSkinId]);
         Util.SetParent001(_meshCopy.transform, player.captain.meshRoot);
-        var square = _meshCopy.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 Head");
-        if (square)
+        var head = _meshCopy.transform.Find("Bip001/Bip001 Pelvis/Bip001 Spine/Bip001 Spine1/Bip001 Neck/Bip001 Head");
+        if (head)
         {
             Transform crownTsf = ResMgr.Instantiate(Resources.Load<GameObject>("Prefab/Stage/Item/" + "Crown")).transform;
-            Util.SetParent001(crownTsf, square);
+            Util.SetParent001(crownTsf, head);
             crownTsf.localPosition = Vector3.zero;
             crownTsf.rotation = Quaternion.identity;
         }
