@@ -110,8 +110,8 @@ namespace MegreMode.Crtlers
     /// </summary>
     /// <param name="speed"></param>
     public void SetSpeed(float speed){
-      if(Item.interval==5*speed)return;
-      Item.interval=5*speed;
+      if(Item.interval==Const.PROFIT_INTERVAL*speed)return;
+      Item.interval=Const.PROFIT_INTERVAL*speed;
       StopAllItem();
       StartAllItem();
     }

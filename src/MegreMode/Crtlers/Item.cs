@@ -7,7 +7,7 @@ namespace MegreMode.Crtlers
   public class Item
   {
     public event Action<Currency> onProfit;
-    public static float interval = 5;
+    public static float interval = Const.PROFIT_INTERVAL;
     int timer = 0;
     public Lv data;
     public MegreMode.Models.Config config;

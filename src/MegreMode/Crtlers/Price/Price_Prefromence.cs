@@ -26,13 +26,13 @@ namespace MegreMode.Crtlers
       UpdateRecommonLv();
     }
     void UpdateLvLimit(int unlockLv){
-      if(unlockLv<=2){
+      if(unlockLv<=protectedLv){
         maxLv=unlockLv;
       }else{
-        maxLv=unlockLv-5;
-        if(maxLv<2)maxLv=2;
+        maxLv=unlockLv-unlock2Buy;
+        if(maxLv<protectedLv)maxLv=protectedLv;
       }
-      minLv=maxLv-6;
+      minLv=maxLv-Const.PREFROMENCE_LV_RANGE;
       if(minLv<1)minLv=1;
       else
         if(minLv>maxLv)minLv=maxLv;
