@@ -69,7 +69,7 @@ public class MapPanel : UIPanelBase
         vo = new MapPanelVO.VO();
         MapPanelVO.VO.MaxValue = uc.maxValue;
         var stageDict = uc.stage;
-        var groupLen = 6;
+        var groupLen = UnlockCtrler.CountPreStage;
         var maps = SingletonMono<Game>.Instance.cfg.mapJO;
         MapPanelVO.PointVo preVo = null;
         for (int i = 0; i < maps.Length; i++)

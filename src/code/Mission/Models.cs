@@ -27,7 +27,7 @@ namespace Mission.Models
         {
             this.cfg = cfg;
             cur = new ObservableLSInt(LSHEAD + cfg.type +"_cur", 0);
-            state = new ObservableLSInt(LSHEAD + cfg.type +"_state", 0);
+            state = new ObservableLSInt(LSHEAD + cfg.type +"_state", State.NOT_CPL);
         }
 
         public bool AddValue(int value)
@@ -50,7 +50,7 @@ namespace Mission.Models
         public void Reset()
         {
             cur.Value = 0;
-            state.Value = 0;
+            state.Value = State.NOT_CPL;
         }
     }
 }
