@@ -33,12 +33,12 @@ public class FrameworkFacade<T> : SingletonMono<T> where T : SingletonMono<T>
 
     protected virtual void OnApplicationPause(bool isPause)
     {
-        ec.Emit((GameEvent) (isPause ? GameEvent.OnAppPause : GameEvent.OnAppResume));
+        ec.Emit(isPause ? GameEvent.OnAppPause : GameEvent.OnAppResume);
     }
 
     protected virtual void OnApplicationFocus(bool isFocus)
     {
-        ec.Emit((GameEvent) (isFocus ? GameEvent.OnAppResume : GameEvent.OnAppPause));
+        ec.Emit(isFocus ? GameEvent.OnAppResume : GameEvent.OnAppPause);
     }
 
     protected override void OnInit()

@@ -108,7 +108,7 @@ public class MapPanelVO
                 if (curValue < first.unlockValue)
                     pgs = 0;
                 else
-                    pgs = (float)(curValue - first.unlockValue) / (float)(last.unlockValue - first.unlockValue);
+                    pgs = (float)(curValue - first.unlockValue) / (last.unlockValue - first.unlockValue);
             }
         }
     }

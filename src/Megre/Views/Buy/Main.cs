@@ -25,7 +25,7 @@ namespace MegreMode.Views.Buy
                 return;
             }
             var lvMax = MegreMode.Mgr.Instance.model.maxLv;
-            sr.normalizedPosition = new Vector2(0, (float)(lvMax - max + 2) / (float)lvMax);
+            sr.normalizedPosition = new Vector2(0, (float)(lvMax - max + 2) / lvMax);
         }
         public void Show()
         {
