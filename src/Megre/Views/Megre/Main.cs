@@ -60,7 +60,6 @@ namespace MegreMode.Views.Megre
             {
 
                 var releasItem = items[i];
-                var _rtr = releasItem.GetComponent<RectTransform>();
                 (ris[i] = CulRect_Force(trans, i, releasItem.GetComponent<RectTransform>(), RectInfo.Type.Item)).item = releasItem;
             }
             items0Parent.gameObject.SetActive(true);
