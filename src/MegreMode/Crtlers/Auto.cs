@@ -33,10 +33,10 @@ namespace MegreMode.Crtlers
         if(item==null || item.data.lv >= crtler.model.maxLv)continue;
         for (int j = i+1; j < crtler.items.Length; j++)
         {
-          Item item1 = crtler.items[j];
-          if(item1==null)continue;
-          if(item1.data.lv>=crtler.model.maxLv)continue;
-          if(item1.data.lv != item.data.lv)continue;
+          Item other = crtler.items[j];
+          if(other==null)continue;
+          if(other.data.lv>=crtler.model.maxLv)continue;
+          if(other.data.lv != item.data.lv)continue;
           crtler.Drop(j,i);
           return;
         } 

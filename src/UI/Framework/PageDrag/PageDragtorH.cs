@@ -5,7 +5,7 @@ using UnityEngine;
 public class PageDragtorH : PageDragtor
 {
     private float _leftOfs;
-    private Vector2 tv2;
+    private Vector2 tempPos;
 
 
     public PageDragtorH(RectTransform target, float time) : base(target, time)
@@ -63,8 +63,8 @@ public class PageDragtorH : PageDragtor
 
     protected override void DoMoveQuick(float delta)
     {
-        tv2 = target.anchoredPosition;
-        tv2.x += delta;
-        target.anchoredPosition = tv2;
+        tempPos = target.anchoredPosition;
+        tempPos.x += delta;
+        target.anchoredPosition = tempPos;
     }
 }

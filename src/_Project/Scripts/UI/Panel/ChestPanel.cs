@@ -205,12 +205,12 @@ public class ChestPanel : UIPanelBase
 
     private Prize GetRandomPrize()
     {
-        int num = UnityEngine.Random.Range(0, 100);
-        int num2 = 0;
+        int roll = UnityEngine.Random.Range(0, 100);
+        int ratioSum = 0;
         for (int i = 0; i < this.prizes.Length; i++)
         {
-            num2 += this.prizes[i].ratio;
-            if (num2 > num)
+            ratioSum += this.prizes[i].ratio;
+            if (ratioSum > roll)
             {
                 return this.prizes[i];
             }
