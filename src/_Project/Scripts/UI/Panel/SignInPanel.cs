@@ -71,9 +71,9 @@ public class SignInPanel : ScaleUpPanelBase
         Transform parent = itemD1.transform.parent;
         for (int i = 1; i < 6; i++)
         {
-            SignInItem itemJo = GameObject.Instantiate(itemD1);
-            itemJo.transform.SetParent(parent, false);
-            items[i] = itemJo;
+            SignInItem item = GameObject.Instantiate(itemD1);
+            item.transform.SetParent(parent, false);
+            items[i] = item;
         }
     }
 
