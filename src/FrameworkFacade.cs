@@ -163,7 +163,7 @@ public class FrameworkFacade<T> : SingletonMono<T> where T : SingletonMono<T>
         }
     }
 
-    protected void CollotUIDict(Dictionary<string, UIMgr.CreateConfig> dict, string path, string name, System.Type type)
+    protected void CollectUIDict(Dictionary<string, UIMgr.CreateConfig> dict, string path, string name, System.Type type)
     {
         dict[name] = new UIMgr.CreateConfig
         {

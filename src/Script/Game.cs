@@ -97,13 +97,13 @@ public class Game : FrameworkFacade<Game>
 		const string commonPath = "Prefab/UI/Common/";
 		GetUITypeWithEnum<UIMgr.CommonUIName>(assembly, t =>
 		{
-			CollotUIDict(dict,commonPath,t.Name,t);
+			CollectUIDict(dict,commonPath,t.Name,t);
 		});
 		const string pagePath = "Prefab/UI/Page/";
 		const string panelPath = "Prefab/UI/Panel/";
 		GetUITypeWithEnum<UIName>(assembly, t =>
 		{
-			CollotUIDict(dict,t.Name.EndsWith("Page")?pagePath:panelPath,t.Name,t);
+			CollectUIDict(dict,t.Name.EndsWith("Page")?pagePath:panelPath,t.Name,t);
 		});
 		return dict;
 	}
