@@ -35,14 +35,14 @@ namespace MegreMode.Models
       }
     }
     public int[] StringToBuyCounts(string s){
-      string[] call=s.Split(',');
+      string[] parts=s.Split(',');
       int[] arr=new int[configs.Length];
 
       for (int i = 1; i < configs.Length; i++)
       {
-        if(i>=call.Length)break;
+        if(i>=parts.Length)break;
         int val;
-        if(call[i]=="0"||!int.TryParse(call[i], out val))continue;
+        if(parts[i]=="0"||!int.TryParse(parts[i], out val))continue;
         arr[i] = val;
       }
       return arr;

@@ -24,11 +24,11 @@ namespace MegreMode.Crtlers
 
     public void StringToItems(string s){
       Currency profit = 0;
-      var call = s.Split(',');
-      for (int i = 0; i < call.Length-1; i++)
+      var parts = s.Split(',');
+      for (int i = 0; i < parts.Length-1; i++)
       {
         int val;
-        if(call[i]=="0"||!int.TryParse(call[i], out val))continue;
+        if(parts[i]=="0"||!int.TryParse(parts[i], out val))continue;
         items[i]=CreateItem(val ,false);
         profit+=items[i].data.config.profit;
       }
