@@ -34,12 +34,12 @@ public static class HTTP {
         }
 
         var response = (await rq.GetResponseAsync() as HttpWebResponse);
-        var ContentEncoding = response.ContentEncoding;
-        if(ContentEncoding == null || ContentEncoding.Length < 1) {
-            ContentEncoding = "UTF-8";
+        var contentEncoding = response.ContentEncoding;
+        if(contentEncoding == null || contentEncoding.Length < 1) {
+            contentEncoding = "UTF-8";
         }
 
-        using(var rd = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(ContentEncoding))) {
+        using(var rd = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(contentEncoding))) {
             return rd.ReadToEnd();
         }
     }
@@ -76,13 +76,13 @@ public static class HTTP {
         }
 
         var response = (request.GetResponse() as HttpWebResponse);
-        var ContentEncoding = response.ContentEncoding;
-        if(ContentEncoding == null || ContentEncoding.Length < 1) {
-            ContentEncoding = "UTF-8";
+        var contentEncoding = response.ContentEncoding;
+        if(contentEncoding == null || contentEncoding.Length < 1) {
+            contentEncoding = "UTF-8";
         }
 
         string retString;
-        using(var myStreamReader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(ContentEncoding))) {
+        using(var myStreamReader = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(contentEncoding))) {
             retString = myStreamReader.ReadToEnd();
         }
 
@@ -106,13 +106,13 @@ public static class HTTP {
         }
 
         var response = (await request.GetResponseAsync() as HttpWebResponse);
-        var ContentEncoding = response.ContentEncoding;
-        if(ContentEncoding == null || ContentEncoding.Length < 1) {
-            ContentEncoding = "UTF-8";
+        var contentEncoding = response.ContentEncoding;
+        if(contentEncoding == null || contentEncoding.Length < 1) {
+            contentEncoding = "UTF-8";
         }
 
         string retString;
-        using(var rd = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(ContentEncoding))) {
+        using(var rd = new StreamReader(response.GetResponseStream(), Encoding.GetEncoding(contentEncoding))) {
             retString = rd.ReadToEnd();
         }
 
