@@ -17,7 +17,7 @@ public class StageBuilder
 
     public static void InitPlayer(PlayerData pd, PoolMgr pool, Vector3 pos, int humanCount)
     {
-        Player p = pool.player.Get(); ;
+        Player p = pool.player.Get();
         InitBoat("[Player]", p, pd, pos, pool, humanCount);
     }
     public static void InitBoat(string name, Boat boat, PlayerData pd, Vector3 pos, PoolMgr pool, int humanCount)

@@ -343,9 +343,9 @@ public class Console
 
     private static void AppendColor(UnityEngine.Color c)
     {
-        sb.Append(((int)((c.r * 255f))).ToString("x2")); //减小gc
-        sb.Append(((int)((c.g * 255f))).ToString("x2"));
-        sb.Append(((int)((c.b * 255f))).ToString("x2"));
+        sb.Append(((int)(c.r * 255f)).ToString("x2")); //减小gc
+        sb.Append(((int)(c.g * 255f)).ToString("x2"));
+        sb.Append(((int)(c.b * 255f)).ToString("x2"));
     }
 
     private static void AppendColorTail()
