@@ -248,8 +248,7 @@ public class MegreGuidePanel : UIPanelBase
         SingletonMono<Game>.Instance.ui.ShowPanel(UIName.MapPanel, context);
         SingletonMono<Game>.Instance.ui.HidePanel(UIName.MapPanel);
 
-        StageJO jo= SingletonMono<Game>.Instance.cfg.stage[1] ;
-        context.scene = jo;
+        context.scene = SingletonMono<Game>.Instance.cfg.stage[1] ;
         context.chapterIndex = 0;
         SingletonMono<Game>.Instance.GotoStage(context) ;
     }
@@ -299,8 +298,6 @@ public class MegreGuidePanel : UIPanelBase
         finger.head.rotation = Quaternion.identity;
         Vector3 pos1 = items[0].transform.position;
         pos1.z = this.transform.position.z;
-        Vector3 pos2 = ui.megreView.deleteArea.position;
-        pos2.z = this.transform.position.z;
         finger.Slash(pos1, GetBuyBtnPos(), 2f);
     }
 

@@ -50,7 +50,7 @@ internal class DebugPanel {
             0, 1f);
 
         sv.content = ct;
-        var vlg = ct.gameObject.AddComponent<VerticalLayoutGroup>();
+        ct.gameObject.AddComponent<VerticalLayoutGroup>();
         var csf = ct.gameObject.AddComponent<ContentSizeFitter>();
         csf.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
 
@@ -79,7 +79,7 @@ internal class DebugPanel {
     static BtnObj CreateBtn(RectTransform root) {
         var rt = UIMgr.Tools.AddEmptyFullChild("btn", root);
         rt.sizeDelta = new Vector2(200, 100);
-        var img = rt.gameObject.AddComponent<Image>();
+        rt.gameObject.AddComponent<Image>();
         var btn = rt.gameObject.AddComponent<Button>();
         var txtRt = UIMgr.Tools.AddEmptyFullChild("txt", rt);
         var txt = txtRt.gameObject.AddComponent<Text>();
