@@ -22,20 +22,20 @@ public class StageBuilder
     }
     public static void InitBoat(string name, Boat boat, PlayerData pd, Vector3 pos, PoolMgr pool, int humanCount)
     {
-        Human l = pool.human.Get();
-        l.Init(Human.State.Captain, pd.humanSkinId, true);
-        l.gameObject.name = $"[Human_Cpt({name})]";
+        Human human = pool.human.Get();
+        human.Init(Human.State.Captain, pd.humanSkinId, true);
+        human.gameObject.name = $"[Human_Cpt({name})]";
 
         boat.transform.position = pos;
         boat.gameObject.name = name;
-        boat.Init(pd, l);
+        boat.Init(pd, human);
 
         for (int i = 0; i < pd.startHuman; i++)
         {
-            l = pool.human.Get();
-            l.Init(Human.State.Idle, pd.humanSkinId);
-            l.gameObject.name = $"[Human_{humanCount++}]";
-            boat.AddHumanQuick(l);
+            human = pool.human.Get();
+            human.Init(Human.State.Idle, pd.humanSkinId);
+            human.gameObject.name = $"[Human_{humanCount++}]";
+            boat.AddHumanQuick(human);
         }
     }
 
@@ -139,20 +139,20 @@ public class StageBuilder
     }
     void InitBoat(string name, Boat boat, PlayerData pd, Vector3 pos)
     {
-        Human l = pool.human.Get();
-        l.Init(Human.State.Captain, pd.humanSkinId,true);
-        l.gameObject.name = $"[Human_Cpt({name})]";
+        Human human = pool.human.Get();
+        human.Init(Human.State.Captain, pd.humanSkinId,true);
+        human.gameObject.name = $"[Human_Cpt({name})]";
 
         boat.transform.position = pos;
         boat.gameObject.name = name;
-        boat.Init(pd, l);
+        boat.Init(pd, human);
 
         for (int i = 0; i < pd.startHuman; i++)
         {
-            l = pool.human.Get();
-            l.Init(Human.State.Idle, pd.humanSkinId);
-            l.gameObject.name = $"[Human_{humanCount++}]";
-            boat.AddHumanQuick(l);
+            human = pool.human.Get();
+            human.Init(Human.State.Idle, pd.humanSkinId);
+            human.gameObject.name = $"[Human_{humanCount++}]";
+            boat.AddHumanQuick(human);
         }
     }
     void LoadObstacle(MapJO map)
