@@ -48,10 +48,10 @@ public class Observable<T> : IObservable<T>
         get { return _value; }
         set
         {
-            T value1 = _value;
-            if (Equals(value1, value)) return; //防止设置相同值
+            T oldValue = _value;
+            if (Equals(oldValue, value)) return; //防止设置相同值
             _value = value;
-            Emit(value, value1);
+            Emit(value, oldValue);
         }
     }
 

@@ -40,11 +40,11 @@ public class ObservableArray<T>
         get { return _values[i]; }
         set
         {
-            T value0 = _values[i];
-            if (Equals(value0, value)) //防止设置相同值
+            T oldValue = _values[i];
+            if (Equals(oldValue, value)) //防止设置相同值
                 return;
             _values[i] = value;
-            Emit(i, value, value0);
+            Emit(i, value, oldValue);
         }
     }
 
@@ -56,11 +56,11 @@ public class ObservableArray<T>
     /// <param name="t"></param>
     public void Set(int i, T t)
     {
-        T t2 = _values[i];
+        T oldValue = _values[i];
         _values[i] = t;
-        if (!Equals(t, t2))
+        if (!Equals(t, oldValue))
         {
-            Emit(i, t, t2);
+            Emit(i, t, oldValue);
         }
     }
 
