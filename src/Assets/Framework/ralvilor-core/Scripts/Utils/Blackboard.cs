@@ -126,7 +126,7 @@ public class BlackBoard<T>
             {
                 i++;
             }
-        };
+        }
     }
 
     /// <summary>
