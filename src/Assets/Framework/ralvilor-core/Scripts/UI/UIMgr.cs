@@ -597,7 +597,7 @@ public class UIMgr : MonoBehaviour
 
     #endregion
 
-    #region PaneluplayerLayer
+    #region Panel
     public RectTransform panelRoot { get; protected set; }
 
     /// <summary>
