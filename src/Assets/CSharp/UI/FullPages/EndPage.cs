@@ -156,9 +156,9 @@ public class EndPage : UIBase
     }
     void ShowOneUnlock()
     {
-        UnlockPanel.VO vO = unlocks.Dequeue();
-        vO.onEnd = CheckAnyMoreUnlock;
-        SingletonMono<Game>.Instance.ui.ShowPanel(vO.uiName, vO);
+        UnlockPanel.VO vo = unlocks.Dequeue();
+        vo.onEnd = CheckAnyMoreUnlock;
+        SingletonMono<Game>.Instance.ui.ShowPanel(vo.uiName, vo);
     }
     void ShowContinueBtn()
     {
