@@ -156,7 +156,7 @@ public class MapItem : MonoBehaviour
         {
             return 0;
         }
-        return (float)(curValue - firstPoint.unlockValue) / (float)(lastPoint.unlockValue - firstPoint.unlockValue);
+        return (float)(curValue - firstPoint.unlockValue) / (lastPoint.unlockValue - firstPoint.unlockValue);
     }
     bool hasInitContent = false;
     void InitContent() //初始化 内容
