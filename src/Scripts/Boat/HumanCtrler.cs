@@ -145,16 +145,16 @@ namespace BoatNS
         {
             var newPoseList = new Stack<Human>();
             //已有的+排到尾部
-            var _oriPoseCount = poseList.Count;
+            var oriPoseCount = poseList.Count;
             Human temp;
-            for (int i = 0; i < _oriPoseCount; i++)
+            for (int i = 0; i < oriPoseCount; i++)
             {
                 temp = poseList.Pop();
                 newPoseList.Push(temp);
                 temp.JumpToBoat(boat, boat.poseRoot, datas[i], i * Config.Pose.jumpInterval, false);
             }
             //待机到布局
-            for (int i = _oriPoseCount; i < datas.Length; i++)
+            for (int i = oriPoseCount; i < datas.Length; i++)
             {
                 temp = waitList.Pop();
                 newPoseList.Push(temp);
