@@ -30,11 +30,9 @@ public class Model
 
 	public static void OnData(Data data,BlackBoard bb,ConfigData cfg)
 	{
-		var tmp = cfg.boatSkin;
-		boat.skinConfig = tmp;
-		tmp = cfg.humanSkin;
-		human.skinConfig = tmp;
-		humanBig.skinConfig = tmp;
+		boat.skinConfig = cfg.boatSkin;
+		human.skinConfig = cfg.humanSkin;
+		humanBig.skinConfig = cfg.humanSkin;
 		boat.InitLocalStorageData(bb);
 		data.usingBoatName=boat.usingName;
 		data.unlockBoatSkins=boat.unlockSkins;
