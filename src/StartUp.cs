@@ -6,7 +6,6 @@ public class StartUp : MonoBehaviour {
     // Start is called before the first frame update
     void Start() {
         config.Set();
-        {var id = Game.Instance;}
         if (Game.Instance.isLeavingToTycoon) {
             Game.Instance.BackFrom_Tycoon();
         }
