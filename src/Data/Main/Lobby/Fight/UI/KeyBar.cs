@@ -13,9 +13,9 @@ public class KeyBar:MonoBehaviour
     public int count { get { return _count; } }
 
     public void Init() {
-        var tmp = GetComponentsInChildren<Image>().ToList();
-        tmp.RemoveAt(0);
-        keySlotsImg = tmp.ToArray();
+        var images = GetComponentsInChildren<Image>().ToList();
+        images.RemoveAt(0);
+        keySlotsImg = images.ToArray();
         
         SingletonMono<Game>.Instance.data.keyCount.OnAndInit(On_keyCount_VC);
     }
