@@ -48,7 +48,7 @@ namespace MegreMode.Views
             SetBouns(Mgr.Instance.model.totleProfit.Value * coef);
             underItem.gameObject.SetActive(true);
             underItem.localPosition = new Vector3(-startWidth, 0, 0);
-            underItem.DOLocalMoveX(startWidth, flowTime).SetEase(Ease.Linear).onComplete = Restart; ;
+            underItem.DOLocalMoveX(startWidth, flowTime).SetEase(Ease.Linear).onComplete = Restart;
             underItem.DOLocalMoveY(-600, flowTime / 5).SetLoops(5, LoopType.Yoyo);
         }
         public void Restart()
