@@ -60,8 +60,7 @@ public class ShopPanel : BannerPanel
 
     public static void OnVipUp()
     {
-        int x;
-        x = ++SingletonMono<Game>.Instance.data.vipLv.Value;
-        SingletonMono<Game>.Instance.ui.ShowPanel(UIName.UnlockItemPanel, UnlockPanel.VO.C4_Vip(x, Config.vipPreHumanUp[x]));
+        int vipLv = ++SingletonMono<Game>.Instance.data.vipLv.Value;
+        SingletonMono<Game>.Instance.ui.ShowPanel(UIName.UnlockItemPanel, UnlockPanel.VO.C4_Vip(vipLv, Config.vipPreHumanUp[vipLv]));
     }
 }
