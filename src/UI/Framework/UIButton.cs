@@ -137,7 +137,7 @@ public class UIButton : Button
             return null;
         }
         stack.Pop();
-        return stack.Pop().gameObject.gameObject;
+        return stack.Pop().gameObject;
     }
 
 
