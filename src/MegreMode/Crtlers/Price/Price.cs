@@ -26,8 +26,7 @@ namespace MegreMode.Crtlers
       prices = new Currency[lvs.Length];
       for (int i = 1; i < lvs.Length; i++)
       {
-        Lv lv = lvs[i];
-        UpdatePrice(lv);
+        UpdatePrice(lvs[i]);
       }
       return this;
     }

@@ -30,8 +30,7 @@ public class RewardPanelBase : BannerPanel
 
     protected virtual void On_adBtn_Tap()
     {
-        Game g = SingletonMono<Game>.Instance;
-        g.ad.ShowRewardVideo(adSlot, OnAdSuccess);
+        SingletonMono<Game>.Instance.ad.ShowRewardVideo(adSlot, OnAdSuccess);
     }
 
     protected virtual void OnAdSuccess() { }
