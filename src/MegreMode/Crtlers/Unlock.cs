@@ -10,9 +10,9 @@ namespace MegreMode.Crtlers
     const int protectedLv=2;
     Observable<int> toLv;
 
-    const int postpone1=3;
-    const int postpone2=1;
-    const int postpone3=1;
+    const int postpone1=Const.COUNT_IN_LV_WITH_NFS;
+    const int postpone2=Const.COUNT_IN_LV_WITH_AD;
+    const int postpone3=Const.COUNT_IN_LV_WITH_CURR2;
     public Unlock Init(MegreMode.Models.Model model){
       this.model=model;
       lvs=model.lvs;
