@@ -18,11 +18,10 @@ namespace MegreMode.Models
         /// </summary>
         public static void InitList(int maxLv)
         {
-            Config[] List;
-            List = new Config[maxLv + 1];
-            for (int i = 1; i < List.Length; i++)
+            Config[] list = new Config[maxLv + 1];
+            for (int i = 1; i < list.Length; i++)
             {
-                List[i] = new Config();
+                list[i] = new Config();
             }
         }
         public Config() { }
