@@ -179,7 +179,7 @@ public class DirAssetLoaders {
         public System.Action<string> OnLoadOne { set => onLoadOne = value; }
         public int Count => count;
         public void Load() {
-            if (enumerator.MoveNext() == false) { OnAllCpl(); return; }
+            if (!enumerator.MoveNext()) { OnAllCpl(); return; }
             name = onGetName(enumerator.Current);
             rr = Resources.LoadAsync<TRes>(basePath + name);
             rr.completed += OnOneCpl;

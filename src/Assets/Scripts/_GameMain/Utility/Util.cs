@@ -518,8 +518,7 @@ public static class Util
         /// </summary>
         public static void Link<T>(List<T> list, List<T> list2)
         {
-            int i;
-            for (i = 0; i < list2.Count; i++)
+            for (int i = 0; i < list2.Count; i++)
             {
                 list.Add(list2[i]);
             }
