@@ -45,8 +45,8 @@ public class GuideCtrler
             data.currency.gold.Value = 5000;
             data.usingBoatName.Value = Model.boat.skinConfig[0].name;
             Mgr mm = Mgr.Instance;
-            int items = mm.ctrler.items.Length;
-            for (int i = 0; i < items; i++) mm.ctrler.Delete(i);
+            int itemCount = mm.ctrler.items.Length;
+            for (int i = 0; i < itemCount; i++) mm.ctrler.Delete(i);
             mm.ctrler.Free(1);
             mm.model.buyCounts[1] = 0;
             mm.model.buyCounts[2] = 0;

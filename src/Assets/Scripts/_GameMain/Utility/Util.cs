@@ -685,16 +685,16 @@ public static class Util
         {
             var dict = new Dictionary<TKey, List<TValue>>();
 
-            foreach (var kv in list)
+            foreach (var item in list)
             {
-                TKey key = onGetKey(kv);
+                TKey key = onGetKey(item);
 
                 if (!dict.TryGetValue(key, out var vs))
                 {
                     dict[key] = vs = new List<TValue>();
                 }
 
-                vs.Add(kv);
+                vs.Add(item);
             }
 
             return dict;
