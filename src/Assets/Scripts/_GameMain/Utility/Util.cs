@@ -518,8 +518,7 @@ public static class Util
         /// </summary>
         public static void Link<T>(List<T> list, List<T> list2)
         {
-            int i;
-            for (i = 0; i < list2.Count; i++)
+            for (int i = 0; i < list2.Count; i++)
             {
                 list.Add(list2[i]);
             }
@@ -686,16 +685,16 @@ public static class Util
         {
             var dict = new Dictionary<TKey, List<TValue>>();
 
-            foreach (var kv in list)
+            foreach (var item in list)
             {
-                TKey key = onGetKey(kv);
+                TKey key = onGetKey(item);
 
                 if (!dict.TryGetValue(key, out var vs))
                 {
                     dict[key] = vs = new List<TValue>();
                 }
 
-                vs.Add(kv);
+                vs.Add(item);
             }
 
             return dict;
